@@ -1,0 +1,10 @@
+namespace DraveRix.Models.RespModel
+{
+    public class WatchlistAddCustomRespModel : AbsRespModel
+    {
+        public WatchlistAddCustomRespModel()
+        {
+            Name = ModelName.WatchlistAddCustomRespModel;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace DraveRix.Models.RespModel
+{
+    public class WatchlistDeleteCustomRespModel : AbsRespModel
+    {
+        public WatchlistDeleteCustomRespModel()
+        {
+            Name = ModelName.WatchlistDeleteCustomRespModel;
+        }
+    }
+}
