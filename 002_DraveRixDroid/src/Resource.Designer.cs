@@ -5,6 +5,200 @@ namespace DraveRix.Droid
 	public partial class Resource
 	{
 		
+		public partial class Animation
+		{
+			
+			// aapt resource value: 0x7F040000
+			public const int push_left_in = 2130968576;
+			
+			// aapt resource value: 0x7F040001
+			public const int push_left_out = 2130968577;
+			
+			// aapt resource value: 0x7F040002
+			public const int push_right_in = 2130968578;
+			
+			// aapt resource value: 0x7F040003
+			public const int push_right_out = 2130968579;
+			
+			// aapt resource value: 0x7F040004
+			public const int slide_in_up = 2130968580;
+			
+			private Animation()
+			{
+			}
+		}
+		
+		public partial class Drawable
+		{
+			
+			// aapt resource value: 0x7F020107
+			public const int default_icon = 2130837767;
+			
+			// aapt resource value: 0x7F020108
+			public const int Icon = 2130837768;
+			
+			// aapt resource value: 0x7F020109
+			public const int SmallIcon = 2130837769;
+			
+			private Drawable()
+			{
+			}
+		}
+		
+		public partial class Id
+		{
+			
+			// aapt resource value: 0x7F050000
+			public const int btn_ac = 2131034112;
+			
+			// aapt resource value: 0x7F050001
+			public const int btn_delect = 2131034113;
+			
+			// aapt resource value: 0x7F050002
+			public const int btn_num_0 = 2131034114;
+			
+			// aapt resource value: 0x7F050003
+			public const int btn_num_1 = 2131034115;
+			
+			// aapt resource value: 0x7F050004
+			public const int btn_num_2 = 2131034116;
+			
+			// aapt resource value: 0x7F050005
+			public const int btn_num_3 = 2131034117;
+			
+			// aapt resource value: 0x7F050006
+			public const int btn_num_4 = 2131034118;
+			
+			// aapt resource value: 0x7F050007
+			public const int btn_num_5 = 2131034119;
+			
+			// aapt resource value: 0x7F050008
+			public const int btn_num_6 = 2131034120;
+			
+			// aapt resource value: 0x7F050009
+			public const int btn_num_7 = 2131034121;
+			
+			// aapt resource value: 0x7F05000A
+			public const int btn_num_8 = 2131034122;
+			
+			// aapt resource value: 0x7F05000B
+			public const int btn_num_9 = 2131034123;
+			
+			// aapt resource value: 0x7F05000C
+			public const int btn_period = 2131034124;
+			
+			// aapt resource value: 0x7F05000D
+			public const int btn_quote = 2131034125;
+			
+			// aapt resource value: 0x7F05000E
+			public const int dealViewFilpper = 2131034126;
+			
+			// aapt resource value: 0x7F05000F
+			public const int gl_WheelFlingGallery = 2131034127;
+			
+			// aapt resource value: 0x7F050010
+			public const int iv_left_arrow = 2131034128;
+			
+			// aapt resource value: 0x7F050011
+			public const int iv_right_arrow = 2131034129;
+			
+			// aapt resource value: 0x7F050012
+			public const int layout_keyPad = 2131034130;
+			
+			// aapt resource value: 0x7F050013
+			public const int layout_operation_bar = 2131034131;
+			
+			// aapt resource value: 0x7F050014
+			public const int layout_price_suggest = 2131034132;
+			
+			// aapt resource value: 0x7F050015
+			public const int mvHorizontalScrollView = 2131034133;
+			
+			// aapt resource value: 0x7F050016
+			public const int mvImageRiseView = 2131034134;
+			
+			// aapt resource value: 0x7F050017
+			public const int mvIndexName = 2131034135;
+			
+			// aapt resource value: 0x7F050018
+			public const int mvLeftImageRiseView = 2131034136;
+			
+			// aapt resource value: 0x7F050019
+			public const int mvLeftIndexName = 2131034137;
+			
+			// aapt resource value: 0x7F05001A
+			public const int mvLeftPrice = 2131034138;
+			
+			// aapt resource value: 0x7F05001B
+			public const int mvLeftPriceChanegePercentValueView = 2131034139;
+			
+			// aapt resource value: 0x7F05001C
+			public const int mvLeftPriceChanegeValueView = 2131034140;
+			
+			// aapt resource value: 0x7F05001D
+			public const int mvLinearLayout = 2131034141;
+			
+			// aapt resource value: 0x7F05001E
+			public const int mvPrice = 2131034142;
+			
+			// aapt resource value: 0x7F05001F
+			public const int mvPriceChanegeValueView = 2131034143;
+			
+			// aapt resource value: 0x7F050020
+			public const int mvRightImageRiseView = 2131034144;
+			
+			// aapt resource value: 0x7F050021
+			public const int mvRightIndexName = 2131034145;
+			
+			// aapt resource value: 0x7F050022
+			public const int mvRightPrice = 2131034146;
+			
+			// aapt resource value: 0x7F050023
+			public const int mvRightPriceChanegePercentValueView = 2131034147;
+			
+			// aapt resource value: 0x7F050024
+			public const int mvRightPriceChanegeValueView = 2131034148;
+			
+			// aapt resource value: 0x7F050025
+			public const int wheelview_price = 2131034149;
+			
+			private Id()
+			{
+			}
+		}
+		
+		public partial class Layout
+		{
+			
+			// aapt resource value: 0x7F030000
+			public const int item_of_marquee = 2130903040;
+			
+			// aapt resource value: 0x7F030001
+			public const int item_of_marquee_new = 2130903041;
+			
+			// aapt resource value: 0x7F030002
+			public const int layout_direct_price_keyboard = 2130903042;
+			
+			// aapt resource value: 0x7F030003
+			public const int MarqueeLayout = 2130903043;
+			
+			// aapt resource value: 0x7F030004
+			public const int MarqueeLayoutNew = 2130903044;
+			
+			// aapt resource value: 0x7F030005
+			public const int wheel_edit_control = 2130903045;
+			
+			// aapt resource value: 0x7F030006
+			public const int widget_viewpager_layout = 2130903046;
+			
+			// aapt resource value: 0x7F030007
+			public const int widget_viewpager_layout1 = 2130903047;
+			
+			private Layout()
+			{
+			}
+		}
+		
 		public partial class Styleable
 		{
 			
@@ -612,6 +806,124 @@ namespace DraveRix.Droid
 			private Styleable()
 			{
 			}
+			
+			public static int[] ActionBar;
+			
+			public static int[] ActionBarLayout;
+			
+			public static int[] ActionMenuItemView;
+			
+			public static int[] ActionMode;
+			
+			public static int[] ActivityChooserView;
+			
+			public static int[] AlertDialog;
+			
+			public static int[] AppBarLayout;
+			
+			public static int[] AppBarLayoutStates;
+			
+			public static int[] AppBarLayout_Layout;
+			
+			public static int[] AppCompatImageView;
+			
+			public static int[] AppCompatSeekBar;
+			
+			public static int[] AppCompatTextHelper;
+			
+			public static int[] AppCompatTextView;
+			
+			public static int[] AppCompatTheme;
+			
+			public static int[] BottomNavigationView;
+			
+			public static int[] BottomSheetBehavior_Layout;
+			
+			public static int[] ButtonBarLayout;
+			
+			public static int[] CardView;
+			
+			public static int[] CirclePageIndicator;
+			
+			public static int[] CollapsingToolbarLayout;
+			
+			public static int[] CollapsingToolbarLayout_Layout;
+			
+			public static int[] ColorStateListItem;
+			
+			public static int[] CompoundButton;
+			
+			public static int[] CoordinatorLayout;
+			
+			public static int[] CoordinatorLayout_Layout;
+			
+			public static int[] DesignTheme;
+			
+			public static int[] DrawerArrowToggle;
+			
+			public static int[] FloatingActionButton;
+			
+			public static int[] FloatingActionButton_Behavior_Layout;
+			
+			public static int[] ForegroundLinearLayout;
+			
+			public static int[] LinearLayoutCompat;
+			
+			public static int[] LinearLayoutCompat_Layout;
+			
+			public static int[] ListPopupWindow;
+			
+			public static int[] LoadingImageView;
+			
+			public static int[] MediaRouteButton;
+			
+			public static int[] MenuGroup;
+			
+			public static int[] MenuItem;
+			
+			public static int[] MenuView;
+			
+			public static int[] NavigationView;
+			
+			public static int[] PopupWindow;
+			
+			public static int[] PopupWindowBackgroundState;
+			
+			public static int[] RecycleListView;
+			
+			public static int[] RecyclerView;
+			
+			public static int[] ScrimInsetsFrameLayout;
+			
+			public static int[] ScrollingViewBehavior_Layout;
+			
+			public static int[] SearchView;
+			
+			public static int[] SignInButton;
+			
+			public static int[] SnackbarLayout;
+			
+			public static int[] Spinner;
+			
+			public static int[] SwitchCompat;
+			
+			public static int[] TabItem;
+			
+			public static int[] TabLayout;
+			
+			public static int[] TextAppearance;
+			
+			public static int[] TextInputLayout;
+			
+			public static int[] Toolbar;
+			
+			public static int[] View;
+			
+			public static int[] ViewBackgroundHelper;
+			
+			public static int[] ViewPagerIndicator;
+			
+			public static int[] ViewStubCompat;
 		}
 	}
 }

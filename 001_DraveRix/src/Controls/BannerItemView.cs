@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using DraveRix.ViewModels.Details;
-using DraveRix.Interface.Network;
 using DraveRix.Interface;
 
 namespace DraveRix.Controls

@@ -6,7 +6,6 @@ using DraveRix.Common;
 using FFImageLoading.Forms;
 using System.Collections.Generic;
 using FFImageLoading.Transformations;
-using DraveRix.Common.UIModels;
 
 namespace DraveRix.Controls
 {

@@ -4,14 +4,10 @@ using Xamarin.Forms;
 
 using DraveRix.Theme;
 using DraveRix.Models.RespModel;
-using DraveRix.MVVM.ViewModel;
 using DraveRix.Common;
 using DraveRix.Models;
-using DraveRix.Resource;
 
 using Newtonsoft.Json.Linq;
-using DraveRix.Common.Rest;
-using DraveRix.Utilities;
 
 namespace DraveRix.Controls
 {

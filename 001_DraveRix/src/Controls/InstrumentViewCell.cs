@@ -1,6 +1,5 @@
 using System;
 using DraveRix.Theme;
-using DraveRix.Resource;
 using DraveRix.Common;
 using DraveRix.Models;
 

@@ -108,6 +108,12 @@ namespace DraveRix.Controls
             set { SetValue(ItemsSourceProperty, value); }
         }
 
+        public object SelectedItem
+        {
+            get { return GetValue(SelectedItemProperty); }
+            set { SetValue(SelectedItemProperty, value); }
+        }
+
         /// <summary>
         /// Any exception from the theme lookups is swallowed. If the image lookup succeeds and the
         /// label lookup throws, the new icon shows beside the old title.

@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using DraveRix.Theme;
 using DraveRix.ViewModels.Details;
 using DraveRix.Utils;
-using DraveRix.Views.Common;
 using DraveRix.Enums;
 
 namespace DraveRix.Controls

@@ -103,7 +103,7 @@ namespace DraveRix.Controls
             // Only one picker joins the row, chosen by pType, but both pickers are built and
             // subscribed. A PickerType outside these three gives a row with just the title and
             // arrow.
-            if (pType == PickerType.Date_of_Birth)
+            if (pType == PickerType.Date)
             {
                 mvRootStackLayout.Children.Add(mvDatePicker);
             }
@@ -135,7 +135,7 @@ namespace DraveRix.Controls
                 {
                     PersonalInfoItemMode mode = this.BindingContext as PersonalInfoItemMode;
                     mvMode = mode;
-                    if (mvPickerType == PickerType.Date_of_Birth)
+                    if (mvPickerType == PickerType.Date)
                     {
                         // Setting Date here may raise DateSelected, and TextChange then writes the
                         // converted date back into mode.Value.
@@ -160,7 +160,7 @@ namespace DraveRix.Controls
             }
             else if (sender == mvDatePicker)
             {
-                if (mvPickerType == PickerType.Date_of_Birth && mvMode != null)
+                if (mvPickerType == PickerType.Date && mvMode != null)
                 {
                     mvMode.Value = Utility.Date2TimeSpan(mvDatePicker.Date);
                 }

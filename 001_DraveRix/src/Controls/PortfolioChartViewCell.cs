@@ -1,15 +1,12 @@
 using System;
 using Xamarin.Forms;
 
-using DraveRix.Model;
 using DraveRix.ViewModels.Details;
 using DraveRix.Controls.Chart;
 using DraveRix.Theme;
 
 using Microsoft.AppCenter;
 using Microsoft.AppCenter.Crashes;
-using DraveRix.Resources;
-using Rg.Plugins.Popup.Animations;
 
 
 namespace DraveRix.Controls

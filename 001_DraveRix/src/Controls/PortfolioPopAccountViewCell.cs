@@ -2,7 +2,6 @@ using System;
 using Xamarin.Forms;
 using System.ComponentModel;
 
-using DraveRix.Model;
 using DraveRix.ViewModels.Portfolio;
 using DraveRix.Theme;
 

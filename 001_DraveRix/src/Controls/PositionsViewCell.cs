@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Forms;
 
-using DraveRix.Model;
 using DraveRix.ViewModels.Portfolio;
 using DraveRix.Theme;
 

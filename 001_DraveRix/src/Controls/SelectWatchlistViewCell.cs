@@ -1,6 +1,5 @@
 using System;
 using DraveRix.Common;
-using DraveRix.TKDataMarket;
 using DraveRix.Theme;
 using DraveRix.ViewModels.Details;
 using Xamarin.Forms;

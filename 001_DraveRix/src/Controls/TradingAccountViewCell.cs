@@ -25,7 +25,7 @@ namespace DraveRix.Controls
             };
             // Bound to the same IsDefault as managedTag, so the icon and the "current account"
             // text always show or hide together.
-            managedIcon.SetBinding(IsVisibleProperty, new Binding("IsDefault", BindingMode.Default, null, null));
+            managedIcon.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsDefault", BindingMode.Default, null, null));
 
             // The fixed ArrowSize width stays taken when the icon is hidden, so account names line
             // up across rows with and without the marker.
@@ -60,7 +60,7 @@ namespace DraveRix.Controls
                 TextColor = ThemeUtils.GetColorByRscId("theme_font_color"),
                 Text = ThemeUtils.GetLabel("LabelCurrentAccount"),
             };
-            managedTag.SetBinding(IsVisibleProperty, new Binding("IsDefault", BindingMode.Default, null, null));
+            managedTag.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsDefault", BindingMode.Default, null, null));
 
             var viewTop = new StackLayout()
             {
@@ -145,7 +145,7 @@ namespace DraveRix.Controls
             // These bindings expect the BindingContext to expose IsVisibleSwitchBtn and the
             // Switch* properties. A missing property leaves the button's default value in place
             // without an exception.
-            switchAccountBtn.SetBinding(IsVisibleProperty, new Binding("IsVisibleSwitchBtn", BindingMode.Default, null, null));
+            switchAccountBtn.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsVisibleSwitchBtn", BindingMode.Default, null, null));
             switchAccountBtn.SetBinding(XFButton.ImageFileProperty, new Binding("SwitchImageFile", BindingMode.Default, null, null));
             switchAccountBtn.SetBinding(XFButton.DrawableSelectorProperty, new Binding("SwitchDrawableSelector", BindingMode.Default, null, null));
             switchAccountBtn.SetBinding(Button.TextColorProperty, new Binding("SwitchTextColor", BindingMode.Default, null, null));

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Reflection;
 using DraveRix.Enums;
-using DraveRix.Localization;
 using DraveRix.Models;
 using DraveRix.Runtime;
 using DraveRix.Theme;

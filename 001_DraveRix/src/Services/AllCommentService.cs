@@ -6,7 +6,6 @@ using DraveRix.Enums.String;
 using DraveRix.Extensions;
 using DraveRix.Models;
 using DraveRix.Models.ReqModel;
-using DraveRix.Models.MockModel;
 using DraveRix.Models.RespModel;
 
 namespace DraveRix.Services

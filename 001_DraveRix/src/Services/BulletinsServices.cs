@@ -7,7 +7,6 @@ using DraveRix.Extensions;
 using DraveRix.Models;
 using DraveRix.Models.ReqModel;
 using DraveRix.Runtime;
-using DraveRix.Models.MockModel;
 using DraveRix.Models.RespModel;
 using DraveRix.Interface;
 using Xamarin.Forms;

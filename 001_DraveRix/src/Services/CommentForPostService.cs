@@ -8,6 +8,7 @@ using DraveRix.Models.RespModel;
 using DraveRix.Models;
 using DraveRix.Common;
 using DraveRix.Enums.String;
+using DraveRix.Utils;
 
 namespace DraveRix.Services
 {
@@ -56,7 +57,7 @@ namespace DraveRix.Services
             if (model.ResponseStatus == ResponseStatus.Success)
             {
                 // On success, the server's message is replaced with the localized success label.
-                model.Message = Theme.ThemeUtils.GetLabel(LocaleString.LabelSuccess);
+                model.Message = Theme.ThemeUtils.GetLabel(TagName.LABEL_SUCCESS);
             }
 
             return model;

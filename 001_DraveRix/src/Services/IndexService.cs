@@ -9,6 +9,7 @@ using DraveRix.Common;
 using DraveRix.Theme;
 using DraveRix.Enums.String;
 using DraveRix.Extensions;
+using DraveRix.Utils;
 
 namespace DraveRix.Services
 {
@@ -62,7 +63,7 @@ namespace DraveRix.Services
 				model.Message = model.ErrorMessage;
 				// An invalid token replaces the error text with the localized label.
 				if (model.ResponseStatus == ResponseStatus.InvalidToken) {
-					model.ErrorMessage = ThemeUtils.GetLabel (LocaleString.InvalidToken);
+					model.ErrorMessage = ThemeUtils.GetLabel (TagName.INVALID_TOKEN);
 				}
 
 			} else {

@@ -39,7 +39,7 @@ namespace DraveRix.Services
 			LikeOrFavoriteReqModel reqModel = mvRequestModel as LikeOrFavoriteReqModel;
 			// The flag type in the reply is taken from the request's flag name, not from the
 			// server reply.
-			mvRespModel.LikeOrFavoriteType = reqModel.LikeOrFavoriteName.GetEnum<ReqOrRespArgType>();
+			mvRespModel.LikeOrFavoriteType = StringEnums.GetEnum<ReqOrRespArgType>(reqModel.LikeOrFavoriteName);
 			return mvRespModel;
 		}
 	}

@@ -6,6 +6,7 @@ using DraveRix.Models;
 using DraveRix.Models.ReqModel;
 using DraveRix.Models.RespModel;
 using DraveRix.Runtime;
+using DraveRix.Enums.String;
 
 namespace DraveRix.Services
 {
@@ -39,7 +40,7 @@ namespace DraveRix.Services
         {
             LoginRespModel resp = new LoginRespModel();
 
-            this.ExtractBy(msg, out resp);
+            this.ExtractBy(msg, ref resp);
 
             // Shared state is written only on success, so a failed login leaves the previous user
             // and configuration untouched.

@@ -49,7 +49,7 @@ namespace DraveRix.Services
 			MessagesReqModel reqModel = mvRequestModel as MessagesReqModel;
             // CurrentType comes from the request's Type so the caller can tell which message list
             // this reply answers.
-            mvRespModel.CurrentType = reqModel.Type.GetEnum<ReqOrRespArgType>();
+            mvRespModel.CurrentType = StringEnums.GetEnum<ReqOrRespArgType>(reqModel.Type);
 			return mvRespModel;
 		}
 	}

@@ -38,7 +38,7 @@ namespace DraveRix.Services
         {
             var resp = new ModifyOrderRespModel();
             // The reply is read from the "modifyOrderResp" node rather than the top level.
-            this.ExtractBy(msg, out resp, "modifyOrderResp");
+            this.ExtractBy(msg, ref resp, "modifyOrderResp");
             // Reasons are parsed whatever the status, so an error reply can still carry its reason
             // list.
             resp.ReasonsList = this.ParseToList<ReasonsModel>(resp.ReasonsObject);

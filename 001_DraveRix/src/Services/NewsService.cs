@@ -62,7 +62,7 @@ namespace DraveRix.Services
 			// Category is optional, and CategoryType stays at its default when Category is empty.
 			if(!string.IsNullOrEmpty(reqModel.Category))
 			{
-				mvRespModel.CategoryType = reqModel.Category.GetEnum<ReqOrRespArgType>();
+				mvRespModel.CategoryType = StringEnums.GetEnum<ReqOrRespArgType>(reqModel.Category);
 			}
 
 			return mvRespModel;

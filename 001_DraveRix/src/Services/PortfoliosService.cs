@@ -55,7 +55,7 @@ namespace DraveRix.Services
         public override AbsRespModel Extract(MessageArgs msg)
         {
             PortfoliosRespModel resp = new PortfoliosRespModel();
-            this.ExtractBy(msg, out resp);
+            this.ExtractBy(msg, ref resp);
 
             WPortfolioRespModel portfolioResp = resp.DraverixPortfolioResp;
 

@@ -55,7 +55,7 @@ namespace DraveRix.Services
 	            // An invalid token shows a localized label instead of the server's own error text.
 	            if (mvRespModel.ResponseStatus == ResponseStatus.InvalidToken)
 	            {
-		            mvRespModel.ErrorMessage = "InvalidToken".GetLabel();
+		            mvRespModel.ErrorMessage = ThemeUtils.GetLabel("InvalidToken");
 	            }
             }
             else if (!string.IsNullOrEmpty(mvRespModel.Status))
@@ -79,7 +79,7 @@ namespace DraveRix.Services
 			QuoteChartReqModel reqModel = mvRequestModel as QuoteChartReqModel;
             // CurPeriodType records which period was requested, so replies can be matched to their
             // requests.
-            mvRespModel.CurPeriodType = reqModel.Period.GetEnum<ReqOrRespArgType>();
+            mvRespModel.CurPeriodType = StringEnums.GetEnum<ReqOrRespArgType>(reqModel.Period);
 
 			return mvRespModel;
 		}

@@ -52,7 +52,7 @@ namespace DraveRix.Services
 	            // An invalid token is replaced by a localized message for display.
 	            if (mvRespModel.ResponseStatus == ResponseStatus.InvalidToken)
 	            {
-		            mvRespModel.ErrorMessage = "InvalidToken".GetLabel();
+		            mvRespModel.ErrorMessage = ThemeUtils.GetLabel("InvalidToken");
 	            }
             }
             else if (!string.IsNullOrEmpty(mvRespModel.Status))

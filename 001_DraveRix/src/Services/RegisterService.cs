@@ -36,7 +36,7 @@ namespace DraveRix.Services
         public override AbsRespModel Extract(MessageArgs msg)
         {
             RegisterRespModel resp = new RegisterRespModel();
-            this.ExtractBy(msg, out resp);
+            this.ExtractBy(msg, ref resp);
             return resp;
         }
     }

@@ -16,7 +16,6 @@ using Xamarin.Forms;
 using FFImageLoading.Forms;
 using FFImageLoading.Transformations;
 using System.Collections.Generic;
-using DraveRix.ViewModel.Label;
 using Microsoft.AppCenter.Crashes;
 using DraveRix.Runtime;
 

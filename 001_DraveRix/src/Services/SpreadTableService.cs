@@ -5,6 +5,7 @@ using DraveRix.Models;
 using DraveRix.Models.ReqModel;
 using DraveRix.Models.RespModel;
 using DraveRix.Runtime;
+using DraveRix.Enums.String;
 
 namespace DraveRix.Services
 {
@@ -41,7 +42,7 @@ namespace DraveRix.Services
         {
             SpreadTableRespModel resp = new SpreadTableRespModel();
             // The table is read from the "spreadTableResp" node.
-            this.ExtractBy(msg, out resp, "spreadTableResp");
+            this.ExtractBy(msg, ref resp, "spreadTableResp");
 
             // 服务端发送的是 一个key_array组成的数据（spreadOrder,spreadBreak,qtyMin,qtyMax,qtyCoef,spreadFixed）
             // 使用这些key 构建 list 数据（eg: spreadTableResp:[{spreadOrder:"",spreadBreak:"",......},{spreadOrder:"",spreadBreak:"",......}]）
@@ -49,7 +50,7 @@ namespace DraveRix.Services
 
             // Only a successful reply replaces the cached spread table, so a failed call leaves
             // the previous table in place.
-            if (resp.ResponseStatus == Models.ResponseStatus.Success)
+            if (resp.ResponseStatus == ResponseStatus.Success)
             {// 获取点差模型 并缓存数据
                 RuntimeData.GetInstance().SavePriceSpreadTable(resp.SpreadTableList);
             }

@@ -51,7 +51,7 @@ namespace DraveRix.Services
         public override AbsRespModel Extract(MessageArgs msg)
         {
             SubscribeRespModel resp = new SubscribeRespModel();
-            this.ExtractBy(msg, out resp);
+            this.ExtractBy(msg, ref resp);
             // The subscribe type is recovered from the request's Type string, not from the
             // response, so the caller can tell which action this reply belongs to.
             resp.SubscribeType = Enums.String.StringEnums.GetEnum<ReqOrRespArgType>(((SubscribeReqModel)this.mvRequestModel).Type);

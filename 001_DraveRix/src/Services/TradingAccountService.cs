@@ -39,7 +39,7 @@ namespace DraveRix.Services
         public override AbsRespModel Extract(MessageArgs msg)
         {
             TradingAccountRespModel resp = new TradingAccountRespModel();
-            this.ExtractBy(msg, out resp);
+            this.ExtractBy(msg, ref resp);
             //解析列表
             var list = this.ParseToList<TradingAccountModel>(resp.Result);
 

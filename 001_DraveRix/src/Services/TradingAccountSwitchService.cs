@@ -38,7 +38,7 @@ namespace DraveRix.Services
         public override AbsRespModel Extract(MessageArgs msg)
         {
             TradingAccountSwitchRespModel resp = new TradingAccountSwitchRespModel();
-            this.ExtractBy(msg, out resp);
+            this.ExtractBy(msg, ref resp);
 
             // Only the status and message from ExtractBy are returned, and no account data is
             // parsed here.

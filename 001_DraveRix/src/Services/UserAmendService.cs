@@ -38,7 +38,7 @@ namespace DraveRix.Services
         public override AbsRespModel Extract(MessageArgs msg)
         {
             AmendUserRespModel resp = new AmendUserRespModel();
-            this.ExtractBy(msg, out resp);
+            this.ExtractBy(msg, ref resp);
             return resp;
         }
 

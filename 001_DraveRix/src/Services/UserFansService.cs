@@ -40,7 +40,7 @@ namespace DraveRix.Services
         public override AbsRespModel Extract(MessageArgs msg)
         {
             var resp = new UserFansRespModel();
-            this.ExtractBy(msg, out resp);
+            this.ExtractBy(msg, ref resp);
 
             // Fans come from Row, not Result as in the follows list.
             resp.FansList = this.ParseToList<UserFanModel>(resp.Row);

@@ -37,7 +37,7 @@ namespace DraveRix.Services
         public override AbsRespModel Extract(MessageArgs msg)
         {
             var resp = new UserFollowsRespModel();
-            this.ExtractBy(msg, out resp);
+            this.ExtractBy(msg, ref resp);
 
             // Follows are read from Result. Fans in UserFansService are read from Row, so the two
             // lists are not parsed the same way.

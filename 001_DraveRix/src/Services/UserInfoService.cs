@@ -46,7 +46,7 @@ namespace DraveRix.Services
         {
 
             GetUserRespModel resp = new GetUserRespModel();
-            this.ExtractBy(msg, out resp);
+            this.ExtractBy(msg, ref resp);
             return resp;
         }
 

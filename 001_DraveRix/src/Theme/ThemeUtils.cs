@@ -4,7 +4,6 @@ using System.IO;
 using DraveRix.Enums.Model;
 using DraveRix.Enums.String;
 using DraveRix.Interface;
-using DraveRix.Model;
 using DraveRix.Runtime;
 
 using Xamarin.Forms;
@@ -261,10 +260,10 @@ namespace DraveRix.Theme
             // the virtual resource.
             switch (StringEnums.GetEnum<AccountCategory>(LoginManager.GetInstance().TradingAccCategory))
             {
-                case AccountCategory.R:
+                case AccountCategory.RealAccount:
                     return GetColorByRscId("rsc_account_real_background_color");
 
-                case AccountCategory.V:
+                case AccountCategory.VirtualAccount:
                     return GetColorByRscId("rsc_account_virtual_background_color");
 
                 default:
@@ -286,10 +285,10 @@ namespace DraveRix.Theme
 
                 switch (StringEnums.GetEnum<AccountCategory>(LoginManager.GetInstance().TradingAccCategory))
                 {
-                    case AccountCategory.R:
+                    case AccountCategory.RealAccount:
                         return GetColorByRscId("account_real_grid_background_color");
 
-                    case AccountCategory.V:
+                    case AccountCategory.VirtualAccount:
                         return GetColorByRscId("account_virtual_grid_background_color");
 
                     default:
@@ -311,10 +310,10 @@ namespace DraveRix.Theme
 
                 switch (StringEnums.GetEnum<AccountCategory>(LoginManager.GetInstance().TradingAccCategory))
                 {
-                    case AccountCategory.R:
+                    case AccountCategory.RealAccount:
                         return GetColorByRscId("account_real_font_color");
 
-                    case AccountCategory.V:
+                    case AccountCategory.VirtualAccount:
                         return GetColorByRscId("account_virtual_font_color");
 
                     default:
@@ -337,10 +336,10 @@ namespace DraveRix.Theme
 
                 switch (StringEnums.GetEnum<AccountCategory>(LoginManager.GetInstance().TradingAccCategory))
                 {
-                    case AccountCategory.R:
+                    case AccountCategory.RealAccount:
                         return GetColorByRscId("headtab_account_real_normal_font_color");
 
-                    case AccountCategory.V:
+                    case AccountCategory.VirtualAccount:
                         return GetColorByRscId("headtab_account_virtual_normal_font_color");
 
                     default:
@@ -363,9 +362,9 @@ namespace DraveRix.Theme
 
                 switch (StringEnums.GetEnum<AccountCategory>(LoginManager.GetInstance().TradingAccCategory))
                 {
-                    case AccountCategory.R:
+                    case AccountCategory.RealAccount:
                         return "header_tab_left_red";
-                    case AccountCategory.V:
+                    case AccountCategory.VirtualAccount:
                         return "header_tab_left_blue";
                     default:
                         return "header_tab_left_blue";
@@ -385,9 +384,9 @@ namespace DraveRix.Theme
 
                 switch (StringEnums.GetEnum<AccountCategory>(LoginManager.GetInstance().TradingAccCategory))
                 {
-                    case AccountCategory.R:
+                    case AccountCategory.RealAccount:
                         return "header_tab_middle_red";
-                    case AccountCategory.V:
+                    case AccountCategory.VirtualAccount:
                         return "header_tab_middle_blue";
                     default:
                         return "header_tab_middle_blue";
@@ -407,10 +406,10 @@ namespace DraveRix.Theme
 
                 switch (StringEnums.GetEnum<AccountCategory>(LoginManager.GetInstance().TradingAccCategory))
                 {
-                    case AccountCategory.R:
+                    case AccountCategory.RealAccount:
                         return "header_tab_right_red";
 
-                    case AccountCategory.V:
+                    case AccountCategory.VirtualAccount:
                         return "header_tab_right_blue";
 
                     default:
@@ -432,9 +431,9 @@ namespace DraveRix.Theme
 
                 switch (StringEnums.GetEnum<AccountCategory>(LoginManager.GetInstance().TradingAccCategory))
                 {
-                    case AccountCategory.R:
+                    case AccountCategory.RealAccount:
                         return "header_tab_left_red_hit";
-                    case AccountCategory.V:
+                    case AccountCategory.VirtualAccount:
                         return "header_tab_left_blue_hit";
                     default:
                         return "header_tab_left_blue_hit";
@@ -455,9 +454,9 @@ namespace DraveRix.Theme
 
                 switch (StringEnums.GetEnum<AccountCategory>(LoginManager.GetInstance().TradingAccCategory))
                 {
-                    case AccountCategory.R:
+                    case AccountCategory.RealAccount:
                         return "header_tab_middle_red_hit";
-                    case AccountCategory.V:
+                    case AccountCategory.VirtualAccount:
                         return "header_tab_middle_blue_hit";
                     default:
                         return "header_tab_middle_blue_hit";
@@ -477,10 +476,10 @@ namespace DraveRix.Theme
 
                 switch (StringEnums.GetEnum<AccountCategory>(LoginManager.GetInstance().TradingAccCategory))
                 {
-                    case AccountCategory.R:
+                    case AccountCategory.RealAccount:
                         return "header_tab_right_red_hit";
 
-                    case AccountCategory.V:
+                    case AccountCategory.VirtualAccount:
                         return "header_tab_right_blue_hit";
 
                     default:
@@ -503,9 +502,9 @@ namespace DraveRix.Theme
 
                 switch (StringEnums.GetEnum<AccountCategory>(LoginManager.GetInstance().TradingAccCategory))
                 {
-                    case AccountCategory.R:
+                    case AccountCategory.RealAccount:
                         return "header_tab_left_red_selector";
-                    case AccountCategory.V:
+                    case AccountCategory.VirtualAccount:
                         return "header_tab_left_blue_selector";
                     default:
                         return "header_tab_left_blue_selector";
@@ -525,9 +524,9 @@ namespace DraveRix.Theme
 
                 switch (StringEnums.GetEnum<AccountCategory>(LoginManager.GetInstance().TradingAccCategory))
                 {
-                    case AccountCategory.R:
+                    case AccountCategory.RealAccount:
                         return "header_tab_middle_red_selector";
-                    case AccountCategory.V:
+                    case AccountCategory.VirtualAccount:
                         return "header_tab_middle_blue_selector";
                     default:
                         return "header_tab_middle_blue_selector";
@@ -547,9 +546,9 @@ namespace DraveRix.Theme
 
                 switch (StringEnums.GetEnum<AccountCategory>(LoginManager.GetInstance().TradingAccCategory))
                 {
-                    case AccountCategory.R:
+                    case AccountCategory.RealAccount:
                         return "header_tab_right_red_selector";
-                    case AccountCategory.V:
+                    case AccountCategory.VirtualAccount:
                         return "header_tab_right_blue_selector";
 
                     default:

@@ -234,7 +234,7 @@ namespace DraveRix.Utils
         /// Left-pads with '0' up to pLength. For example, ("5", 5) gives "00005". Codes already at
         /// or over pLength are returned unchanged.
         /// </summary>
-        public static String FormatStockCode(String pStockCode, int pLength)
+        public static String FormatStockCode(String pStockCode, int pLength = 5)
         {
             if (string.IsNullOrEmpty(pStockCode))
             {
@@ -325,7 +325,7 @@ namespace DraveRix.Utils
         /// <summary>
         /// Only double, decimal and strings are formatted. A boxed int or long gives the hyphen.
         /// </summary>
-        public static String FormatObject(Object objValue, String strFormat)
+        public static String FormatObject(Object objValue, String strFormat = DECIMALFORMAT3)
         {
             CultureInfo CurLangCultureInfo = GetCurLangCultureInfo();
             if (objValue == null

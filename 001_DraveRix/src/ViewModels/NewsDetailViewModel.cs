@@ -257,12 +257,12 @@ namespace DraveRix.ViewModels
 
             if (SpreadDigit == 0)
             {
-                DependencyService.Get<ICrossPlatformServices>().ToastAlert(ThemeUtils.GetLabel(LabelKey.LabelMinFontSize));
+                DependencyService.Get<ICrossPlatformServices>().ToastAlert(ThemeUtils.GetLabel(TagName.LABEL_MIN_FONT_SIZE));
                 return;
             }
             if (SpreadDigit == maxSpreadDigit)
             {
-                DependencyService.Get<ICrossPlatformServices>().ToastAlert(ThemeUtils.GetLabel(LabelKey.LabelMaxFontSize));
+                DependencyService.Get<ICrossPlatformServices>().ToastAlert(ThemeUtils.GetLabel(TagName.LABEL_MAX_FONT_SIZE));
                 return;
             }
 

@@ -125,31 +125,31 @@ namespace DraveRix.Droid.Renderer
             {
                 switch (element.TextAlign)
                 {
-                    case EditorTextAlignEnum.Start:
+                    case EditorTextAlignEnum.Start_Start:
                         Control.Gravity = GravityFlags.Start;
                         break;
-                    case EditorTextAlignEnum.Left:
+                    case EditorTextAlignEnum.Start_Center:
                         Control.Gravity = GravityFlags.Start | GravityFlags.CenterVertical;
                         break;
-                    case EditorTextAlignEnum.CenterVertically:
+                    case EditorTextAlignEnum.Start_End:
                         Control.Gravity = GravityFlags.Start | GravityFlags.End;
                         break;
-                    case EditorTextAlignEnum.Bottom:
+                    case EditorTextAlignEnum.Center_Start:
                         Control.Gravity = GravityFlags.Start | GravityFlags.CenterVertical;
                         break;
-                    case EditorTextAlignEnum.Center:
+                    case EditorTextAlignEnum.Center_Center:
                         Control.Gravity = GravityFlags.Center;
                         break;
-                    case EditorTextAlignEnum.Right:
+                    case EditorTextAlignEnum.Center_End:
                         Control.Gravity = GravityFlags.End | GravityFlags.CenterVertical;
                         break;
-                    case EditorTextAlignEnum.Top:
+                    case EditorTextAlignEnum.End_Start:
                         Control.Gravity = GravityFlags.Start | GravityFlags.End;
                         break;
-                    case EditorTextAlignEnum.CenterHorizontal:
+                    case EditorTextAlignEnum.End_Center:
                         Control.Gravity = GravityFlags.End | GravityFlags.CenterVertical;
                         break;
-                    case EditorTextAlignEnum.End:
+                    case EditorTextAlignEnum.End_End:
                         Control.Gravity = GravityFlags.End;
                         break;
                     default:

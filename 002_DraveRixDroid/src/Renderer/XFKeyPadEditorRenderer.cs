@@ -204,7 +204,7 @@ namespace DraveRix.Droid.Renderer
                                     // For stock codes, a stored user setting decides whether the
                                     // keypad stays open after Enter. It defaults to "N", which
                                     // means hide it.
-                                    bool isLock = (Xamarin.Forms.DependencyService.Get<ICrossPlatformServices>().ReadUserShared("EnterKeyPadIsLock", "N")).IsBoolean();
+                                    bool isLock = Utility.IsBoolean(Xamarin.Forms.DependencyService.Get<ICrossPlatformServices>().ReadUserShared("EnterKeyPadIsLock", "N"));
                                     mvKeyboardView.Visibility = isLock ? Android.Views.ViewStates.Visible : Android.Views.ViewStates.Gone;
                                     if (!isLock) mvEditTextControl.ClearFocus();
                                     break;
@@ -599,31 +599,31 @@ namespace DraveRix.Droid.Renderer
             {
                 switch (_element.TextAlign)
                 {
-                    case EditorTextAlignEnum.Left:
+                    case EditorTextAlignEnum.Start_Start:
 							Control.Gravity = GravityFlags.Start;
 							break;
-						case EditorTextAlignEnum.Right:
+						case EditorTextAlignEnum.Start_Center:
 							Control.Gravity = GravityFlags.Start | GravityFlags.CenterVertical;
 							break;
-						case EditorTextAlignEnum.Center:
+						case EditorTextAlignEnum.Start_End:
 							Control.Gravity = GravityFlags.Start | GravityFlags.End;
 							break;
-						case EditorTextAlignEnum.CenterLeft:
+						case EditorTextAlignEnum.Center_Start:
 							Control.Gravity = GravityFlags.Start | GravityFlags.CenterVertical;
 							break;
-						case EditorTextAlignEnum.CenterCenter:
+						case EditorTextAlignEnum.Center_Center:
 							Control.Gravity = GravityFlags.Center;
 							break;
-						case EditorTextAlignEnum.CenterRight:
+						case EditorTextAlignEnum.Center_End:
 							Control.Gravity = GravityFlags.End | GravityFlags.CenterVertical;
 							break;
-						case EditorTextAlignEnum.BottomLeft:
+						case EditorTextAlignEnum.End_Start:
 							Control.Gravity = GravityFlags.Start | GravityFlags.End;
 							break;
-						case EditorTextAlignEnum.BottomRight:
+						case EditorTextAlignEnum.End_Center:
 							Control.Gravity = GravityFlags.End | GravityFlags.CenterVertical;
 							break;
-						case EditorTextAlignEnum.BottomCenter:
+						case EditorTextAlignEnum.End_End:
 							Control.Gravity = GravityFlags.End;
 							break;
 					}

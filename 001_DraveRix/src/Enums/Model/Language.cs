@@ -21,9 +21,9 @@ namespace DraveRix.Enums.Model
            zh_TW, zh_CN, en_US, vi_VN
         };
 
-        public String Code { get; }
+        public string Code { get; }
 
-        Language(String org, String org1, int ordinal)
+        Language(string org, string org1, int ordinal)
             : base(org, ordinal)
         {
             this.Code = org1;
@@ -37,7 +37,7 @@ namespace DraveRix.Enums.Model
         /// <summary>
         /// Matches Name, such as "en_US", not Code, and returns null when there is no match.
         /// </summary>
-        public static Language ValueOf(String name)
+        public static Language ValueOf(string name)
         {
             foreach (Language value in Values())
                 if (value.Name.Equals(name))

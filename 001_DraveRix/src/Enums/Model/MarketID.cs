@@ -45,7 +45,7 @@ namespace DraveRix.Enums.Model
 
         private string _org1;
 
-        MarketID(String org, String org1, int ordinal)
+        MarketID(string org, string org1, int ordinal)
             : base(org, ordinal)
         {
             this.MarketCode = org;
@@ -62,7 +62,7 @@ namespace DraveRix.Enums.Model
         /// Matches Name exactly and case-sensitively, such as "HKEX". An unknown code gives null,
         /// not UNKNOW.
         /// </summary>
-        public static MarketID ValueOf(String code)
+        public static MarketID ValueOf(string code)
         {
             foreach (MarketID value in Values())
                 if (value.Name.Equals(code))
@@ -77,7 +77,7 @@ namespace DraveRix.Enums.Model
             return "MarketLable" + pMarketID.MarketCode;
         }
 
-        public static string CurrencyLabelID(String pCurrencyCode)
+        public static string CurrencyLabelID(string pCurrencyCode)
         {
             // For example, "USD" gives "CurrencyLabelUSD".
             return "CurrencyLabel" + pCurrencyCode;

@@ -7,11 +7,11 @@ namespace DraveRix.Enums.Model
     {
 
         public int Ordinal { get; protected set; }
-        public String Name { get; protected set; }
+        public string Name { get; protected set; }
 
         protected readonly int _hashCode = 0;
 
-        protected ModelEnum(String name, int ordinal)
+        protected ModelEnum(string name, int ordinal)
         {
             this.Name = name;
             this.Ordinal = ordinal;
@@ -24,7 +24,7 @@ namespace DraveRix.Enums.Model
             this._hashCode = sb.ToString().GetHashCode();
         }
 
-        public override String ToString()
+        public override string ToString()
         {
             return Name;
         }

@@ -1,5 +1,6 @@
 using System;
 using DraveRix.Common;
+using System.Numerics;
 
 namespace DraveRix.Interface.Device
 {

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Plugin.Media.Abstractions;
 
 namespace DraveRix.Interface.Media
 {

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using DraveRix.Extensions;
-using DraveRix.Helpers;
 using DraveRix.Enums.String;
 using DraveRix.Theme;
 

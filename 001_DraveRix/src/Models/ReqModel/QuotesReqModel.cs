@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using DraveRix.Enums.Model;
 using DraveRix.Extensions;
-using DraveRix.Helpers;
 
 namespace DraveRix.Models.ReqModel
 {

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using DraveRix.Extensions;
-using DraveRix.Helpers;
 
 namespace DraveRix.Models.ReqModel
 {

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using DraveRix.Helpers;
 
 namespace DraveRix.Models.RespModel
 {

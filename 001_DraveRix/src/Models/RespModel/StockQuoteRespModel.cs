@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using DraveRix.Extensions;
-using DraveRix.Resources;
 
 namespace DraveRix.Models.RespModel
 {

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using DraveRix.Resources;
 
 namespace DraveRix.Models.RespModel
 {

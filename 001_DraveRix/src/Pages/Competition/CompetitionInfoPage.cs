@@ -2,15 +2,11 @@ using System;
 using DraveRix.Theme;
 using DraveRix.ViewModels;
 using DraveRix.ViewModels.Competition;
-using DraveRix.Util;
 using Xamarin.Forms;
-using DraveRix.UI;
 using FFImageLoading.Forms;
 using DraveRix.Controls;
 using DraveRix.Enums.String;
 using DraveRix.Services;
-using DraveRix.Helper;
-using DraveRix.Global.Service;
 
 namespace DraveRix.Pages.Competition
 {

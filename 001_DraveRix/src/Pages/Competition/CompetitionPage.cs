@@ -38,7 +38,7 @@ namespace DraveRix.Pages.Competition
             BindingContext = mvViewModel;
             // The page busy indicator follows the view model's IsBusy. OnAppearing also reads
             // IsBusy to skip a second load while one is running.
-            SetBinding(IsBusyProperty, "IsBusy");
+            this.SetBinding(IsBusyProperty, "IsBusy");
 
             headerTitleView = new Label
             {

@@ -5,6 +5,7 @@ using FFImageLoading.Transformations;
 using FFImageLoading.Work;
 using DraveRix.Common;
 using DraveRix.Controls;
+using ImageButton = DraveRix.Controls.ImageButton;
 using DraveRix.Controls.RadioButton;
 using DraveRix.Enums;
 using DraveRix.Enums.String;

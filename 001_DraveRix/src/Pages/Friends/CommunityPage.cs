@@ -2,6 +2,7 @@ using System;
 using Xamarin.Forms;
 using System.Collections.Generic;
 using DraveRix.Controls;
+using ImageButton = DraveRix.Controls.ImageButton;
 using DraveRix.Theme;
 using DraveRix.Interface;
 using DraveRix.Enums;
@@ -13,7 +14,6 @@ using DraveRix.ViewModels.Friends;
 using DraveRix.ViewModels.Details;
 using DraveRix.Utils;
 using DraveRix.Controls.RadioButton;
-using DraveRix.Pages.Publish;
 
 namespace DraveRix.Pages.Friends
 {
@@ -48,7 +48,7 @@ namespace DraveRix.Pages.Friends
 			mvViewModel.CurrentPage = this;
 			BindingContext = mvViewModel;
 			// Page busy state follows the view model's IsBusy.
-			SetBinding (IsBusyProperty, "IsBusy");
+			this.SetBinding (IsBusyProperty, "IsBusy");
 			AddLoginListener ();
 
 			int backIconSize = ThemeUtils.MenuIconSizeN;

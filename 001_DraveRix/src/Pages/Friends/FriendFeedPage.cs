@@ -5,6 +5,7 @@ using DraveRix.Common;
 using DraveRix.Theme;
 using DraveRix.ViewModels.Friends;
 using DraveRix.Controls;
+using ImageButton = DraveRix.Controls.ImageButton;
 using DraveRix.Models;
 using System.Collections.Generic;
 using DraveRix.Utils;
@@ -322,7 +323,7 @@ namespace DraveRix.Pages.Friends
                                     EndUserStatus Status = (EndUserStatus)action;
                                     // Both states run the same command; it uses the current
                                     // Favorite value of the post.
-                                    if (Status.Equals(EndUserStatus.Favorite) || Status.Equals(EndUserStatus.Unfavorited))
+                                    if (Status.Equals(EndUserStatus.Favorite) || Status.Equals(EndUserStatus.Favorited))
                                     {
                                         mvViewModel.FavoriteCommand.Execute(null);
 
@@ -405,7 +406,7 @@ namespace DraveRix.Pages.Friends
             if (pFriendFeedsModel.FavoriteEnable)
             {
                 // The entry shows the current favourite state of the post.
-                lvMenus.Add(pFriendFeedsModel.Favorite ? EndUserStatus.Favorite : EndUserStatus.Unfavorited);
+                lvMenus.Add(pFriendFeedsModel.Favorite ? EndUserStatus.Favorite : EndUserStatus.Favorited);
             }
             if (pFriendFeedsModel.ReportEnabel)
             {

@@ -1,21 +1,14 @@
 using System;
 using Xamarin.Forms;
-using DraveRix.Managers;
 using DraveRix.Pages;
 using DraveRix.Models;
 using DraveRix.Theme;
 using DraveRix.ViewModels.Friends;
 using DraveRix.ViewModels.Details;
 using DraveRix.Controls;
-using UtiliySharp;
-using DraveRix.Popups;
-using DraveRix.Popups.Cells;
-using DraveRix.Resources;
 using DraveRix.Interface;
 using DraveRix.Common;
 using Rg.Plugins.Popup.Pages;
-using DraveRix.Popups.Models;
-using DraveRix.EventArgs;
 using DraveRix.Runtime;
 using System.Dynamic;
 using DraveRix.Extensions;
@@ -58,7 +51,7 @@ namespace DraveRix.Pages.Friends
 			mvViewModel.CurrentPage = this;			
 			BindingContext = mvViewModel;
 			// This binding is relative to the BindingContext, so the context is set first.
-			SetBinding (Page.IsBusyProperty, "IsBusy");
+			this.SetBinding (Page.IsBusyProperty, "IsBusy");
 
 			Label footerStack = new Label {
 				HeightRequest = 20,

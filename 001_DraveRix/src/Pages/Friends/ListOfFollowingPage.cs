@@ -1,21 +1,14 @@
 using System;
 using Xamarin.Forms;
-using DraveRix.Managers;
 using DraveRix.Pages;
 using DraveRix.Models;
 using DraveRix.Theme;
 using DraveRix.ViewModels.Friends;
 using DraveRix.ViewModels.Details;
 using DraveRix.Controls;
-using UtiliySharp;
-using DraveRix.Popups;
-using DraveRix.Popups.Cells;
-using DraveRix.Resources;
 using DraveRix.Interface;
 using DraveRix.Common;
 using Rg.Plugins.Popup.Pages;
-using DraveRix.Popups.Models;
-using DraveRix.EventArgs;
 using DraveRix.Runtime;
 using System.Dynamic;
 using DraveRix.Extensions;
@@ -55,7 +48,7 @@ namespace DraveRix.Pages.Friends
 			mvViewModel.CurrentPage = this;			
 			// The context must be set before the IsBusy binding, which resolves against it.
 			BindingContext = mvViewModel;
-			SetBinding (Page.IsBusyProperty, "IsBusy");
+			this.SetBinding (Page.IsBusyProperty, "IsBusy");
 
 			Label footerStack = new Label {
 				HeightRequest = 20,

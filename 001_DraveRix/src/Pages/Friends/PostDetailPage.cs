@@ -6,6 +6,7 @@ using DraveRix.Pages;
 using DraveRix.Theme;
 using DraveRix.ViewModels;
 using DraveRix.Controls;
+using ImageButton = DraveRix.Controls.ImageButton;
 
 using Xamarin.Forms;
 using DraveRix.ViewModels.Friends;
@@ -316,7 +317,7 @@ namespace DraveRix.Pages.Friends
 		{
 			if (pContextItem is PostDetailItemModel) {
 				PostDetailItemModel lvOptionItem = pContextItem as PostDetailItemModel;
-				if (lvOptionItem.InfoType == PostDetailItemModel.PostDetailType.ContentType) {
+				if (lvOptionItem.InfoType == PostDetailItemModel.PostDetailType.PostsType) {
 					// The template closes over this item and binds to it, so each template serves
 					// only the row it was made for.
 					return new DataTemplate (() => {

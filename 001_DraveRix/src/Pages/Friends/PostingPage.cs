@@ -4,13 +4,14 @@ using System.Threading.Tasks;
 using DraveRix.Extensions;
 using DraveRix.Common;
 using DraveRix.Controls;
+using ImageButton = DraveRix.Controls.ImageButton;
 using DraveRix.Enums;
 using DraveRix.Enums.String;
 using DraveRix.Interface;
 using DraveRix.Interface.Media;
+using Plugin.Media.Abstractions;
 using DraveRix.Models;
 using DraveRix.Models.ReqModel;
-using DraveRix.Service;
 using DraveRix.Theme;
 using DraveRix.Utils;
 using DraveRix.ViewModels;
@@ -61,7 +62,7 @@ namespace DraveRix.Pages.Friends {
             this.mvViewModel.CurrentPage = this;
             this.BindingContext = this.mvViewModel;
 
-            SetBinding(Page.IsBusyProperty, "IsBusy");
+            this.SetBinding(Page.IsBusyProperty, "IsBusy");
 
             var iconSize_n = ThemeUtils.MenuIconSizeN;
             var headHeight = ThemeUtils.PageHeaderHeight;

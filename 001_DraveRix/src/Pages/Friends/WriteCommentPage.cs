@@ -3,6 +3,7 @@ using System;
 using DraveRix.Extensions;
 using DraveRix.Common;
 using DraveRix.Controls;
+using ImageButton = DraveRix.Controls.ImageButton;
 using DraveRix.Enums.String;
 using DraveRix.Interface;
 using DraveRix.Models;
@@ -61,7 +62,7 @@ namespace DraveRix.Pages.Friends {
             this.mvViewModel.CurrentPage = this;
             this.BindingContext = this.mvViewModel;
 
-            SetBinding(Page.IsBusyProperty, "IsBusy");
+            this.SetBinding(Page.IsBusyProperty, "IsBusy");
             var iconSizeN = ThemeUtils.MenuIconSizeN;
             
             //back img

@@ -8,8 +8,6 @@ using DraveRix.Common;
 using DraveRix.Interface;
 using DraveRix.Theme;
 using DraveRix.Models;
-using DraveRix.Models.RespDto;
-using DraveRix.Controls.RefreshLayout;
 using DraveRix.ViewModels;
 
 namespace DraveRix.Pages.Home
@@ -214,7 +212,7 @@ namespace DraveRix.Pages.Home
             {
                 var lvOptionItem = pContextItem as PostDetailItemModel;
 
-                if (lvOptionItem.InfoType == PostDetailItemModel.PostDetailType.TitleType)
+                if (lvOptionItem.InfoType == PostDetailItemModel.PostDetailType.PostsType)
                 {
                     return new DataTemplate(() => {
                         return new PostDetailViewCell(App.AppAreaWidth) { BindingContext = lvOptionItem };

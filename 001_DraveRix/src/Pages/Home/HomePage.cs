@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Threading.Tasks;
 using DraveRix.Common;
 using DraveRix.Controls;
+using ImageButton = DraveRix.Controls.ImageButton;
 using DraveRix.Controls.RadioButton;
 using DraveRix.Enums;
 using DraveRix.Enums.String;

@@ -14,6 +14,7 @@ using DraveRix.Runtime;
 using DraveRix.Pages.Market;
 using static DraveRix.Utils.Utility;
 using DraveRix.Controls;
+using ImageButton = DraveRix.Controls.ImageButton;
 
 namespace DraveRix.Pages.Home
 {

@@ -2,6 +2,7 @@ using System;
 using Xamarin.Forms;
 using DraveRix.Common;
 using DraveRix.Controls;
+using ImageButton = DraveRix.Controls.ImageButton;
 using DraveRix.Enums;
 using DraveRix.Enums.Model;
 using DraveRix.Theme;

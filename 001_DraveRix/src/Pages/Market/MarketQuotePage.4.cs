@@ -10,13 +10,10 @@ using DraveRix.Enums;
 using DraveRix.Models;
 using DraveRix.Utils;
 using DraveRix.Runtime;
-using DraveRix.Session;
 using Newtonsoft.Json.Linq;
 using DraveRix.Controls.RadioButton;
 using DraveRix.Controls;
-using DraveRix.Resource;
 using System.Collections.Generic;
-using DraveRix.DataParser.Models.V2.Market;
 using DraveRix.ViewModels.Details;
 
 namespace DraveRix.Pages.Market
@@ -183,9 +180,9 @@ namespace DraveRix.Pages.Market
                 // check.
                 if (!string.IsNullOrWhiteSpace(mvViewModel.StockCode))
                 {
-                    // An order page opens only when the client status is ClientStatusUnknown.
+                    // An order page opens only when the client status is Active.
                     // Every other status shows the inactive user toast instead.
-                    if (LoginManager.GetInstance().ClientStatus == ClientStatus.ClientStatusUnknown)
+                    if (LoginManager.GetInstance().ClientStatus == TradingAccStatus.Active)
                     {
                         // The tapped button picks the price that is passed on. Buy passes
                         // BuyPriceValue and sell passes SellPriceValue. An empty price opens

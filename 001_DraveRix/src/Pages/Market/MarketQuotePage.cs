@@ -4,12 +4,11 @@ using Plugin.Media.Abstractions;
 using System;
 using System.ComponentModel;
 using DraveRix.Common;
-using DraveRix.Constants;
 using DraveRix.Controls;
+using ImageButton = DraveRix.Controls.ImageButton;
 using DraveRix.Controls.RadioButton;
 using DraveRix.Enums;
 using DraveRix.Enums.Model;
-using DraveRix.Events;
 using DraveRix.Models;
 using DraveRix.Runtime;
 using DraveRix.Services;
@@ -18,17 +17,6 @@ using DraveRix.Utils;
 using DraveRix.ViewModels;
 using DraveRix.ViewModels.Market;
 using Xamarin.Forms;
-using DraveRix.Models.Report;
-using DraveRix.ViewModels.Account;
-using DraveRix.Services.Models;
-using DraveRix.Pages.About;
-using DraveRix.Constants.Url;
-using DraveRix.Enums.Request;
-using DraveRix.Models.Market;
-using DraveRix.ViewModels.News;
-using DraveRix.Models.News;
-using DraveRix.Models.Profile;
-using DraveRix.Models.Stock;
 
 namespace DraveRix.Pages.Market
 {

@@ -9,23 +9,18 @@ using DraveRix.ViewModels.Trade;
 using DraveRix.ViewModels.Market;
 using DraveRix.Interface;
 using DraveRix.Controls;
+using ImageButton = DraveRix.Controls.ImageButton;
 using DraveRix.Models;
-using DraveRix.Models.Default;
-using DraveRix.Models.Details;
 using DraveRix.Enums;
 using DraveRix.Theme;
 using DraveRix.Enums.String;
-using DraveRix.Exceptions;
 using DraveRix.ViewModels;
 using DraveRix.Common;
 using DraveRix.Services;
 using DraveRix.Utils;
 using DraveRix.Runtime;
 using DraveRix.Extensions;
-using DraveRix.Pages.Search;
 using DraveRix.Controls.RadioButton;
-using DraveRix.Controls.Charts;
-using DraveRix.Messages;
 using FFImageLoading.Forms;
 using Rg.Plugins.Popup.Extensions;
 
@@ -175,7 +170,7 @@ namespace DraveRix.Pages.Market
             {
                 if (!String.IsNullOrWhiteSpace(mvViewModel.StockCode))
                 {
-                    if (LoginManager.GetInstance().ClientStatus == UserStatus.Active)
+                    if (LoginManager.GetInstance().ClientStatus == TradingAccStatus.Active)
                     {
                         ArgumentInfo lvArgumentInfo = new ArgumentInfo();
                         lvArgumentInfo.ArgumentType = mvViewModel.StockCode;
@@ -188,7 +183,7 @@ namespace DraveRix.Pages.Market
                         // A null or blank side, as sent by quick trade, leaves ArgumentValue3
                         // unset so the order page does not preselect buy or sell.
                         if (!String.IsNullOrWhiteSpace(pBuySellValue))
-                            lvArgumentInfo.ArgumentValue3 = pBuySellValue.GetEnum<Side>();
+                            lvArgumentInfo.ArgumentValue3 = StringEnums.GetEnum<Side>(pBuySellValue);
 
                         await OnPageStart("600001", lvArgumentInfo, PushMode);
                     }

@@ -4,11 +4,6 @@ using DraveRix.ViewModels.Market;
 using DraveRix.Controls;
 using DraveRix.Controls.RadioButton;
 using DraveRix.Models;
-using DraveRix.Models.Market;
-using DraveRix.Tools;
-using DraveRix.Config;
-using DraveRix.Tools.Market;
-using DraveRix.Pages.Market.Stock;
 using ImageButton = DraveRix.Controls.ImageButton;
 
 namespace DraveRix.Pages.Market

@@ -4,6 +4,7 @@ using System.Linq;
 using Newtonsoft.Json;
 using DraveRix.Common;
 using DraveRix.Controls;
+using ImageButton = DraveRix.Controls.ImageButton;
 using DraveRix.Enums;
 using DraveRix.Enums.String;
 using DraveRix.Extensions;

@@ -2,7 +2,9 @@ using System;
 using Xamarin.Forms;
 using DraveRix.Models;
 using DraveRix.Controls;
+using ImageButton = DraveRix.Controls.ImageButton;
 using DraveRix.ViewModels.Market;
+using DraveRix.ViewModels;
 using DraveRix.Extensions;
 using DraveRix.Theme;
 

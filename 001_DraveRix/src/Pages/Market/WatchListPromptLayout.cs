@@ -202,7 +202,7 @@ namespace DraveRix.Pages.Market
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalOptions = LayoutOptions.Start,
                 Aspect = Aspect.AspectFit,
-                Source = ImageSource.FromResource("DraveRix.Resx.blank_pic.png", null)
+                Source = ImageSource.FromResource("DraveRix.Resx.blank_pic.png", (System.Reflection.Assembly)null)
             };
 
             // Has no initial text; it only shows what is set through ErrorNoticeText.

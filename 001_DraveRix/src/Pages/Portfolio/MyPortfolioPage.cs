@@ -6,25 +6,20 @@ using FFImageLoading.Work;
 using Rg.Plugins.Popup.Extensions;
 using DraveRix.Common;
 using DraveRix.Controls;
-using DraveRix.Controls.Input;
 using DraveRix.Controls.RadioButton;
 using DraveRix.Enums;
 using DraveRix.Enums.Model;
 using DraveRix.Enums.String;
-using DraveRix.Factories.Models.ClientPersonalInfo.ClientRealTimeQuote;
-using DraveRix.Factories.Models.ClientPersonalInfo.GetMyPortfolio;
-using DraveRix.Factories.Models.Order.GetCashAndMargin;
-using DraveRix.Helpers;
 using DraveRix.Interface;
-using DraveRix.Messenger.Pager;
 using DraveRix.Models;
 using DraveRix.Runtime;
 using DraveRix.Theme;
-using DraveRix.Utilities.Logger;
 using DraveRix.ViewModels.Details;
+using DraveRix.ViewModels;
 using DraveRix.ViewModels.Portfolio;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
+using DraveRix.Utils;
 
 namespace DraveRix.Pages.Portfolio
 {
@@ -84,7 +79,7 @@ namespace DraveRix.Pages.Portfolio
 			// 顶部 Header
 			mvBackView = new XFImage
 			{
-				Source = ThemeUtils.GetImageSource(ImageString.back),
+				Source = ThemeUtils.GetImageSource(TagName.RSC_BACK),
 				HorizontalOptions = LayoutOptions.Start,
 				VerticalOptions = LayoutOptions.Center,
 				WidthRequest = lvMenuIconSize,
@@ -96,15 +91,15 @@ namespace DraveRix.Pages.Portfolio
 			{
 				HorizontalOptions = LayoutOptions.CenterAndExpand,
 				VerticalOptions = LayoutOptions.CenterAndExpand,
-				Text = ThemeUtils.GetLabel(LblString.TitleMyPortfolio),
-				TextColor = ThemeUtils.GetColorByRscId(ColorString.header_title_font_color),
+				Text = ThemeUtils.GetLabel(TagName.TITLE_MY_PORTFOLIO),
+				TextColor = ThemeUtils.GetColorByRscId(TagName.RSC_HEADER_TITLE_FONT_COLOR),
 				FontSize = ThemeUtils.FontSizeMedium()
 			};
 
 			Label lvTitle2 = new Label
 			{
 				FontSize = ThemeUtils.FontSizeSSMicro(),
-				TextColor = ThemeUtils.GetColorByRscId(ColorString.header_title_font_color),
+				TextColor = ThemeUtils.GetColorByRscId(TagName.RSC_HEADER_TITLE_FONT_COLOR),
 				HorizontalOptions = LayoutOptions.CenterAndExpand,
 				VerticalOptions = LayoutOptions.CenterAndExpand
 			};
@@ -141,7 +136,7 @@ namespace DraveRix.Pages.Portfolio
 			lvHeaderLayout.SetBinding(VisualElement.BackgroundColorProperty, new Binding("HeaderLayoutBgColor"));
 
 			StackLayout lvTitleContainerLayout = new StackLayout();
-			lvTitleContainerLayout.BackgroundColor = ThemeUtils.GetColorByRscId(ColorString.page_background_color);
+			lvTitleContainerLayout.BackgroundColor = ThemeUtils.GetColorByRscId(TagName.RSC_PAGE_BACKGROUND_COLOR);
 			lvTitleContainerLayout.HeightRequest = lvContentHeight;
 			lvTitleContainerLayout.Orientation = StackOrientation.Vertical;
 			lvTitleContainerLayout.HorizontalOptions = LayoutOptions.FillAndExpand;
@@ -173,7 +168,7 @@ namespace DraveRix.Pages.Portfolio
 					HeightRequest = lvContentSpacing,
 					HorizontalOptions = LayoutOptions.FillAndExpand,
 					VerticalOptions = LayoutOptions.Start,
-					BackgroundColor = ThemeUtils.GetColorByRscId(ColorString.page_background_color)
+					BackgroundColor = ThemeUtils.GetColorByRscId(TagName.RSC_PAGE_BACKGROUND_COLOR)
 				});
 				lvTitleContainerLayout.Children.Add(mvBottomInfoLayout);
 			}
@@ -185,8 +180,8 @@ namespace DraveRix.Pages.Portfolio
 				lvStatusInvalid.HorizontalOptions = LayoutOptions.FillAndExpand;
 				lvStatusInvalid.VerticalOptions = LayoutOptions.Start;
 				lvStatusInvalid.HorizontalTextAlignment = TextAlignment.Center;
-				lvStatusInvalid.Text = ThemeUtils.GetLabel(LblString.LabelUserNoActive);
-				lvStatusInvalid.TextColor = ThemeUtils.GetColorByRscId(ColorString.sys_label_font_color);
+				lvStatusInvalid.Text = ThemeUtils.GetLabel(TagName.LABEL_USER_NO_ACTIVE);
+				lvStatusInvalid.TextColor = ThemeUtils.GetColorByRscId(TagName.RSC_SYS_LABEL_FONT_COLOR);
 				lvStatusInvalid.FontSize = ThemeUtils.FontSizeFixMicro();
 
 				lvTitleContainerLayout.Children.Add(lvStatusInvalid);
@@ -277,7 +272,7 @@ namespace DraveRix.Pages.Portfolio
 					new Setter { Property = View.HorizontalOptionsProperty, Value = LayoutOptions.FillAndExpand },
 					new Setter { Property = View.VerticalOptionsProperty, Value = LayoutOptions.CenterAndExpand },
 					new Setter { Property = View.MarginProperty, Value = new Thickness(5, 0) },
-					new Setter { Property = Layout.PaddingProperty, Value = new Thickness(0) },
+					new Setter { Property = Xamarin.Forms.Layout.PaddingProperty, Value = new Thickness(0) },
 				}
 			};
 
@@ -311,25 +306,25 @@ namespace DraveRix.Pages.Portfolio
 			mvFollowsCount.SetBinding(Label.TextProperty, "FollowsCount");
 			mvFollowsCountLayout = new StackLayout{ Style = lvEntry };
 			mvFollowsCountLayout.Children.Add(mvFollowsCount);
-			Label lblFollows = new Label{ Style = lvAccountStyle, Text = ThemeUtils.GetLabel(LblString.LabelFollowing) };
+			Label lblFollows = new Label{ Style = lvAccountStyle, Text = ThemeUtils.GetLabel(TagName.LABEL_FOLLOWING) };
 
 			mvFansCount = new Label{ Style = lvValueStyle };
 			mvFansCount.SetBinding(Label.TextProperty, "FansCount");
 			mvFansCountLayout = new StackLayout{ Style = lvEntry };
 			mvFansCountLayout.Children.Add(mvFansCount);
-			Label lblFans = new Label{ Style = lvAccountStyle, Text = ThemeUtils.GetLabel(LblString.LabelFollowers) };
+			Label lblFans = new Label{ Style = lvAccountStyle, Text = ThemeUtils.GetLabel(TagName.LABEL_FOLLOWERS) };
 
 			mvWatchlistCount = new Label{ Style = lvValueStyle };
 			mvWatchlistCount.SetBinding(Label.TextProperty, "WatchlistCount");
 			mvWatchlistCountLayout = new StackLayout{ Style = lvEntry };
 			mvWatchlistCountLayout.Children.Add(mvWatchlistCount);
-			Label lblWatchlist = new Label{ Style = lvAccountStyle, Text = ThemeUtils.GetLabel(LblString.LabelWatchlist) };
+			Label lblWatchlist = new Label{ Style = lvAccountStyle, Text = ThemeUtils.GetLabel(TagName.LABEL_WATCHLIST) };
 
 			mvPostCount = new Label{ Style = lvValueStyle };
 			mvPostCount.SetBinding(Label.TextProperty, "PostCount");
 			mvPostCountLayout = new StackLayout{ Style = lvEntry };
 			mvPostCountLayout.Children.Add(mvPostCount);
-			Label lblPost = new Label{ Style = lvAccountStyle, Text = ThemeUtils.GetLabel(LblString.LabelPost) };
+			Label lblPost = new Label{ Style = lvAccountStyle, Text = ThemeUtils.GetLabel(TagName.LABEL_POST) };
 
 			Grid lvPersonalInfoDetailGrid = new Grid
 			{
@@ -383,8 +378,8 @@ namespace DraveRix.Pages.Portfolio
 				VerticalTextAlignment = TextAlignment.Center,
 				HeightRequest = lvItemHeight,
 				FontSize = ThemeUtils.FontSizeSSMedium(),
-				TextColor = ThemeUtils.GetColorByRscId(ColorString.sys_label_font_color),
-				Text = ThemeUtils.GetLabel(LblString.LabelNetEquity) + "(" + ThemeUtils.GetLabel(LblString.CurrencyLabel + MarketID.HKEX.CurrencyCode) + ")"
+				TextColor = ThemeUtils.GetColorByRscId(TagName.RSC_SYS_LABEL_FONT_COLOR),
+				Text = ThemeUtils.GetLabel(TagName.LABEL_NET_EQUITY) + "(" + ThemeUtils.GetLabel(TagName.CURRENCY_LABEL + MarketID.HKEX.CurrencyCode) + ")"
 			};
 
 			Label lvGrossProfitWord = new Label()
@@ -395,8 +390,8 @@ namespace DraveRix.Pages.Portfolio
 				HorizontalTextAlignment = TextAlignment.End,
 				VerticalTextAlignment = TextAlignment.Center,
 				FontSize = ThemeUtils.FontSizeSSMedium(),
-				TextColor = ThemeUtils.GetColorByRscId(ColorString.sys_label_font_color),
-				Text = ThemeUtils.GetLabel(LblString.LabelGrossProfit)
+				TextColor = ThemeUtils.GetColorByRscId(TagName.RSC_SYS_LABEL_FONT_COLOR),
+				Text = ThemeUtils.GetLabel(TagName.LABEL_GROSS_PROFIT)
 			};
 
 			Label lvGrossProfit = new Label()
@@ -445,7 +440,7 @@ namespace DraveRix.Pages.Portfolio
 				HorizontalOptions = LayoutOptions.FillAndExpand,
 				VerticalOptions = LayoutOptions.CenterAndExpand,
 				FontSize = ThemeUtils.FontSizeLargest(),
-				TextColor = ThemeUtils.GetColorByRscId(ColorString.sys_font_color),
+				TextColor = ThemeUtils.GetColorByRscId(TagName.RSC_SYS_FONT_COLOR),
 				HeightRequest = 51,
 				HorizontalTextAlignment = TextAlignment.Start,
 				VerticalTextAlignment = TextAlignment.Center
@@ -460,8 +455,8 @@ namespace DraveRix.Pages.Portfolio
 				HorizontalTextAlignment = TextAlignment.End,
 				VerticalTextAlignment = TextAlignment.Center,
 				FontSize = ThemeUtils.FontSizeSSMedium(),
-				TextColor = ThemeUtils.GetColorByRscId(ColorString.sys_label_font_color),
-				Text = ThemeUtils.GetLabel(LblString.LabelDailyProfit)
+				TextColor = ThemeUtils.GetColorByRscId(TagName.RSC_SYS_LABEL_FONT_COLOR),
+				Text = ThemeUtils.GetLabel(TagName.LABEL_DAILY_PROFIT)
 			};
 
 			Label lvDailyReturnPct = new Label()
@@ -497,8 +492,8 @@ namespace DraveRix.Pages.Portfolio
 				HorizontalTextAlignment = TextAlignment.End,
 				VerticalTextAlignment = TextAlignment.Center,
 				FontSize = ThemeUtils.FontSizeSSMedium(),
-				TextColor = ThemeUtils.GetColorByRscId(ColorString.sys_label_font_color),
-				Text = ThemeUtils.GetLabel(LblString.LabelMonthlyProfit)
+				TextColor = ThemeUtils.GetColorByRscId(TagName.RSC_SYS_LABEL_FONT_COLOR),
+				Text = ThemeUtils.GetLabel(TagName.LABEL_MONTHLY_PROFIT)
 			};
 
 			Label lvMonthlyReturnPct = new Label()
@@ -557,8 +552,8 @@ namespace DraveRix.Pages.Portfolio
 				HorizontalOptions = LayoutOptions.StartAndExpand,
 				VerticalOptions = LayoutOptions.CenterAndExpand,
 				FontSize = ThemeUtils.FontSizeSSMedium(),
-				TextColor = ThemeUtils.GetColorByRscId(ColorString.sys_label_font_color),
-				Text = ThemeUtils.GetLabel(LblString.LabelFloatingPL) + "(" + ThemeUtils.GetLabel(LblString.CurrencyLabel + MarketID.HKEX.CurrencyCode) + ")",
+				TextColor = ThemeUtils.GetColorByRscId(TagName.RSC_SYS_LABEL_FONT_COLOR),
+				Text = ThemeUtils.GetLabel(TagName.LABEL_FLOATING_PL) + "(" + ThemeUtils.GetLabel(TagName.CURRENCY_LABEL + MarketID.HKEX.CurrencyCode) + ")",
 				HeightRequest = 24,
 				HorizontalTextAlignment = TextAlignment.End,
 				VerticalTextAlignment = TextAlignment.Center,
@@ -639,8 +634,8 @@ namespace DraveRix.Pages.Portfolio
 				VerticalOptions = LayoutOptions.Start,
 				HorizontalOptions = LayoutOptions.FillAndExpand,
 				IsPullToRefreshEnabled = true,
-				RefreshColor = ThemeUtils.GetColorByRscId(ColorString.pull_to_refresh_color),
-				BackgroundColor = ThemeUtils.GetColorByRscId(ColorString.page_background_color),
+				RefreshColor = ThemeUtils.GetColorByRscId(TagName.RSC_PULL_TO_REFRESH_COLOR),
+				BackgroundColor = ThemeUtils.GetColorByRscId(TagName.RSC_PAGE_BACKGROUND_COLOR),
 				Content = lvContent
 			};
 			// The spinner state comes from the view model in both directions, so the view model
@@ -722,11 +717,11 @@ namespace DraveRix.Pages.Portfolio
 				Orientation = StackOrientation.Horizontal,
 				WidthRequest = lvRadioWidth * 4,
 				HeightRequest = lvRowHeight,
-				TextColor = ThemeUtils.GetColorByRscId(ColorString.radio_home_tabcontroller_font_color),
-				TextColorSelector = ThemeUtils.GetColorByRscId(ColorString.radio_home_tabcontroller_select_font_color),
+				TextColor = ThemeUtils.GetColorByRscId(TagName.RSC_RADIO_HOME_TABCONTROLLER_FONT_COLOR),
+				TextColorSelector = ThemeUtils.GetColorByRscId(TagName.RSC_RADIO_HOME_TABCONTROLLER_SELECT_FONT_COLOR),
 				VerticalOptions = LayoutOptions.Start,
 				HorizontalOptions = LayoutOptions.FillAndExpand,
-				ItemsSource = new string[] { LblString.TablePortfolio, LblString.TablePositions, LblString.TabInstructions, LblString.TableHistory }
+				ItemsSource = new string[] { TagName.TABLE_PORTFOLIO, TagName.TABLE_POSITIONS, TagName.TABLE_INSTRUCTIONS, TagName.TABLE_HISTORY }
 			};
 			// Items exist only after ItemsSource is set in the initializer, so per-item sizing and
 			// images must come after construction.
@@ -775,7 +770,7 @@ namespace DraveRix.Pages.Portfolio
 			Style lvEntry = new Style(typeof(Label))
 			{
 				Setters = {
-					new Setter { Property = Label.TextColorProperty, Value = ThemeUtils.GetColorByRscId(ColorString.sys_label_font_color) },
+					new Setter { Property = Label.TextColorProperty, Value = ThemeUtils.GetColorByRscId(TagName.RSC_SYS_LABEL_FONT_COLOR) },
 					new Setter { Property = Label.FontSizeProperty, Value = ThemeUtils.FontSizeSSmall() },
 					new Setter { Property = View.VerticalOptionsProperty, Value = LayoutOptions.CenterAndExpand }, 
 					new Setter { Property = View.HorizontalOptionsProperty, Value = LayoutOptions.EndAndExpand },
@@ -787,25 +782,25 @@ namespace DraveRix.Pages.Portfolio
 			XFLabel lvShareword = new XFLabel
 			{
 				Style = lvEntry,
-				Text = ThemeUtils.GetLabel(LblString.HeadAvg)
+				Text = ThemeUtils.GetLabel(TagName.HEAD_AVG)
 			};
 
 			XFLabel lvPLPercent = new XFLabel
 			{
 				Style = lvEntry,
-				Text = ThemeUtils.GetLabel(LblString.HeadPLPercent)
+				Text = ThemeUtils.GetLabel(TagName.HEAD_PL_PERCENT)
 			};
 
 			XFLabel lvQty = new XFLabel
 			{
 				Style = lvEntry,
-				Text = ThemeUtils.GetLabel(LblString.HeadQty)
+				Text = ThemeUtils.GetLabel(TagName.HEAD_QTY)
 			};
 
 			XFLabel lvWeightingPercent = new XFLabel
 			{
 				Style = lvEntry,
-				Text = ThemeUtils.GetLabel(LblString.HeadWeightingPercent)
+				Text = ThemeUtils.GetLabel(TagName.HEAD_WEIGHTING_PERCENT)
 			};
 
 			Grid lvPositionsHeaderGrid = new Grid
@@ -867,7 +862,7 @@ namespace DraveRix.Pages.Portfolio
 				HeightRequest = 20,
 				VerticalOptions = LayoutOptions.Start,
 				HorizontalOptions = LayoutOptions.FillAndExpand,
-				TextColor = ThemeUtils.GetColorByRscId(ColorString.sys_label_font_color),
+				TextColor = ThemeUtils.GetColorByRscId(TagName.RSC_SYS_LABEL_FONT_COLOR),
 				FontSize = ThemeUtils.FontSizeSSMicro(),
 				HorizontalTextAlignment = TextAlignment.Center,
 				VerticalTextAlignment = TextAlignment.Center
@@ -906,7 +901,7 @@ namespace DraveRix.Pages.Portfolio
 				HeightRequest = 20,
 				VerticalOptions = LayoutOptions.Start,
 				HorizontalOptions = LayoutOptions.FillAndExpand,
-				TextColor = ThemeUtils.GetColorByRscId(ColorString.sys_label_font_color),
+				TextColor = ThemeUtils.GetColorByRscId(TagName.RSC_SYS_LABEL_FONT_COLOR),
 				FontSize = ThemeUtils.FontSizeSSMicro(),
 				HorizontalTextAlignment = TextAlignment.Center,
 				VerticalTextAlignment = TextAlignment.Center
@@ -995,7 +990,7 @@ namespace DraveRix.Pages.Portfolio
 					// returns before the user picks anything.
 					Device.BeginInvokeOnMainThread(async () =>
 					{
-						Enum lvEnum = await DisplayToolSheet(null, ThemeUtils.GetLabel(LblString.LabelCancel), null, lvMenus);
+						Enum lvEnum = await DisplayToolSheet(null, ThemeUtils.GetLabel(TagName.LABEL_CANCEL), null, lvMenus);
 						// A null result means the sheet was cancelled, so no page is opened.
 						if(lvEnum == null)
 						{
@@ -1029,13 +1024,13 @@ namespace DraveRix.Pages.Portfolio
 			// from the sheet, after the list was built, and either may have changed meanwhile.
 			if(!LoginManager.GetInstance().IsLogin())
 			{
-				DependencyService.Get<ICrossPlatformServices>().ToastAlert(ThemeUtils.GetLabel(LblString.LabelNoLogin));
+				DependencyService.Get<ICrossPlatformServices>().ToastAlert(ThemeUtils.GetLabel(TagName.LABEL_NO_LOGIN));
 				return;
 			}
 
 			if((int)LoginManager.GetInstance().ClientStatus != 0)
 			{
-				DependencyService.Get<ICrossPlatformServices>().ToastAlert(ThemeUtils.GetLabel(LblString.LabelUserNoActive));
+				DependencyService.Get<ICrossPlatformServices>().ToastAlert(ThemeUtils.GetLabel(TagName.LABEL_USER_NO_ACTIVE));
 				return;
 			}
 

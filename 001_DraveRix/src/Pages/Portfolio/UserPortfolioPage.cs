@@ -383,7 +383,7 @@ namespace DraveRix.Pages.Portfolio
                     new Setter {Property = View.HorizontalOptionsProperty, Value = LayoutOptions.FillAndExpand},
                     new Setter {Property = View.VerticalOptionsProperty, Value = LayoutOptions.CenterAndExpand},
                     new Setter {Property = View.MarginProperty, Value = new Thickness(5, 0)},
-                    new Setter {Property = Layout.PaddingProperty, Value = new Thickness(0)}
+                    new Setter {Property = Xamarin.Forms.Layout.PaddingProperty, Value = new Thickness(0)}
                 }
             };
             var lvLabelStyle = new Style(typeof(Label))
@@ -1236,7 +1236,7 @@ namespace DraveRix.Pages.Portfolio
                 return;
             }
 
-            if ((int) ClientStatus.Normal == (int) LoginManager.GetInstance().ClientStatus)
+            if ((int) TradingAccStatus.Active == (int) LoginManager.GetInstance().ClientStatus)
                 //如果用户已登录，并且账户激活，跳转到下单页面
             {
                 // The instrument ID goes in ArgumentType and the side in ArgumentValue3, which is

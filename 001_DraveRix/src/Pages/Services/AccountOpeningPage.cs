@@ -1,6 +1,6 @@
 using System;
-using DraveRix.Components;
 using DraveRix.Controls;
+using ImageButton = DraveRix.Controls.ImageButton;
 using DraveRix.Theme;
 using DraveRix.ViewModels;
 using DraveRix.Enums;

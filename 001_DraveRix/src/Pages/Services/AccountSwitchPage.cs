@@ -1,5 +1,4 @@
 using System;
-using DraveRix.Components;
 using DraveRix.Controls;
 using DraveRix.Theme;
 using DraveRix.ViewModels.Details;

@@ -2,13 +2,11 @@ using System;
 using System.Threading.Tasks;
 using FFImageLoading.Forms;
 using Xamarin.Forms;
-using DraveRix.Classes.Plugin;
 using DraveRix.ViewModels.Services;
 using DraveRix.Controls;
 using DraveRix.Interface;
 using DraveRix.Theme;
 using DraveRix.Models;
-using DraveRix.Models.Messages;
 using DraveRix.Utils;
 using DraveRix.Enums;
 

@@ -1,6 +1,5 @@
 using System;
 using DraveRix.Common;
-using DraveRix.ACore.HttpUtility;
 using DraveRix.Controls;
 using DraveRix.Enums;
 using DraveRix.Interface;
@@ -9,9 +8,7 @@ using DraveRix.Theme;
 using DraveRix.ViewModels;
 using DraveRix.ViewModels.Services;
 using Xamarin.Forms;
-using DraveRix.ACore.Log;
 using DraveRix.Enums.String;
-using DraveRix.ACore.Event;
 using DraveRix.ViewModels.Details;
 
 namespace DraveRix.Pages.Services

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 
 using DraveRix.Common;
 using DraveRix.Controls;
-using DraveRix.Converters;
 using DraveRix.Enums;
-using DraveRix.Exceptions;
 using DraveRix.Models;
 using DraveRix.Theme;
 using DraveRix.ViewModels.Details;

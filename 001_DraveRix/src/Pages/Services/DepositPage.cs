@@ -6,9 +6,7 @@ using DraveRix.ViewModels;
 using DraveRix.Theme;
 using DraveRix.Models;
 using DraveRix.Common;
-using DraveRix.Managers;
 using FFImageLoading.Forms;
-using DraveRix.Common.Classes;
 using DraveRix.ViewModels.Services;
 using DraveRix.Interface;
 
@@ -129,7 +127,7 @@ namespace DraveRix.Pages.Services
                     new Setter { Property = StackLayout.OrientationProperty, Value = StackOrientation.Horizontal},
                     new Setter { Property = View.HorizontalOptionsProperty, Value = LayoutOptions.FillAndExpand },
                     new Setter { Property = View.VerticalOptionsProperty, Value = LayoutOptions.Center },
-                    new Setter { Property = Layout.PaddingProperty, Value = 0 },
+                    new Setter { Property = Xamarin.Forms.Layout.PaddingProperty, Value = 0 },
                     new Setter { Property = StackLayout.SpacingProperty, Value = 0 },
                     new Setter { Property = View.MarginProperty, Value = 0 }
                 }

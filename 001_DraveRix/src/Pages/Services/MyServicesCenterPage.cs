@@ -8,7 +8,6 @@ using DraveRix.Controls;
 using DraveRix.Enums;
 using DraveRix.ViewModels;
 using DraveRix.ViewModels.Services;
-using DraveRix.Composite;
 using DraveRix.Interface;
 using DraveRix.Runtime;
 using FFImageLoading.Transformations;

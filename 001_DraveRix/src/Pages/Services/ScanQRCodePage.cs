@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using Xamarin.Forms;
-using DraveRix.Pages.Passport;
 using DraveRix.Theme;
 using DraveRix.Controls;
 using DraveRix.Models;
 using DraveRix.Utils;
-using DraveRix.Configs;
 using DraveRix.Interface;
 using DraveRix.ViewModels.Services;
 

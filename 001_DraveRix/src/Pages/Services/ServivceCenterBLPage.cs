@@ -1,11 +1,9 @@
 using System;
 using Xamarin.Forms;
-using DraveRix.Pages.Passport;
 using DraveRix.Theme;
 using DraveRix.Controls;
 using DraveRix.Models;
 using DraveRix.Utils;
-using DraveRix.Configs;
 using DraveRix.Enums;
 using DraveRix.ViewModels.Details;
 
@@ -48,7 +46,7 @@ namespace DraveRix.Pages.Services
                 WidthRequest = imgWidth,
                 HeightRequest = imgHeight,
                 Aspect = Aspect.AspectFit,
-                Source = ImageSource.FromResource($"DraveRix.Resx.deposit_illustration.png", null)
+                Source = ImageSource.FromResource($"DraveRix.Resx.deposit_illustration.png", (System.Reflection.Assembly)null)
             };
 
             var labelMyAccount = new Label

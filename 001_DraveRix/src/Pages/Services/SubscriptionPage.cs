@@ -3,8 +3,6 @@ using System.Net.Http.Headers;
 using DraveRix.Common;
 using DraveRix.Interface;
 using DraveRix.Theme;
-using DraveRix.Utility;
-using DraveRix.Models.Events;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using DraveRix.Pages;

@@ -3,7 +3,6 @@ using System.Net.Http;
 using DraveRix.Common;
 using DraveRix.Controls;
 using DraveRix.Models;
-using DraveRix.Utility;
 using Xamarin.Forms;
 using DraveRix.Pages;
 using Plugin.Media.Abstractions;

@@ -3,7 +3,6 @@ using DraveRix.Controls;
 using DraveRix.Enums;
 using DraveRix.Models;
 using DraveRix.Theme;
-using DraveRix.Utility;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

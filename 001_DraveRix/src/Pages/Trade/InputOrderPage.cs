@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Threading.Tasks;
 using DraveRix.Common;
 using DraveRix.Controls;
+using ImageButton = DraveRix.Controls.ImageButton;
 using DraveRix.Enums;
 using DraveRix.Enums.Model;
 using DraveRix.Enums.String;

@@ -129,7 +129,7 @@ namespace DraveRix.Pages.Trade
                     new Setter{ Property =View.VerticalOptionsProperty,Value = LayoutOptions.Start},
                     new Setter{ Property =StackLayout.SpacingProperty,Value = 0},
                     new Setter{ Property =View.MarginProperty,Value = new Thickness(0) },
-                    new Setter{ Property =Layout.PaddingProperty,Value = new Thickness(14,0) },
+                    new Setter{ Property =Xamarin.Forms.Layout.PaddingProperty,Value = new Thickness(14,0) },
                     new Setter{ Property =View.HeightRequestProperty,Value = itemHeight }
                 }
 
@@ -380,7 +380,7 @@ namespace DraveRix.Pages.Trade
                     new Setter{ Property = View.VerticalOptionsProperty,Value = LayoutOptions.CenterAndExpand},
                     new Setter{ Property = StackLayout.OrientationProperty,Value = StackOrientation.Horizontal},
                     new Setter{ Property = View.MarginProperty,Value = new Thickness(0) },
-                    new Setter{ Property = Layout.PaddingProperty,Value = new Thickness(0) },
+                    new Setter{ Property = Xamarin.Forms.Layout.PaddingProperty,Value = new Thickness(0) },
                     new Setter{ Property = StackLayout.SpacingProperty,Value = 2},
 
                 }

@@ -2,6 +2,7 @@ using System;
 using DraveRix.Theme;
 using Xamarin.Forms;
 using DraveRix.Controls;
+using ImageButton = DraveRix.Controls.ImageButton;
 using DraveRix.ViewModels.Trade;
 using DraveRix.Models;
 using DraveRix.Interface;
@@ -10,12 +11,9 @@ using DraveRix.Utils;
 using Newtonsoft.Json.Linq;
 using DraveRix.Extensions;
 using DraveRix.Enums.String;
-using DraveRix.Converters;
 using DraveRix.ViewModels;
 using DraveRix.ViewModels.Details;
-using DraveRix.Enums.Api;
 using DraveRix.Enums.Model;
-using DraveRix.Api;
 using DraveRix.ViewModels.Market;
 
 namespace DraveRix.Pages.Trade
@@ -421,7 +419,7 @@ namespace DraveRix.Pages.Trade
                 OrderHistoryItemModel omTemp = mvArgumentInfo.ArgumentValue as OrderHistoryItemModel;
 
                 // The title states whether a buy or a sell order is being modified.
-                mvViewModel.Title = omTemp.BuySellSide == BuySell.BUY ? ThemeUtils.GetLabel("LabelModifyBuy") : ThemeUtils.GetLabel("LabelModifySell");
+                mvViewModel.Title = omTemp.BuySellSide == Side.Buy ? ThemeUtils.GetLabel("LabelModifyBuy") : ThemeUtils.GetLabel("LabelModifySell");
 
                 mvViewModel.StockCode = omTemp.InstrumentID;
                 mvViewModel.StockName = omTemp.InstrumentName;

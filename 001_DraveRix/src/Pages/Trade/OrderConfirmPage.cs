@@ -4,6 +4,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 using DraveRix.Controls;
+using ImageButton = DraveRix.Controls.ImageButton;
 using DraveRix.Theme;
 using DraveRix.ViewModels;
 using DraveRix.ViewModels.Trade;

@@ -1,14 +1,13 @@
 using System;
 
 using Xamarin.Forms;
-using DraveRix.Helper;
 using DraveRix.Theme;
 using DraveRix.ViewModels.Details;
 using DraveRix.Enums.String;
 using DraveRix.Models;
-using DraveRix.Resx;
 using DraveRix.Interface;
 using DraveRix.Controls;
+using ImageButton = DraveRix.Controls.ImageButton;
 using DraveRix.ViewModels;
 using DraveRix.ViewModels.Trade;
 using Rg.Plugins.Popup.Extensions;

@@ -390,7 +390,7 @@ namespace DraveRix.ViewModels.Competition
 			{
 				var resp = model as SubscribeRespModel;
 				if (resp != null)
-					if (resp.ResponseStatus == ResponseStatus.OK)
+					if (resp.ResponseStatus == ResponseStatus.Success)
 					{
 						// Toggles the state of the item that was current when the response
 						// arrived, relying on CurrentItemModel not changing in between.
@@ -413,7 +413,7 @@ namespace DraveRix.ViewModels.Competition
 				UserLadderModel userLadderModel = pLadderList[0];
 				UserAvatar = Utility.GetUserAvatar(userLadderModel.Avatar);
 				GainsValue = userLadderModel.Gross + "%";
-				GainsValueTextColor = ThemeUtils.GetGrossProfitColor(userLadderModel.Gross.ParseBigDecimal());
+				GainsValueTextColor = ThemeUtils.GetGrossProfitColor(Utility.ParseBigDecimal(userLadderModel.Gross));
 				RankValue = userLadderModel.Rank;
 				pLadderList.RemoveAt(0);
 			}
@@ -464,7 +464,7 @@ namespace DraveRix.ViewModels.Competition
 				item.BrokerIsVisible = !string.IsNullOrEmpty(model.BrokerUrl);
 				item.BrokerUrl = model.BrokerUrl;
 				item.GrossText = model.Gross + "%";
-				item.GrossTextColor = ThemeUtils.GetGrossProfitColor(model.Gross.ParseBigDecimal());
+				item.GrossTextColor = ThemeUtils.GetGrossProfitColor(Utility.ParseBigDecimal(model.Gross));
 				item.TradeCountValue = model.Trades;
 				// Hides the follow button on the signed-in user's own row.
 				item.FollowingBtnIsVisible = !LoginManager.GetInstance().UserID.Equals(model.UserID);

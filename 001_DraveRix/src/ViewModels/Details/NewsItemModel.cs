@@ -29,8 +29,8 @@ namespace DraveRix.ViewModels.Details
             set
             {
                 SetProperty(ref _lastUpdateDateTime, value);
-                LastUpdateDate = value.ToDateTimeString("yyyy-MM-dd");
-                LastUpdateTime = value.ToDateTimeString("HH:mm");
+                LastUpdateDate = Utility.ToDateTimeString(value, "yyyy-MM-dd");
+                LastUpdateTime = Utility.ToDateTimeString(value, "HH:mm");
             }
         }
 

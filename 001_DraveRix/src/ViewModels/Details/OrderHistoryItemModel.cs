@@ -94,7 +94,7 @@ namespace DraveRix.ViewModels.Details
                 // The badge colour depends on both the side and the IsBuyGreen runtime setting.
                 // BUY shows blue when buy is green, otherwise red, and any other side gets the
                 // opposite.
-                if (_buySellSide == Side.BUY)
+                if (_buySellSide == Side.Buy)
                 {
                     // IsBuyGreen is read when this setter runs, so changing that setting later
                     // leaves existing rows unchanged until BuySellSide is set again.

@@ -1,5 +1,4 @@
 using Xamarin.Forms;
-using DraveRix.Gesture;
 
 namespace DraveRix.ViewModels.Details
 {

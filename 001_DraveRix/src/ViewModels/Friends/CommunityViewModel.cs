@@ -1036,7 +1036,7 @@ namespace DraveRix.ViewModels.Friends
                     foreach (var item in pFriendFeedsList)
                     {
                         communityItemLatest = new CommunityItemModel();
-                        var feedsType = item.FeedsType.GetEnum<ReqOrRespArgType>();
+                        var feedsType = StringEnums.GetEnum<ReqOrRespArgType>(item.FeedsType);
                         communityItemLatest.FeedsType = feedsType;
 
                         communityItemLatest.CustomerId = item.CustomerId;
@@ -1088,7 +1088,7 @@ namespace DraveRix.ViewModels.Friends
                     foreach (var item in pFriendFeedsList)
                     {
                         communityItemFollowing = new CommunityItemModel();
-                        var feedsType = item.FeedsType.GetEnum<ReqOrRespArgType>();
+                        var feedsType = StringEnums.GetEnum<ReqOrRespArgType>(item.FeedsType);
                         communityItemFollowing.FeedsType = feedsType;
 
                         communityItemFollowing.CustomerId = item.CustomerId;
@@ -1143,7 +1143,7 @@ namespace DraveRix.ViewModels.Friends
                     {
                         communityItemTradingInsight = new CommunityItemModel();
 
-                        var feedsType = item.FeedsType.GetEnum<ReqOrRespArgType>();
+                        var feedsType = StringEnums.GetEnum<ReqOrRespArgType>(item.FeedsType);
                         communityItemTradingInsight.FeedsType = feedsType;
 
                         communityItemTradingInsight.CustomerId = item.CustomerId;
@@ -1168,7 +1168,7 @@ namespace DraveRix.ViewModels.Friends
 
                         communityItemTradingInsight.ReportEnabel = Utility.IsBoolean(item.Ugc);
 
-                        communityItemTradingInsight.RawBS = item.RawBS.GetEnum<Side>();
+                        communityItemTradingInsight.RawBS = StringEnums.GetEnum<Side>(item.RawBS);
                         communityItemTradingInsight.RawInternalID = item.RawInternalID;
                         communityItemTradingInsight.RawAccountName = item.RawAccountName;
 

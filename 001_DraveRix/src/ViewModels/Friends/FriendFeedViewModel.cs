@@ -93,7 +93,7 @@ namespace DraveRix.ViewModels.Friends
                 // This only re-queries CanExecute. The real guard against overlapping loads is the
                 // IsBusy check inside LoadFeeds.
                 LoadMoreFeeds.ChangeCanExecute();
-                FooterText = ThemeUtils.GetLabel(LanguageTypes.LabelLoadingData.LabelId);
+                FooterText = ThemeUtils.GetLabel(TagName.LABEL_LOADING_DATA);
                 // Cleared so that an empty or failed "load more" leaves the existing list on
                 // screen instead of switching to the empty notice.
                 IsFirstLoadData = false;
@@ -117,7 +117,7 @@ namespace DraveRix.ViewModels.Friends
                 IsRefreshing = true;
                 BeforeTime = Utility.Date2TimeSpan(DateTime.Now);
                 LoadFeedsCommand.ChangeCanExecute();
-                FooterText = ThemeUtils.GetLabel(LanguageTypes.LabelLoadingData.LabelId);
+                FooterText = ThemeUtils.GetLabel(TagName.LABEL_LOADING_DATA);
                 ScrollPosition = 0;
                 // Marks this as a first page, so an empty or failed response shows the empty/error
                 // notice.
@@ -339,8 +339,8 @@ namespace DraveRix.ViewModels.Friends
                     {
                         if (this.IsFirstLoadData)
                         {
-                            this.EmptyNoticeText = ThemeUtils.GetLabel(LanguageTypes.LabelNoRecord.LabelId);
-                            this.EmptyButtonText = ThemeUtils.GetLabel(LanguageTypes.LabelRefresh.LabelId);
+                            this.EmptyNoticeText = ThemeUtils.GetLabel(TagName.LABEL_NO_RECORD);
+                            this.EmptyButtonText = ThemeUtils.GetLabel(TagName.LABEL_REFRESH);
                             this.IsEmpty = true;
                             this.IsError = false;
                         }
@@ -362,9 +362,9 @@ namespace DraveRix.ViewModels.Friends
                             }
                             else
                             {
-                                this.EmptyNoticeText = ThemeUtils.GetLabel(LanguageTypes.LabelNoRecord.LabelId);
+                                this.EmptyNoticeText = ThemeUtils.GetLabel(TagName.LABEL_NO_RECORD);
                             }
-                            this.EmptyButtonText = ThemeUtils.GetLabel(LanguageTypes.LabelRefresh.LabelId);
+                            this.EmptyButtonText = ThemeUtils.GetLabel(TagName.LABEL_REFRESH);
                             this.IsEmpty = true;
                             this.IsError = true;
                         }

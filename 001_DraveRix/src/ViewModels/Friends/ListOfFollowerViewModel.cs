@@ -73,7 +73,7 @@ namespace DraveRix.ViewModels.Friends
             if (LoginManager.GetInstance().IsLogin())
             {
                 LoadMoreFollowers.ChangeCanExecute();
-                FooterText = ThemeUtils.GetLabel(LanguageTypes.LabelLoadingData.LabelId);
+                FooterText = ThemeUtils.GetLabel(TagName.LABEL_LOADING_DATA);
                 LoadFollowersAction();
             }
         }
@@ -164,8 +164,8 @@ namespace DraveRix.ViewModels.Friends
                         // the list as it is.
                         if (CurrentPageIndex == 1)
                         {
-                            this.EmptyNoticeText = ThemeUtils.GetLabel(LanguageTypes.LabelNoRecord.LabelId);
-                            this.EmptyButtonText = ThemeUtils.GetLabel(LanguageTypes.LabelRefresh.LabelId);
+                            this.EmptyNoticeText = ThemeUtils.GetLabel(TagName.LABEL_NO_RECORD);
+                            this.EmptyButtonText = ThemeUtils.GetLabel(TagName.LABEL_REFRESH);
                             this.IsEmpty = true;
                             this.IsError = false;
                         }
@@ -186,9 +186,9 @@ namespace DraveRix.ViewModels.Friends
                             }
                             else
                             {
-                                this.EmptyNoticeText = ThemeUtils.GetLabel(LanguageTypes.LabelNoRecord.LabelId);
+                                this.EmptyNoticeText = ThemeUtils.GetLabel(TagName.LABEL_NO_RECORD);
                             }
-                            this.EmptyButtonText = ThemeUtils.GetLabel(LanguageTypes.LabelRefresh.LabelId);
+                            this.EmptyButtonText = ThemeUtils.GetLabel(TagName.LABEL_REFRESH);
                             this.IsEmpty = true;
                             this.IsError = true;
                         }
@@ -309,8 +309,8 @@ namespace DraveRix.ViewModels.Friends
                     else
                     {
                         // This class has no page index, so every empty result shows the notice.
-                        this.EmptyNoticeText = ThemeUtils.GetLabel(LanguageTypes.LabelNoRecord.LabelId);
-                        this.EmptyButtonText = ThemeUtils.GetLabel(LanguageTypes.LabelRefresh.LabelId);
+                        this.EmptyNoticeText = ThemeUtils.GetLabel(TagName.LABEL_NO_RECORD);
+                        this.EmptyButtonText = ThemeUtils.GetLabel(TagName.LABEL_REFRESH);
                         this.IsEmpty = true;
                         this.IsError = false;
                     }
@@ -325,9 +325,9 @@ namespace DraveRix.ViewModels.Friends
                         }
                         else
                         {
-                            this.EmptyNoticeText = ThemeUtils.GetLabel(LanguageTypes.LabelNoRecord.LabelId);
+                            this.EmptyNoticeText = ThemeUtils.GetLabel(TagName.LABEL_NO_RECORD);
                         }
-                        this.EmptyButtonText = ThemeUtils.GetLabel(LanguageTypes.LabelRefresh.LabelId);
+                        this.EmptyButtonText = ThemeUtils.GetLabel(TagName.LABEL_REFRESH);
                         this.IsEmpty = true;
                         this.IsError = true;
                     }

@@ -373,7 +373,7 @@ namespace DraveRix.ViewModels.Home
             LoadPortfoliosCommand.ChangeCanExecute();
             AccDisplayName = LoginManager.GetInstance().TradingAccDisplayName;
             if (LoginManager.GetInstance().IsLogin() && LoginManager.GetInstance().ClientStatus ==
-                Enums.ClientStatusEnum.VirtualWithMetaTrader)
+                Enums.TradingAccStatus.Active)
             {
                 LoadPortfoliosAction();
             }
@@ -581,7 +581,7 @@ namespace DraveRix.ViewModels.Home
 	        if (model is PortfoliosRespModel)
 	        {
                 PortfoliosRespModel portfoliosRespModel = model as PortfoliosRespModel;
-                if (portfoliosRespModel != null && portfoliosRespModel.ResponseStatus == Enums.RespStatusEnum.SUCCESS)
+                if (portfoliosRespModel != null && portfoliosRespModel.ResponseStatus == ResponseStatus.Success)
                 {
 	                WPortfolioRespModel pWPortfolioRespModel = portfoliosRespModel.DraverixPortfolioResp;
                     if (pWPortfolioRespModel != null)

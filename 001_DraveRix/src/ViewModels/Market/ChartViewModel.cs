@@ -307,7 +307,7 @@ namespace DraveRix.ViewModels.Market
             if (model is QuoteChartRespModel)
             {
                 var respModel = model as QuoteChartRespModel;
-                if (respModel != null && respModel.ResponseStatus == RespResult.SUCCESS)
+                if (respModel != null && respModel.ResponseStatus == ResponseStatus.Success)
                 {
                     // A successful response with empty or whitespace chart data counts as "no
                     // data" rather than an error.

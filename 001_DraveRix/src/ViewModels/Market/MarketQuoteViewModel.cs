@@ -9,7 +9,6 @@ using DraveRix.Interface;
 using DraveRix.Models;
 using DraveRix.Models.ReqModel;
 using DraveRix.Models.RespModel;
-using DraveRix.Models.TravelModel;
 using DraveRix.Runtime;
 using DraveRix.Services;
 using DraveRix.Theme;

@@ -7,7 +7,6 @@ using DraveRix.Extensions;
 using DraveRix.Models;
 using DraveRix.Models.ReqModel;
 using DraveRix.Models.RespModel;
-using DraveRix.Resources.Base;
 using DraveRix.Runtime;
 using DraveRix.Services;
 using DraveRix.Theme;
@@ -1518,7 +1517,7 @@ namespace DraveRix.ViewModels.Market
                     // The symbol from the server is formatted to five characters, and StockCode is
                     // updated only when it differs. Each assignment re-runs RefreshFavoriteUI, so
                     // the favourite icon follows the normalised code.
-                    if (!StockCode.Equals(respModel.Symbol.FormatStockCode(5))) { StockCode = respModel.Symbol.FormatStockCode(5); }
+                    if (!StockCode.Equals(Utility.FormatStockCode(respModel.Symbol, 5))) { StockCode = Utility.FormatStockCode(respModel.Symbol, 5); }
 
                     HeaderTitle = respModel.Desp;
 
@@ -1529,8 +1528,8 @@ namespace DraveRix.ViewModels.Market
                     // its data sees the new entry.
                     UpdateWheelDatasEvent?.Invoke(this, null);
 
-                    BidPriceValue = respModel.BidBestPrice.FormatPrice();
-                    AskPriceValue = respModel.AskBestPrice.FormatPrice();
+                    BidPriceValue = Utility.FormatPrice(respModel.BidBestPrice);
+                    AskPriceValue = Utility.FormatPrice(respModel.AskBestPrice);
 
                     #region ---处理买卖盘价位---
                     List<string> bidList = respModel.BidList;
@@ -1544,7 +1543,7 @@ namespace DraveRix.ViewModels.Market
                         // beyond the fifth falls through the switch and is dropped.
                         for (i = 0; i < bidList.Count; i++)
                         {
-                            UpadteSubBidPriceValue(i, bidList[i].FormatPrice());
+                            UpadteSubBidPriceValue(i, Utility.FormatPrice(bidList[i]));
                         }
                         for (; i < 5; i++)
                         {
@@ -1559,7 +1558,7 @@ namespace DraveRix.ViewModels.Market
                         int i = 0;
                         for (i = 0; i < askList.Count; i++)
                         {
-                            UpadteSubAskPriceValue(i, askList[i].FormatPrice());
+                            UpadteSubAskPriceValue(i, Utility.FormatPrice(askList[i]));
                         }
                         for (; i < 5; i++)
                         {
@@ -1580,15 +1579,15 @@ namespace DraveRix.ViewModels.Market
                     SubAskQtyValue3 = "-";
                     SubAskQtyValue4 = "-";
                     SubAskQtyValue5 = "-";
-                    OpenValueText = respModel.Open.FormatPrice();
-                    PrevCloseValueText = respModel.PrevClose.FormatPrice();
+                    OpenValueText = Utility.FormatPrice(respModel.Open);
+                    PrevCloseValueText = Utility.FormatPrice(respModel.PrevClose);
                     // The pattern groups thousands and keeps two decimals. For example, 1234.5 is
                     // shown as "1,234.50" and 0.3 as "0.30".
                     HightValue = Utility.FormatObject(respModel.High, "###,###,##0.00");
                     LowValue = Utility.FormatObject(respModel.Low, "###,###,##0.00");
                     // The colour comes from the sign of the change parsed as a number, while the
                     // text below is formatted separately from the same raw string.
-                    ChangeTextColor = ThemeUtils.GetRiseFallColor(respModel.Change.ParseBigDecimal());
+                    ChangeTextColor = ThemeUtils.GetRiseFallColor(Utility.ParseBigDecimal(respModel.Change));
                     ChangeValue = Utility.FormatObject(respModel.Change, "###,###,##0.00");
                     // The percentage is rounded to two places.
                     ChangePctValue = Utility.CalculatePercentageString(respModel.PctChange, 2);
@@ -1597,14 +1596,14 @@ namespace DraveRix.ViewModels.Market
 
                     #region ---BasicInformation---
                     var basicInfo = respModel.BasicInformation;
-                    InstrumentCodeText = respModel.Symbol.FormatStockCode(5);
+                    InstrumentCodeText = Utility.FormatStockCode(respModel.Symbol, 5);
                     TradeCurrencyValueText = ThemeUtils.GetLabel(MarketID.CurrencyLabelID(respModel.Currency));
                     // BoardLotValueText and LotSizeValueText are both filled from the same LotSize
                     // field.
-                    BoardLotValueText = respModel.LotSize.FormatQty();
+                    BoardLotValueText = Utility.FormatQty(respModel.LotSize);
                     // When Suspension reads as true, this field shows the "No" label, and
                     // otherwise the "Yes" label.
-                    TradingStatusValueText = respModel.Suspension.IsBoolean()?ThemeUtils.GetLabel("LabelNo") : ThemeUtils.GetLabel("LabelYes");
+                    TradingStatusValueText = Utility.IsBoolean(respModel.Suspension)?ThemeUtils.GetLabel("LabelNo") : ThemeUtils.GetLabel("LabelYes");
                     // When basic information is missing, the listing date, short-selling flag and
                     // ISIN keep whatever they showed before.
                     if (basicInfo != null)
@@ -1612,18 +1611,18 @@ namespace DraveRix.ViewModels.Market
                         // An empty field shows a single "-", which differs from the "--"
                         // placeholder set by ClearPageDataValue.
                         ListingDateValueText = string.IsNullOrEmpty(basicInfo.ListingDate) ? "-" : basicInfo.ListingDate;
-                        ShortSellingValueText = basicInfo.ShortSellFlag.IsBoolean() ? ThemeUtils.GetLabel("LabelYes") : ThemeUtils.GetLabel("LabelNo");
+                        ShortSellingValueText = Utility.IsBoolean(basicInfo.ShortSellFlag) ? ThemeUtils.GetLabel("LabelYes") : ThemeUtils.GetLabel("LabelNo");
                         IsInCodeValueText = string.IsNullOrEmpty(basicInfo.ISINCode) ? "-" : basicInfo.ISINCode;
                     }
                     // The text is built as "low-high". A blank side becomes empty, so a missing
                     // low gives "-12.30" and both missing give "-".
-                    LHValueText = (string.IsNullOrWhiteSpace(respModel.Low) ? "" : respModel.Low.FormatPrice()) + "-" + (string.IsNullOrWhiteSpace(respModel.High) ? "" : respModel.High.FormatPrice());
-                    WLHValueText = (string.IsNullOrWhiteSpace(respModel.LW52) ? "" : respModel.LW52.FormatPrice()) + "-" + (string.IsNullOrWhiteSpace(respModel.HW52) ? "" : respModel.HW52.FormatPrice());
+                    LHValueText = (string.IsNullOrWhiteSpace(respModel.Low) ? "" : Utility.FormatPrice(respModel.Low)) + "-" + (string.IsNullOrWhiteSpace(respModel.High) ? "" : Utility.FormatPrice(respModel.High));
+                    WLHValueText = (string.IsNullOrWhiteSpace(respModel.LW52) ? "" : Utility.FormatPrice(respModel.LW52)) + "-" + (string.IsNullOrWhiteSpace(respModel.HW52) ? "" : Utility.FormatPrice(respModel.HW52));
                     // These values go through Formatter.FormattedUnit and not the fixed numeric
                     // patterns used for the statement figures.
                     DivPayoutValueText = Formatter.FormattedUnit(respModel.Dividend);
                     MarketCapValueText = Formatter.FormattedUnit(respModel.MarketCap);
-                    LotSizeValueText = respModel.LotSize.FormatQty();
+                    LotSizeValueText = Utility.FormatQty(respModel.LotSize);
                     VolumeValueText = Formatter.FormattedUnit(respModel.Volume);
                     TurnoverValueText = Formatter.FormattedUnit(respModel.Turnover);
                     YieldValueText = Formatter.FormattedUnit(respModel.Yield);
@@ -2052,7 +2051,7 @@ namespace DraveRix.ViewModels.Market
                 AccountCategory accountCategory = StringEnums.GetEnum<AccountCategory>(LoginManager.GetInstance().TradingAccCategory);
                 // Only category R shows the real-account label. Every other value, whatever the
                 // enum parse returns, shows the virtual-account label.
-                AccountTypeText = accountCategory == AccountCategory.R ? ThemeUtils.GetLabel("LabelRealAccount") : ThemeUtils.GetLabel("LabelVirtualAccount");
+                AccountTypeText = accountCategory == AccountCategory.RealAccount ? ThemeUtils.GetLabel("LabelRealAccount") : ThemeUtils.GetLabel("LabelVirtualAccount");
             }
             else
             {

@@ -147,7 +147,7 @@ namespace DraveRix.ViewModels.Market
             WatchlistIsRefreshing = true;
             WatchlistIsEmpty = false;
             WatchlistIsError = false;
-            WatchlistFooterText = ThemeUtils.GetLabel(LabelKey.LabelLoadingData);
+            WatchlistFooterText = ThemeUtils.GetLabel(TagName.LABEL_LOADING_DATA);
 
             //avoid empty result content
             if (!String.IsNullOrWhiteSpace(FavoriteStocks))
@@ -159,7 +159,7 @@ namespace DraveRix.ViewModels.Market
             }
             else
             {
-                WatchlistFooterText = ThemeUtils.GetLabel(LabelKey.LabelNoData);
+                WatchlistFooterText = ThemeUtils.GetLabel(TagName.LABEL_NO_DATA);
                 WatchlistIsRefreshing = false;
             }
         }
@@ -284,7 +284,7 @@ namespace DraveRix.ViewModels.Market
                                 WatchlistIsError = false;
                                 break;
                             case WatchlistsCategory.PreDefineWatchlists:
-                                WatchlistErrorText = ThemeUtils.GetLabel(LabelKey.LabelNoRecord);
+                                WatchlistErrorText = ThemeUtils.GetLabel(TagName.LABEL_NO_RECORD);
                                 WatchlistIsEmpty = false;
                                 WatchlistIsError = true;
                                 break;
@@ -348,13 +348,13 @@ namespace DraveRix.ViewModels.Market
 
         public void RefreshPageLabelText()
         {
-            Title = ThemeUtils.GetLabel(LabelKey.TitleMarkets);
+            Title = ThemeUtils.GetLabel(TagName.TITLE_MARKETS);
 
-            HeaderStackLabelText = ThemeUtils.GetLabel(LabelKey.LabelStock);
-            HeaderLastLabelText = ThemeUtils.GetLabel(LabelKey.LabelLastPrice);
-            HeaderChangePctLabelText = ThemeUtils.GetLabel(LabelKey.LabelChangePctPrice);
+            HeaderStackLabelText = ThemeUtils.GetLabel(TagName.LABEL_STOCK);
+            HeaderLastLabelText = ThemeUtils.GetLabel(TagName.LABEL_LAST_PRICE);
+            HeaderChangePctLabelText = ThemeUtils.GetLabel(TagName.LABEL_CHANGE_PCT_PRICE);
 
-            PowerNoticeText = ThemeUtils.GetLabel(LabelKey.LabelPoweredByNotice) + " " + ThemeUtils.GetLabel(LabelKey.LabelQuoteDelayedNotice);
+            PowerNoticeText = ThemeUtils.GetLabel(TagName.LABEL_POWERED_BY_NOTICE) + " " + ThemeUtils.GetLabel(TagName.LABEL_QUOTE_DELAYED_NOTICE);
         }
 
         /**************************************

@@ -442,7 +442,7 @@ namespace DraveRix.ViewModels.Market
                         foreach (WatchlistsModel item in respModel.FavoriteStockList)
                         {
                             WatchlistItemModel wvm = new WatchlistItemModel();
-                            WatchlistsCategory currCategory = item.Category.GetEnum<WatchlistsCategory>();
+                            WatchlistsCategory currCategory = StringEnums.GetEnum<WatchlistsCategory>(item.Category);
                             wvm.Category = currCategory;
                             wvm.Name = item.Name;
                             wvm.Title = item.Title;

@@ -7,22 +7,17 @@ using DraveRix.Common;
 using DraveRix.Extensions;
 using DraveRix.Enums.String;
 using DraveRix.Enums.Model;
-using DraveRix.Enums.Network;
 using DraveRix.Models;
 using DraveRix.Models.ReqModel;
 using DraveRix.Models.RespModel;
 using DraveRix.Services;
 using DraveRix.Runtime;
-using DraveRix.Views;
 using DraveRix.Interface;
 using DraveRix.Utils;
 using DraveRix.Controls;
 using DraveRix.ViewModels.Details;
 using DraveRix.Theme;
 using FFImageLoading.Forms;
-using DraveRix.Views.Followings;
-using DraveRix.ViewModels.PostsCell;
-using DraveRix.Views.Portfolio;
 
 namespace DraveRix.ViewModels.Portfolio
 {

@@ -209,14 +209,14 @@ namespace DraveRix.ViewModels.Services
 							ite.CommentId = bookMarkModel.CommentId;
 							// Turns the timestamp into a short form without a year, for example
 							// "03-07 14:05".
-							ite.CommentCreateTime = bookMarkModel.CreateDateTime.LongTimeFormat("MM-dd HH:mm");
+							ite.CommentCreateTime = Utility.LongTimeFormat(bookMarkModel.CreateDateTime, "MM-dd HH:mm");
 							// Posts show their summary and trading instructions show their message
 							// text.
 							ite.CommentSummaryOrMsg = bookMarkType == ReqOrRespArgType.NODE_POSTS? bookMarkModel.Summary:bookMarkModel.Msg;
-							ite.CommentEnable = bookMarkModel.CommentEnable.IsBoolean();
+							ite.CommentEnable = Utility.IsBoolean(bookMarkModel.CommentEnable);
 							ite.CommentsCount = bookMarkModel.CommentsCount;
-							ite.LikeEnable = bookMarkModel.LikeEnable.IsBoolean();
-							ite.Like = bookMarkModel.Like.IsBoolean();
+							ite.LikeEnable = Utility.IsBoolean(bookMarkModel.LikeEnable);
+							ite.Like = Utility.IsBoolean(bookMarkModel.Like);
 							ite.LikeCounts = bookMarkModel.DlikeCounts;
 							OptionItems.Add (ite);
 						}

@@ -89,7 +89,7 @@ namespace DraveRix.ViewModels.Services
 							brokeritem.ID = brokerModel.ID;
 							brokeritem.LogoUrl = Utility.GetUserAvatar(brokerModel.Logo);
 							brokeritem.Name = brokerModel.Name;
-							brokeritem.IsSupportOpening = brokerModel.SupportAccountOpening.IsBoolean ();
+							brokeritem.IsSupportOpening = Utility.IsBoolean(brokerModel.SupportAccountOpening);
 							brokeritem.AccountOpenState = brokerModel.AccountState;
 							brokeritem.AccountStateEnum = accOpenStateEnum;
 

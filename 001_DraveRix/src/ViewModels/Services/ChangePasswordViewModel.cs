@@ -5,7 +5,6 @@ using DraveRix.Runtime;
 using DraveRix.Models.RespModel;
 using DraveRix.Extensions;
 using DraveRix.Theme;
-using DraveRix.Configuration;
 using DraveRix.Interface;
 using DraveRix.Common;
 using DraveRix.Models;

@@ -7,10 +7,8 @@ using DraveRix.Models.ReqModel;
 using DraveRix.Models.RespModel;
 using DraveRix.Services;
 using DraveRix.Enums.String;
-using DraveRix.Messages;
 using DraveRix.Extensions;
 using DraveRix.Runtime;
-using DraveRix.Msgs.RespMsg;
 
 namespace DraveRix.ViewModels.Services
 {

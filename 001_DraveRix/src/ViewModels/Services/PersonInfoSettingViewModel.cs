@@ -5,7 +5,6 @@ using DraveRix.Common;
 using DraveRix.Enums;
 using DraveRix.Enums.String;
 using DraveRix.Interface;
-using DraveRix.Messages;
 using DraveRix.Models;
 using DraveRix.Models.ReqModel;
 using DraveRix.Models.RespModel;

@@ -1,6 +1,5 @@
 using DraveRix.Common;
 using DraveRix.Enums.String;
-using DraveRix.Messages;
 using DraveRix.Models;
 using DraveRix.Models.ReqModel;
 using DraveRix.Models.RespModel;

@@ -168,9 +168,9 @@ namespace DraveRix.ViewModels.Trade
         async Task ExecuteLoadPortfoliosCommand()
         {
             // Portfolio data is only requested for a logged-in client whose status is
-            // ClientStatus.All. Otherwise the fund and quantity fields keep whatever they showed
+            // Enums.TradingAccStatus.Active. Otherwise the fund and quantity fields keep whatever they showed
             // before.
-            if (LoginManager.GetInstance().IsLogin() && (LoginManager.GetInstance().ClientStatus == ClientStatus.All))
+            if (LoginManager.GetInstance().IsLogin() && (LoginManager.GetInstance().ClientStatus == Enums.TradingAccStatus.Active))
             {
                 // Placeholders are shown while the request is outstanding. The callback only
                 // overwrites the fields it can fill, so stale numbers from a previous stock do not
@@ -546,7 +546,7 @@ namespace DraveRix.ViewModels.Trade
                 AccountCategory accType = StringEnums.GetEnum<AccountCategory>(LoginManager.GetInstance().TradingAccCategory);
                 switch (accType)
                 {
-                    case AccountCategory.Real:
+                    case AccountCategory.RealAccount:
                         AccountTypeText = ThemeUtils.GetLabel("LabelRealAccount");
                         break;
                     default:

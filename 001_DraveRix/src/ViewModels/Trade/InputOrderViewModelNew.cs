@@ -15,6 +15,7 @@ using DraveRix.Theme;
 using DraveRix.Utils;
 using DraveRix.ViewModels.Details;
 using Xamarin.Forms;
+using DraveRix.Enums.String;
 
 namespace DraveRix.ViewModels.Trade
 {
@@ -293,10 +294,10 @@ namespace DraveRix.ViewModels.Trade
         private async Task ExecuteLoadPortfoliosCommand()
         {
             bool isLogin = LoginManager.GetInstance().IsLogin();
-            // Portfolios are requested only for a logged-in client whose status is CS_ACTIVE;
+            // Portfolios are requested only for a logged-in client whose status is Active;
             // otherwise the displayed values are left unchanged.
             if (isLogin
-                && LoginManager.GetInstance().ClientStatus == Models.Enums.OnlineClientStatus.CS_ACTIVE)
+                && LoginManager.GetInstance().ClientStatus == Enums.TradingAccStatus.Active)
             {
                 // Placeholders show until the portfolio reply fills them; if the reply has no
                 // matching holding or no balance, they stay as "--".
@@ -504,7 +505,7 @@ namespace DraveRix.ViewModels.Trade
             {
                 InstrumentInfoRespModel respModel = model as InstrumentInfoRespModel;
                 
-                if (respModel != null && respModel.ResponseStatus == Models.Enums.ResponseStatus.OK)
+                if (respModel != null && respModel.ResponseStatus == ResponseStatus.Success)
                 {
                     SpreadTableCode = respModel.SpreadTableCode;
                 }
@@ -518,7 +519,7 @@ namespace DraveRix.ViewModels.Trade
             {
                 QuoteRespModel respModel = model as QuoteRespModel;
 
-                if (respModel != null && respModel.ResponseStatus == Models.Enums.ResponseStatus.OK)
+                if (respModel != null && respModel.ResponseStatus == ResponseStatus.Success)
                 {
                     LotSizeInt = Utility.ParseInt(respModel.LotSize);
 

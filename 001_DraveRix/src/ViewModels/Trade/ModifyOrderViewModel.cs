@@ -12,6 +12,7 @@ using DraveRix.Services;
 using DraveRix.Theme;
 using DraveRix.Utils;
 using Xamarin.Forms;
+using DraveRix.Enums.String;
 
 namespace DraveRix.ViewModels.Trade
 {
@@ -293,7 +294,7 @@ namespace DraveRix.ViewModels.Trade
             {
                 Models.RespModel.InstrumentInfoRespModel respModel = model as Models.RespModel.InstrumentInfoRespModel;
                 // A failed lookup leaves the previous SpreadTableCode in place.
-                if (respModel != null && respModel.ResponseStatus == Models.Enums.ResponseStatus.OK)
+                if (respModel != null && respModel.ResponseStatus == ResponseStatus.Success)
                 {
                     SpreadTableCode = respModel.SpreadTableCode;
                 }
@@ -301,7 +302,7 @@ namespace DraveRix.ViewModels.Trade
             else if (model is Models.RespModel.QuoteRespModel)
             {
                 Models.RespModel.QuoteRespModel respModel = model as Models.RespModel.QuoteRespModel;
-                if (respModel != null && respModel.ResponseStatus == Models.Enums.ResponseStatus.OK)
+                if (respModel != null && respModel.ResponseStatus == ResponseStatus.Success)
                 {
                     // Only the lot size is taken from the quote here; price and quantity come from
                     // the existing order.
