@@ -181,6 +181,9 @@ namespace DraveRix
 
                 // service location
                 mvCompanyProperties.Add("ServiceLocation", lvConfigMsg.GetChildNode("ServiceLocation").GetValue());
+                mvCompanyProperties.Add("QuoteServiceLocation", lvConfigMsg.GetChildNode("QuoteServiceLocation").GetValue());
+                mvCompanyProperties.Add("QuoteClientId", lvConfigMsg.GetChildNode("QuoteClientId").GetValue());
+                mvCompanyProperties.Add("QuoteTokenKey", lvConfigMsg.GetChildNode("QuoteTokenKey").GetValue());
                 // Default language
                 string defaultSupportLangCode = lvConfigMsg.GetChildNode("Language").GetValue();
                 bool isOverrideDefault = Utility.IsBoolean(lvConfigMsg.GetChildNode("Language").GetAttribute("Override"));
@@ -599,7 +602,7 @@ namespace DraveRix
 
         public string GenerateWebServicesToken(String pAccID = "")
         {
-            return GenerateWebServicesToken("<quote-client-id>", "<quote-token-key>", pAccID);
+            return GenerateWebServicesToken(GetCompanyProperty<string>("QuoteClientId"), GetCompanyProperty<string>("QuoteTokenKey"), pAccID);
         }
 
 

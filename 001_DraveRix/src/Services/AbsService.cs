@@ -61,7 +61,7 @@ namespace DraveRix.Services
         /// </summary>
         protected bool mvCheckSession = true;
         protected string OTHERSERVER_LOCATION = "";
-        protected string SERVICE_LOCATION = "https://api.service.example/services/";
+        protected string SERVICE_LOCATION = App.svInstance.GetCompanyProperty<string>("ServiceLocation");
 		protected DraveRix.Models.ReqModel.AbsReqModel mvRequestModel;
 		protected string mvParameter = "";
         protected OnRespCallback OnRespCallback { get; }

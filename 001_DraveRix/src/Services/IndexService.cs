@@ -27,7 +27,7 @@ namespace DraveRix.Services
 		{
 			mvCheckSession = false;
 			mvCallOtherServer = true;
-			OTHERSERVER_LOCATION = "https://api.quotes.example/quote/services/v0/";
+			OTHERSERVER_LOCATION = App.svInstance.GetCompanyProperty<string>("QuoteServiceLocation");
 			ServiceActionName = "getIndex";
 			// The JSON type flag is already in the query, so the model's text is appended straight
 			// after it.

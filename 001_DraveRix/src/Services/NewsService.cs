@@ -20,7 +20,7 @@ namespace DraveRix.Services
 			mvCheckSession = false;
 			mvCallOtherServer = true;
 
-            OTHERSERVER_LOCATION = "https://quote-api.example/quote/services/v0/";
+            OTHERSERVER_LOCATION = App.svInstance.GetCompanyProperty<string>("QuoteServiceLocation");
 
 			ServiceActionName = "getNews";
 			// The route already carries "_type=json", so the request model's text is appended

@@ -22,7 +22,7 @@ namespace DraveRix.Services
         {
             this.mvCheckSession = false;
             this.mvCallOtherServer = true;
-            this.OTHERSERVER_LOCATION = "https://api.quotes.example/quote/services/v0/";
+            this.OTHERSERVER_LOCATION = App.svInstance.GetCompanyProperty<string>("QuoteServiceLocation");
 
             this.ServiceActionName = "getQuote";
             // Build appends the request's arguments right after "_type=json". Calling Build twice

@@ -21,7 +21,7 @@ namespace DraveRix.Services
 			mvCheckSession = false;
 			mvCallOtherServer = true;
 
-            OTHERSERVER_LOCATION = "https://quote-api.example/quote/services/v0/";
+            OTHERSERVER_LOCATION = App.svInstance.GetCompanyProperty<string>("QuoteServiceLocation");
 
 			ServiceActionName = "getQuote";
 			mvParameter = ServiceActionName + "?" + "_type=json";
