@@ -13,6 +13,7 @@ namespace DraveRix.Enums
 		KEYBOARD_CALCULATOR = PRICE_MODE,
 		StockCode = QUOTE_MODE,
 		Qty = NumericInteger,
-		KEYBOARD_NUMBER = NumericInteger
+		KEYBOARD_NUMBER = NumericInteger,
+		KEYBOARD_CASH
 	}
 }

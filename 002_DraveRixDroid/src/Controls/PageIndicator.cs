@@ -1,7 +1,6 @@
 using System;
 using Android.Runtime;
 using Android.Support.V4.View;
-using Java.Interop;
 
 namespace DraveRix.Droid.Controls
 {

@@ -8,7 +8,6 @@ using Android.Views;
 using Android.Widget;
 
 using DraveRix.Droid.Theme;
-using DraveRix.Utility;
 using DraveRix.ViewModels.Details;
 
 namespace DraveRix.Droid.Controls

@@ -187,7 +187,7 @@ namespace DraveRix.Droid.Renderer
             Bitmap output = Bitmap.CreateBitmap(width, height, Bitmap.Config.Argb8888);//创建一个和原始图片一样大小的位图  
             Canvas canvas = new Canvas(output);//创建一个相同大小的画布  
             Paint paint = new Paint();
-            Rect src = new Rect(left, top, right, bottom);
+            Android.Graphics.Rect src = new Android.Graphics.Rect(left, top, right, bottom);
             RectF rectF = new RectF(src);
             paint.AntiAlias = true;//设置画笔无锯齿  
 

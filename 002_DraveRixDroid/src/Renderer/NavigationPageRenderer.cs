@@ -5,7 +5,6 @@ using DraveRix.Common;
 using DraveRix.Controls;
 using DraveRix.Droid.Controls;
 using DraveRix.Droid.Renderer;
-using DraveRix.Theme.Resource;
 using AndroidView = global::Android.Views.View;
 using NavigationPage = Xamarin.Forms.NavigationPage;
 using Xamarin.Forms;

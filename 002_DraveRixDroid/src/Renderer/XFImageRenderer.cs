@@ -139,7 +139,7 @@ namespace DraveRix.Droid.Renderer
             canvas.DrawARGB(0, 0, 0, 0);
             // Only the mask's alpha matters under SrcIn; the fill is fully opaque so the image
             // keeps its own colours.
-            paint.Color = new Color(0x42, 0x42, 0x42, 0xff);
+            paint.Color = new Android.Graphics.Color(0x42, 0x42, 0x42, 0xff);
             canvas.DrawRoundRect(rectF, roundPx, roundPx, paint);
             // SrcIn keeps source pixels only where the circle mask was drawn.
             paint.SetXfermode(new PorterDuffXfermode(PorterDuff.Mode.SrcIn));

@@ -9,12 +9,9 @@ using DraveRix.Droid.Renderer;
 using DraveRix.Droid.Theme;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
-using FFImageLoading.Forms.Platform;
-using FFImageLoading.Views;
 using Android.Graphics.Drawables;
 using Android.Text;
 using Android.Widget;
-using DraveRix.Helper;
 using DraveRix.Enums;
 
 [assembly: ExportRenderer(typeof(XFListView), typeof(XFListViewRenderer))]

@@ -8,34 +8,6 @@ using DraveRix.Extensions;
 using DraveRix.Interface;
 using Xamarin.Forms;
 
-namespace ai.solbezo.draverix
-{
-    /// <summary>
-    /// Called by Firebase when the instance ID token changes. It stores the token as the FCM token
-    /// and reports it to the server.
-    /// </summary>
-    [Service]
-    [IntentFilter(new[] { "com.google.firebase.INSTANCE_ID_EVENT" })]
-    public class CustomFirebaseIIDService : FirebaseInstanceIdService
-    {
-        public override void OnTokenRefresh()
-        {
-            Xamarin.Forms.Device.BeginInvokeOnMainThread(async () => {
-                var refreshedToken = FirebaseInstanceId.Instance.Token;
-                SaveAndSendRegistrationToServer(refreshedToken);
-            });
-        }
-        void SaveAndSendRegistrationToServer(string token)
-        {
-            // Overwrites any Baidu type and token saved before, so the provider that registered
-            // last is the one kept.
-            DependencyService.Get<ICrossPlatformServices>().SaveUserShared("NotificationType", DraveRix.Enums.String.NotificationType.FCM.GetStringValue());
-            DependencyService.Get<ICrossPlatformServices>().SaveUserShared("NotificationToken", token);
-            App.GetInstance().SendRegistrationToServerAction?.Invoke();
-        }
-    }
-}
-
 namespace com.alveza.draverix
 {
     /// <summary>
@@ -54,7 +26,7 @@ namespace com.alveza.draverix
         }
         void SaveAndSendRegistrationToServer(string token)
         {
-            DependencyService.Get<ICrossPlatformServices>().SaveUserShared("NotificationType", DraveRix.Enums.String.NotificationType.FCM.GetStringValue());
+            DependencyService.Get<ICrossPlatformServices>().SaveUserShared("NotificationType", DraveRix.Enums.String.NotificationType.AndroidFCM.GetStringValue());
             DependencyService.Get<ICrossPlatformServices>().SaveUserShared("NotificationToken", token);
             // Nothing is sent when App has no action set.
             App.GetInstance().SendRegistrationToServerAction?.Invoke();

@@ -34,7 +34,7 @@ namespace com.alveza.draverix
                 {
                     // Both keys are written before the registration action runs, and they replace
                     // any FCM type and token saved earlier.
-                    DependencyService.Get<ICrossPlatformServices>().SaveUserShared("NotificationType", DraveRix.Enums.String.NotificationType.BaiduPush.GetStringValue());
+                    DependencyService.Get<ICrossPlatformServices>().SaveUserShared("NotificationType", DraveRix.Enums.String.NotificationType.AndroidBaidu.GetStringValue());
                     DependencyService.Get<ICrossPlatformServices>().SaveUserShared("NotificationToken", channelId);
                     // Nothing is sent when App has no action set.
                     App.GetInstance().SendRegistrationToServerAction?.Invoke();

@@ -1,7 +1,6 @@
 using Android.Database;
 using Android.Runtime;
 using Android.Views;
-using Java.Interop;
 
 namespace DraveRix.Droid.Controls.Wheel.Widget.Adapters
 {

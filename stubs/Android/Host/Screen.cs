@@ -1,0 +1,256 @@
+// Stand-in for the phone's screen: the page shown as text, each visible element in reading order,
+// the ones a finger can use numbered so that commands can address them.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Text.RegularExpressions;
+using Xamarin.Forms;
+
+namespace DraveRix.Host
+{
+    sealed class Target
+    {
+        /// <summary>
+        /// The element touched; for a list row, its cell.
+        /// </summary>
+        public Element Element;
+        public ListView List;
+        public int Row;
+    }
+
+    sealed class Screen
+    {
+        readonly List<StringBuilder> mvLines = new List<StringBuilder>();
+
+        public readonly List<Target> Targets = new List<Target>();
+
+        /// <summary>
+        /// The first list or scroll view on the page: what `scroll` alone scrolls.
+        /// </summary>
+        public Element FirstScroller;
+
+        public string Text
+        {
+            get { return string.Concat(mvLines.Select(l => l.ToString() + Environment.NewLine)); }
+        }
+
+        public void Draw(Element pPage)
+        {
+            WalkChildren(pPage, null, "");
+        }
+
+        /// <summary>
+        /// The public OnTapped(EventArgs) through which a custom control's renderer reports a click.
+        /// </summary>
+        public static MethodInfo TapMethod(Element pElement)
+        {
+            return pElement.GetType().GetMethod("OnTapped", new[] { typeof(EventArgs) });
+        }
+
+        /// <summary>
+        /// The items of a slide selector (ItemSource and OnSlideValueChanged); null for other elements.
+        /// </summary>
+        public static IList SlideItems(Element pElement)
+        {
+            var lvType = pElement.GetType();
+            return lvType.GetMethod("OnSlideValueChanged") == null ? null : lvType.GetProperty("ItemSource")?.GetValue(pElement) as IList ?? new object[0];
+        }
+
+        /// <summary>
+        /// pRow: the line that collects the texts inside a list row or a tappable box; null outside.
+        /// </summary>
+        void Walk(Element pElement, StringBuilder pRow, string pIndent)
+        {
+            if (pElement is VisualElement lvVisual && !lvVisual.IsVisible)
+            {
+                return;
+            }
+            switch (pElement)
+            {
+                case Label lvLabel:
+                    AddText(pRow, pIndent, lvLabel.FormattedText?.ToString() ?? lvLabel.Text);
+                    return;
+                case Button lvButton:
+                    AddTarget(new Target { Element = pElement }, pIndent, "button \"" + Clean(lvButton.Text) + "\"");
+                    return;
+                case ImageButton _:
+                    AddTarget(new Target { Element = pElement }, pIndent, "image " + ImageName(pElement));
+                    return;
+                case Entry lvEntry:
+                    AddTarget(new Target { Element = pElement }, pIndent, "entry " + Field(lvEntry.IsPassword ? new string('*', (lvEntry.Text ?? "").Length) : lvEntry.Text, lvEntry.Placeholder));
+                    return;
+                case Editor lvEditor:
+                    AddTarget(new Target { Element = pElement }, pIndent, "editor " + Field(lvEditor.Text, lvEditor.Placeholder));
+                    return;
+                case Picker lvPicker:
+                    AddTarget(new Target { Element = pElement }, pIndent, "picker " + Field(lvPicker.SelectedIndex < 0 ? "" : lvPicker.Items[lvPicker.SelectedIndex], lvPicker.Title)
+                        + " {" + string.Join(" | ", lvPicker.Items.Select((t, i) => (i + 1) + " " + t)) + "}");
+                    return;
+                case DatePicker lvDate:
+                    AddTarget(new Target { Element = pElement }, pIndent, "date " + lvDate.Date.ToString("yyyy-MM-dd"));
+                    return;
+                case Switch lvSwitch:
+                    AddTarget(new Target { Element = pElement }, pIndent, "switch " + (lvSwitch.IsToggled ? "on" : "off"));
+                    return;
+                case ActivityIndicator lvIndicator:
+                    AddText(pRow, pIndent, lvIndicator.IsRunning ? "(loading)" : null);
+                    return;
+                case WebView lvWeb:
+                    AddText(pRow, pIndent, "(web page " + ((lvWeb.Source as UrlWebViewSource)?.Url ?? "") + ")");
+                    return;
+                case ListView lvList:
+                    DrawList(lvList, pIndent);
+                    return;
+            }
+            var lvSlideItems = SlideItems(pElement);
+            if (lvSlideItems != null)
+            {
+                object lvCurrent = pElement.GetType().GetProperty("CurrentItem")?.GetValue(pElement);
+                AddTarget(new Target { Element = pElement }, pIndent, "selector {" + string.Join(" | ", lvSlideItems.Cast<object>().Select((o, i) =>
+                    o == lvCurrent ? "[" + (i + 1) + " " + ItemText(o) + "]" : (i + 1) + " " + ItemText(o))) + "}");
+                return;
+            }
+            if (FirstScroller == null && pElement is ScrollView)
+            {
+                FirstScroller = pElement;
+            }
+            bool lvTappable = pElement is View lvView && lvView.GestureRecognizers.OfType<TapGestureRecognizer>().Any() || TapMethod(pElement) != null;
+            if (lvTappable && pElement is Image)
+            {
+                AddTarget(new Target { Element = pElement }, pIndent, "image " + ImageName(pElement));
+            }
+            else if (lvTappable)
+            {
+                WalkChildren(pElement, AddTarget(new Target { Element = pElement }, pIndent, "tap:"), pIndent + "  ");
+            }
+            else
+            {
+                WalkChildren(pElement, pRow, pIndent);
+            }
+        }
+
+        void WalkChildren(Element pElement, StringBuilder pRow, string pIndent)
+        {
+            foreach (var lvChild in ((IElementController)pElement).LogicalChildren.ToList())
+            {
+                Walk(lvChild, pRow, pIndent);
+            }
+        }
+
+        /// <summary>
+        /// Each row made from the list's template for its item, as the platform's adapter makes it,
+        /// between the list's header and footer.
+        /// </summary>
+        void DrawList(ListView pList, string pIndent)
+        {
+            if (FirstScroller == null)
+            {
+                FirstScroller = pList;
+            }
+            if (pList.Header is Element lvHeader)
+            {
+                Walk(lvHeader, null, pIndent);
+            }
+            var lvItems = pList.TemplatedItems;
+            for (int i = 0; i < lvItems.Count; i++)
+            {
+                var lvCell = lvItems[i];
+                var lvRow = AddTarget(new Target { Element = lvCell, List = pList, Row = i }, pIndent, "row:");
+                if (lvCell is TextCell lvTextCell)
+                {
+                    AddText(lvRow, pIndent, lvTextCell.Text);
+                    AddText(lvRow, pIndent, lvTextCell.Detail);
+                }
+                else if (lvCell is ViewCell lvViewCell && lvViewCell.View != null)
+                {
+                    LayoutCell(pList, lvViewCell);
+                    Walk(lvViewCell.View, lvRow, pIndent + "  ");
+                }
+            }
+            if (pList.Footer is Element lvFooter)
+            {
+                Walk(lvFooter, null, pIndent);
+            }
+        }
+
+        static void LayoutCell(ListView pList, ViewCell pCell)
+        {
+            var lvView = pCell.View;
+            DeviceHost.EnablePlatform(lvView);
+            double lvWidth = pList.Width > 0 ? pList.Width : Device.Info.ScaledScreenSize.Width;
+            double lvHeight = pCell.Height > 0 ? pCell.Height
+                : !pList.HasUnevenRows && pList.RowHeight > 0 ? pList.RowHeight
+                : lvView.Measure(lvWidth, double.PositiveInfinity, MeasureFlags.IncludeMargins).Request.Height;
+            var lvBounds = new Rectangle(0, 0, lvWidth, lvHeight);
+            if (lvView.Bounds != lvBounds)
+            {
+                lvView.Layout(lvBounds);
+            }
+        }
+
+        StringBuilder AddTarget(Target pTarget, string pIndent, string pText)
+        {
+            Targets.Add(pTarget);
+            bool lvDisabled = pTarget.Element is VisualElement lvVisual && !lvVisual.IsEnabled || pTarget.Element is Cell lvCell && !lvCell.IsEnabled;
+            var lvLine = new StringBuilder(pIndent + "[" + Targets.Count + "] " + pText + (lvDisabled ? " (disabled)" : ""));
+            mvLines.Add(lvLine);
+            return lvLine;
+        }
+
+        void AddText(StringBuilder pRow, string pIndent, string pText)
+        {
+            string lvText = Clean(pText);
+            if (lvText.Length == 0)
+            {
+                return;
+            }
+            if (pRow == null)
+            {
+                mvLines.Add(new StringBuilder(pIndent + "    " + lvText));
+            }
+            else
+            {
+                pRow.Append(pRow[pRow.Length - 1] == ':' ? " " : " | ").Append(lvText);
+            }
+        }
+
+        static string Clean(string pText)
+        {
+            return Regex.Replace((pText ?? "").Trim(), @"\s*[\r\n]+\s*", " / ");
+        }
+
+        static string Field(string pText, string pPlaceholder)
+        {
+            return "\"" + Clean(pText) + "\"" + (string.IsNullOrEmpty(pPlaceholder) ? "" : " (" + Clean(pPlaceholder) + ")");
+        }
+
+        static string ItemText(object pItem)
+        {
+            return pItem?.GetType().GetProperty("DisplayText")?.GetValue(pItem) as string ?? pItem?.ToString();
+        }
+
+        /// <summary>
+        /// What a person would call the image: its automation id, the skin image it shows, or its
+        /// source's file or address.
+        /// </summary>
+        static string ImageName(Element pElement)
+        {
+            if (!string.IsNullOrEmpty(pElement.AutomationId))
+            {
+                return pElement.AutomationId;
+            }
+            foreach (var lvName in new[] { "ImageFile", "DrawableSelector" })
+            {
+                if (pElement.GetType().GetProperty(lvName)?.GetValue(pElement) is string lvFile && lvFile.Length > 0)
+                {
+                    return lvFile;
+                }
+            }
+            var lvSource = (pElement as Image)?.Source ?? (pElement as ImageButton)?.Source;
+            return (lvSource as FileImageSource)?.File ?? (lvSource as UriImageSource)?.Uri?.ToString() ?? "(no name)";
+        }
+    }
+}
