@@ -18,7 +18,6 @@ namespace Rg.Plugins.Popup.Services
 
         internal static Task PushAsync(INavigation pNavigation, PopupPage pPage, bool pAnimate)
         {
-            pPage.mvNavigation = pNavigation;
             svPopupStack.Add(pPage);
             return pNavigation.PushModalAsync(pPage, pAnimate && pPage.IsAnimating);
         }
@@ -50,13 +49,15 @@ namespace Rg.Plugins.Popup.Services
             }
             var lvPage = svPopupStack[svPopupStack.Count - 1];
             svPopupStack.RemoveAt(svPopupStack.Count - 1);
-            // A popup already taken off the modal stack another way (e.g. Back) is only forgotten.
-            var lvModalStack = lvPage.mvNavigation.ModalStack;
+            // The modal stack is the application's, whichever page pushed the popup (that page may be
+            // gone by now). A popup already taken off it another way (e.g. Back) is only forgotten.
+            var lvNavigation = Application.Current.MainPage.Navigation;
+            var lvModalStack = lvNavigation.ModalStack;
             if (lvModalStack.Count == 0 || lvModalStack[lvModalStack.Count - 1] != lvPage)
             {
                 return Task.CompletedTask;
             }
-            return lvPage.mvNavigation.PopModalAsync(pAnimate && lvPage.IsAnimating);
+            return lvNavigation.PopModalAsync(pAnimate && lvPage.IsAnimating);
         }
     }
 }

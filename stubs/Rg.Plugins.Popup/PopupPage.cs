@@ -7,11 +7,6 @@ namespace Rg.Plugins.Popup.Pages
 {
     public class PopupPage : ContentPage
     {
-        /// <summary>
-        /// The navigation this popup was pushed on, so it is popped from the same one.
-        /// </summary>
-        internal INavigation mvNavigation;
-
         public bool HasSystemPadding { get; set; } = true;
 
         /// <summary>

@@ -5,7 +5,6 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using Stopwatch = System.Diagnostics.Stopwatch;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -13,6 +12,7 @@ using System.Reflection;
 using System.Threading;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
+using Stopwatch = System.Diagnostics.Stopwatch;
 
 namespace DraveRix.Host
 {
@@ -48,7 +48,7 @@ namespace DraveRix.Host
         /// <summary>
         /// The folder that stands for the app's private storage: $DRAVERIX_DATA, else ~/.draverix.
         /// </summary>
-        public static string DataDirectory
+        internal static string DataDirectory
         {
             get
             {
@@ -73,6 +73,20 @@ namespace DraveRix.Host
         public static void InitForms()
         {
             svMainThread = Thread.CurrentThread;
+            // An app started again in the same process (as the tests do) begins on a clean phone.
+            lock (svLock)
+            {
+                svQueue.Clear();
+                svTimers.Clear();
+            }
+            svDialogs.Clear();
+            svToasts.Clear();
+            svShown = new List<Page>();
+            svBusy = 0;
+            svQuit = false;
+            MessagingCenter.Unsubscribe<Page, AlertArguments>(svSubscriber, Page.AlertSignalName);
+            MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(svSubscriber, Page.ActionSheetSignalName);
+            MessagingCenter.Unsubscribe<Page, bool>(svSubscriber, Page.BusySetSignalName);
             SynchronizationContext.SetSynchronizationContext(new MainThreadContext());
             Device.PlatformServices = new PlatformServices();
             Device.Info = new PhoneInfo();
@@ -146,17 +160,12 @@ namespace DraveRix.Host
             lvReader.Start();
             try
             {
-                var lvApp = Application.Current;
-                if (lvApp == null)
+                if (Application.Current == null)
                 {
                     pOutput.WriteLine("No application was loaded.");
                     return 1;
                 }
-                // A view added to a shown page gets its native view at once, as with renderers.
-                lvApp.DescendantAdded += (s, e) => EnablePlatform(e.Element);
-                lvApp.SendStart();
-                Settle(10);
-                Show(pOutput);
+                pOutput.Write(Start());
                 while (!svQuit)
                 {
                     if (!lvEcho)
@@ -177,17 +186,7 @@ namespace DraveRix.Host
                     {
                         pOutput.WriteLine("> " + lvLine.Trim());
                     }
-                    string lvAnswer = Execute(lvLine);
-                    if (lvAnswer != null)
-                    {
-                        pOutput.WriteLine(lvAnswer);
-                        continue;
-                    }
-                    Settle(10);
-                    if (!svQuit)
-                    {
-                        Show(pOutput);
-                    }
+                    pOutput.Write(Send(lvLine));
                 }
                 Application.Current?.SendSleep();
                 return 0;
@@ -201,6 +200,43 @@ namespace DraveRix.Host
             {
                 pOutput.Flush();
             }
+        }
+
+        /// <summary>
+        /// Starts the loaded application on this (the UI) thread and returns its first screen.
+        /// </summary>
+        public static string Start()
+        {
+            var lvApp = Application.Current;
+            // A view added to a shown page gets its native view at once, as with renderers.
+            lvApp.DescendantAdded += (s, e) => EnablePlatform(e.Element);
+            var lvModals = new ModalNavigation(lvApp.NavigationProxy.ModalStack);
+            lvApp.NavigationProxy.Inner = lvModals;
+            lvApp.PropertyChanged += (s, e) =>
+            {
+                if (e.PropertyName == nameof(Application.MainPage))
+                {
+                    lvModals.Clear();
+                }
+            };
+            lvApp.SendStart();
+            Settle(10);
+            return Show();
+        }
+
+        /// <summary>
+        /// Carries out one command on the UI thread and returns the screen after it, or the
+        /// message that says why nothing was done.
+        /// </summary>
+        public static string Send(string pLine)
+        {
+            string lvAnswer = Execute(pLine);
+            if (lvAnswer != null)
+            {
+                return lvAnswer + Environment.NewLine;
+            }
+            Settle(10);
+            return svQuit ? "" : Show();
         }
 
         /// <summary>
@@ -429,16 +465,16 @@ namespace DraveRix.Host
             }
         }
 
-        static void Show(TextWriter pOutput)
+        static string Show()
         {
+            var lvOutput = new StringWriter();
             svScreen = new Screen();
             var lvRoots = Roots();
             var lvPages = ShownPages();
             var lvTop = lvPages.LastOrDefault();
             if (lvTop == null)
             {
-                pOutput.WriteLine("(blank screen)");
-                return;
+                return "(blank screen)" + Environment.NewLine;
             }
             var lvNavigation = lvPages.OfType<NavigationPage>().LastOrDefault();
             bool lvCanGoBack = lvNavigation != null && lvNavigation.StackDepth > 1 && lvNavigation.CurrentPage == lvTop && !IsPopup(lvTop);
@@ -447,25 +483,25 @@ namespace DraveRix.Host
             {
                 lvHeader += " over " + ShownPages().TakeWhile(p => !IsPopup(p)).Last().GetType().Name;
             }
-            pOutput.WriteLine(lvHeader + (svBusy > 0 ? " (busy)" : "") + " ----");
+            lvOutput.WriteLine(lvHeader + (svBusy > 0 ? " (busy)" : "") + " ----");
             var lvTabs = Tabs();
             if (lvTabs != null)
             {
-                pOutput.WriteLine("tabs: " + string.Join(" | ", lvTabs.Children.Select((p, i) =>
+                lvOutput.WriteLine("tabs: " + string.Join(" | ", lvTabs.Children.Select((p, i) =>
                     p == lvTabs.CurrentPage ? "[" + (i + 1) + " " + p.Title + "]" : (i + 1) + " " + p.Title)));
             }
             svScreen.Draw(lvTop);
-            pOutput.Write(svScreen.Text);
+            lvOutput.Write(svScreen.Text);
             foreach (var lvDialog in svDialogs)
             {
                 if (lvDialog is AlertArguments lvAlert)
                 {
-                    pOutput.WriteLine("(alert) " + Join(lvAlert.Title, lvAlert.Message) + "  -> "
+                    lvOutput.WriteLine("(alert) " + Join(lvAlert.Title, lvAlert.Message) + "  -> "
                         + (lvAlert.Accept == null ? "" : "alert accept \"" + lvAlert.Accept + "\" | ") + "alert cancel \"" + lvAlert.Cancel + "\"");
                 }
                 else if (lvDialog is ActionSheetArguments lvSheet)
                 {
-                    pOutput.WriteLine("(action sheet) " + lvSheet.Title + "  -> "
+                    lvOutput.WriteLine("(action sheet) " + lvSheet.Title + "  -> "
                         + string.Join(" | ", SheetOptions(lvSheet).Select((o, i) => "sheet " + (i + 1) + " \"" + o + "\"")));
                 }
             }
@@ -473,11 +509,11 @@ namespace DraveRix.Host
             {
                 foreach (var lvToast in svToasts)
                 {
-                    pOutput.WriteLine("(toast) " + lvToast);
+                    lvOutput.WriteLine("(toast) " + lvToast);
                 }
                 svToasts.Clear();
             }
-            pOutput.Flush();
+            return lvOutput.ToString();
         }
 
         /// <summary>
@@ -606,7 +642,7 @@ namespace DraveRix.Host
                 case "pick":
                     return Pick(lvTarget, lvText);
                 case "toggle":
-                    return lvTarget.Element is Switch ? Tap(lvTarget) : "[" + lvNumber + "] is no switch.";
+                    return lvTarget.Element is Switch || lvTarget.Element is CheckBox ? Tap(lvTarget) : "[" + lvNumber + "] is no switch.";
                 case "date":
                     if (!(lvTarget.Element is DatePicker lvDatePicker)
                         || !DateTime.TryParseExact(lvText, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime lvDate))
@@ -621,8 +657,8 @@ namespace DraveRix.Host
         }
 
         /// <summary>
-        /// A touch: a button's click, a list row's tap (selection, ItemTapped), a switch flipped, a
-        /// tap gesture, or the click a custom renderer reports through the element's OnTapped.
+        /// A touch: a button's click, a list row's tap (selection, ItemTapped), a switch or check
+        /// box flipped, a tap gesture, or the click a custom renderer reports through OnTapped.
         /// </summary>
         static string Tap(Target pTarget)
         {
@@ -642,6 +678,11 @@ namespace DraveRix.Host
             if (lvElement is Switch lvSwitch)
             {
                 lvSwitch.IsToggled = !lvSwitch.IsToggled;
+                return null;
+            }
+            if (lvElement is CheckBox lvCheckBox)
+            {
+                lvCheckBox.IsChecked = !lvCheckBox.IsChecked;
                 return null;
             }
             if (lvElement is ImageButton lvImageButton)

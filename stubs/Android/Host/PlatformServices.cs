@@ -2,6 +2,7 @@
 // Xamarin.Forms on a phone): the main-thread queue and timers, named sizes, hashes, the app's
 // storage folder, the screen's size and the system styles.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -154,6 +155,100 @@ namespace DraveRix.Host
             }
             double lvHeight = Math.Max(pMinHeight, lvLines * lvFontSize * 1.2 + pPadding / 2);
             return new SizeRequest(new Size(Math.Ceiling(lvWidth), Math.Ceiling(lvHeight)));
+        }
+    }
+
+    /// <summary>
+    /// The platform's part of navigation: the modal pages shown over the main page. A new main
+    /// page starts without them, as on Android; going from page to page is NavigationPage's part.
+    /// </summary>
+    sealed class ModalNavigation : INavigation
+    {
+        const string NotGlobal = " is not supported globally on Android, please use a NavigationPage.";
+
+        readonly List<Page> mvModals;
+
+        public ModalNavigation(IEnumerable<Page> pModals)
+        {
+            mvModals = new List<Page>(pModals);
+        }
+
+        public IReadOnlyList<Page> ModalStack
+        {
+            get { return mvModals; }
+        }
+
+        public IReadOnlyList<Page> NavigationStack
+        {
+            get { return new Page[0]; }
+        }
+
+        public void Clear()
+        {
+            mvModals.Clear();
+        }
+
+        public Task PushModalAsync(Page pPage)
+        {
+            return PushModalAsync(pPage, true);
+        }
+
+        public Task PushModalAsync(Page pPage, bool pAnimated)
+        {
+            mvModals.Add(pPage);
+            return Task.CompletedTask;
+        }
+
+        public Task<Page> PopModalAsync()
+        {
+            return PopModalAsync(true);
+        }
+
+        public Task<Page> PopModalAsync(bool pAnimated)
+        {
+            var lvPage = mvModals.LastOrDefault();
+            mvModals.Remove(lvPage);
+            return Task.FromResult(lvPage);
+        }
+
+        public void InsertPageBefore(Page pPage, Page pBefore)
+        {
+            throw new InvalidOperationException("InsertPageBefore" + NotGlobal);
+        }
+
+        public Task<Page> PopAsync()
+        {
+            throw new InvalidOperationException("PopAsync" + NotGlobal);
+        }
+
+        public Task<Page> PopAsync(bool pAnimated)
+        {
+            throw new InvalidOperationException("PopAsync" + NotGlobal);
+        }
+
+        public Task PopToRootAsync()
+        {
+            throw new InvalidOperationException("PopToRootAsync" + NotGlobal);
+        }
+
+        public Task PopToRootAsync(bool pAnimated)
+        {
+            throw new InvalidOperationException("PopToRootAsync" + NotGlobal);
+        }
+
+        public Task PushAsync(Page pPage)
+        {
+            throw new InvalidOperationException("PushAsync" + NotGlobal);
+        }
+
+        public Task PushAsync(Page pPage, bool pAnimated)
+        {
+            throw new InvalidOperationException("PushAsync" + NotGlobal);
+        }
+
+        public void RemovePage(Page pPage)
+        {
+            throw new InvalidOperationException("RemovePage" + NotGlobal);
         }
     }
 

@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -24,6 +25,11 @@ namespace DraveRix.Host
     sealed class Screen
     {
         readonly List<StringBuilder> mvLines = new List<StringBuilder>();
+
+        /// <summary>
+        /// The gesture recognizers of the tappable box being walked.
+        /// </summary>
+        IList<IGestureRecognizer> mvTaps;
 
         public readonly List<Target> Targets = new List<Target>();
 
@@ -70,8 +76,8 @@ namespace DraveRix.Host
             }
             switch (pElement)
             {
-                case Label lvLabel:
-                    AddText(pRow, pIndent, lvLabel.FormattedText?.ToString() ?? lvLabel.Text);
+                case Label lvLabel when !IsTappable(pElement):
+                    AddText(pRow, pIndent, LabelText(lvLabel));
                     return;
                 case Button lvButton:
                     AddTarget(new Target { Element = pElement }, pIndent, "button \"" + Clean(lvButton.Text) + "\"");
@@ -95,6 +101,9 @@ namespace DraveRix.Host
                 case Switch lvSwitch:
                     AddTarget(new Target { Element = pElement }, pIndent, "switch " + (lvSwitch.IsToggled ? "on" : "off"));
                     return;
+                case CheckBox lvCheckBox:
+                    AddTarget(new Target { Element = pElement }, pIndent, "checkbox " + (lvCheckBox.IsChecked ? "on" : "off"));
+                    return;
                 case ActivityIndicator lvIndicator:
                     AddText(pRow, pIndent, lvIndicator.IsRunning ? "(loading)" : null);
                     return;
@@ -117,19 +126,91 @@ namespace DraveRix.Host
             {
                 FirstScroller = pElement;
             }
-            bool lvTappable = pElement is View lvView && lvView.GestureRecognizers.OfType<TapGestureRecognizer>().Any() || TapMethod(pElement) != null;
+            bool lvTappable = IsTappable(pElement);
             if (lvTappable && pElement is Image)
             {
                 AddTarget(new Target { Element = pElement }, pIndent, "image " + ImageName(pElement));
             }
+            else if (lvTappable && pElement is Label lvTapLabel)
+            {
+                AddText(AddTarget(new Target { Element = pElement }, pIndent, "tap:"), pIndent, LabelText(lvTapLabel));
+            }
             else if (lvTappable)
             {
+                var lvOuterTaps = mvTaps;
+                mvTaps = (pElement as View)?.GestureRecognizers;
                 WalkChildren(pElement, AddTarget(new Target { Element = pElement }, pIndent, "tap:"), pIndent + "  ");
+                mvTaps = lvOuterTaps;
+            }
+            else if (pRow == null && pElement is Grid lvGrid)
+            {
+                foreach (var lvGridRow in lvGrid.Children.GroupBy(Grid.GetRow).OrderBy(g => g.Key))
+                {
+                    WalkLine(lvGridRow.OrderBy(Grid.GetColumn), pIndent);
+                }
+            }
+            else if (pRow == null && pElement is StackLayout lvStack && lvStack.Orientation == StackOrientation.Horizontal)
+            {
+                WalkLine(lvStack.Children, pIndent);
             }
             else
             {
                 WalkChildren(pElement, pRow, pIndent);
             }
+        }
+
+        /// <summary>
+        /// Views side by side (a horizontal stack, a grid row) share one line of text while they
+        /// hold only a few texts and nothing that scrolls.
+        /// </summary>
+        void WalkLine(IEnumerable<Element> pChildren, string pIndent)
+        {
+            var lvChildren = pChildren.ToList();
+            int lvBudget = 8;
+            var lvLine = lvChildren.All(c => Fits(c, ref lvBudget)) ? new StringBuilder(pIndent + "   ") : null;
+            if (lvLine != null)
+            {
+                mvLines.Add(lvLine);
+            }
+            foreach (var lvChild in lvChildren)
+            {
+                Walk(lvChild, lvLine, pIndent);
+            }
+            if (lvLine != null && lvLine.ToString().Trim().Length == 0)
+            {
+                mvLines.Remove(lvLine);
+            }
+        }
+
+        static bool Fits(Element pElement, ref int pBudget)
+        {
+            if (pElement is ListView || pElement is ScrollView || pElement is WebView || pElement is Label && --pBudget < 0)
+            {
+                return false;
+            }
+            foreach (var lvChild in ((IElementController)pElement).LogicalChildren)
+            {
+                if (!Fits(lvChild, ref pBudget))
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// A view inside a tappable box that only shares the box's tap recognizers is part of the
+        /// box, not a target of its own.
+        /// </summary>
+        bool IsTappable(Element pElement)
+        {
+            var lvTaps = (pElement as View)?.GestureRecognizers.OfType<TapGestureRecognizer>() ?? Enumerable.Empty<TapGestureRecognizer>();
+            return lvTaps.Any(g => mvTaps == null || !mvTaps.Contains(g)) || TapMethod(pElement) != null;
+        }
+
+        static string LabelText(Label pLabel)
+        {
+            return pLabel.FormattedText?.ToString() ?? pLabel.Text;
         }
 
         void WalkChildren(Element pElement, StringBuilder pRow, string pIndent)
@@ -213,7 +294,8 @@ namespace DraveRix.Host
             }
             else
             {
-                pRow.Append(pRow[pRow.Length - 1] == ':' ? " " : " | ").Append(lvText);
+                char lvLast = pRow[pRow.Length - 1];
+                pRow.Append(lvLast == ':' || lvLast == ' ' ? " " : " | ").Append(lvText);
             }
         }
 
@@ -250,7 +332,7 @@ namespace DraveRix.Host
                 }
             }
             var lvSource = (pElement as Image)?.Source ?? (pElement as ImageButton)?.Source;
-            return (lvSource as FileImageSource)?.File ?? (lvSource as UriImageSource)?.Uri?.ToString() ?? "(no name)";
+            return Path.GetFileName((lvSource as FileImageSource)?.File) ?? (lvSource as UriImageSource)?.Uri?.ToString() ?? "(no name)";
         }
     }
 }

@@ -1,0 +1,95 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Android.App;
+using DraveRix.Droid;
+using DraveRix.Host;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace DraveRix.Tests
+{
+    /// <summary>
+    /// The app on the text phone, started as the device launcher starts it, against the
+    /// replacement server (started once, on the address the company config names).
+    /// </summary>
+    public sealed class Phone
+    {
+        private static bool svServerStarted;
+
+        public string Screen { get; private set; }
+
+        public static Phone Start()
+        {
+            StartServer();
+            Environment.SetEnvironmentVariable("DRAVERIX_DATA", Directory.CreateTempSubdirectory("draverix").FullName);
+            // The shared code keeps the session in singletons; a new start on a phone begins without them.
+            foreach (var lvType in new[] { typeof(Runtime.LoginManager), typeof(Runtime.RuntimeData) })
+            {
+                lvType.GetField("svInstance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            }
+            Activity.StartFromLauncher(typeof(SplashScreenActivity));
+            return new Phone { Screen = DeviceHost.Start() };
+        }
+
+        /// <summary>
+        /// One launcher command (tap N, type N text, tab N, back, alert accept...).
+        /// </summary>
+        public string Do(string pCommand)
+        {
+            Screen = DeviceHost.Send(pCommand);
+            return Screen;
+        }
+
+        /// <summary>
+        /// The number the screen gives the first element whose line holds the text.
+        /// </summary>
+        public int Find(string pText)
+        {
+            var lvLine = Screen.Split('\n').FirstOrDefault(l => Regex.IsMatch(l, @"^\s*\[\d+\]") && l.Contains(pText));
+            Assert.True(lvLine != null, "\"" + pText + "\" is not on the screen:\n" + Screen);
+            return int.Parse(Regex.Match(lvLine, @"\[(\d+)\]").Groups[1].Value);
+        }
+
+        public string Tap(string pText)
+        {
+            return Do("tap " + Find(pText));
+        }
+
+        public string Type(string pField, string pText)
+        {
+            return Do("type " + Find(pField) + " " + pText);
+        }
+
+        private static void StartServer()
+        {
+            if (svServerStarted)
+            {
+                return;
+            }
+            svServerStarted = true;
+            var lvServer = new Thread(() => typeof(TradingServer.Store).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "--port", "5080" } }));
+            lvServer.IsBackground = true;
+            lvServer.Start();
+            for (int i = 0; i < 100; i++)
+            {
+                try
+                {
+                    using (new TcpClient("127.0.0.1", 5080))
+                    {
+                        return;
+                    }
+                }
+                catch (SocketException)
+                {
+                    Thread.Sleep(100);
+                }
+            }
+        }
+    }
+}
