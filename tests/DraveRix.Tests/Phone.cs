@@ -73,14 +73,19 @@ namespace DraveRix.Tests
                 return;
             }
             svServerStarted = true;
-            var lvServer = new Thread(() => typeof(TradingServer.Store).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "--port", "5080" } }));
+            string lvPort;
+            using (var lvReader = new StreamReader(typeof(App).Assembly.GetManifestResourceStream("DraveRix.Resx.Company.xml")))
+            {
+                lvPort = Regex.Match(lvReader.ReadToEnd(), @"<ServiceLocation>http://127\.0\.0\.1:(\d+)/").Groups[1].Value;
+            }
+            var lvServer = new Thread(() => typeof(TradingServer.Store).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "--port", lvPort } }));
             lvServer.IsBackground = true;
             lvServer.Start();
             for (int i = 0; i < 100; i++)
             {
                 try
                 {
-                    using (new TcpClient("127.0.0.1", 5080))
+                    using (new TcpClient("127.0.0.1", int.Parse(lvPort)))
                     {
                         return;
                     }
