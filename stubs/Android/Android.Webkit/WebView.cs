@@ -85,6 +85,17 @@ namespace Android.Webkit
         }
 
         /// <summary>
+        /// The cookies set for the address, as one Cookie header ("a=1; b=2"); null when none.
+        /// </summary>
+        public string GetCookie(string pUrl)
+        {
+            lock (mvCookies)
+            {
+                return mvCookies.TryGetValue(pUrl, out List<string> lvList) && lvList.Count > 0 ? string.Join("; ", lvList) : null;
+            }
+        }
+
+        /// <summary>
         /// The store lives in memory only on this host, so there is nothing to write out.
         /// </summary>
         public void Flush()

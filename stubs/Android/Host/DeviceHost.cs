@@ -20,7 +20,7 @@ namespace DraveRix.Host
     {
         #region Fields
 
-        const string HelpText = "commands: tap N | type N text | enter N | pick N i | toggle N | date N yyyy-mm-dd | tab N | back | scroll [N]"
+        const string HelpText = "commands: tap N | type N text | enter N | pick N i | toggle N | date N yyyy-mm-dd | scan N file | tab N | back | scroll [N]"
             + " | alert accept|cancel | sheet N | wait S | show | quit";
 
         static readonly object svLock = new object();
@@ -42,6 +42,12 @@ namespace DraveRix.Host
         static bool svQuit;
         static List<Page> svShown = new List<Page>();
         static Screen svScreen = new Screen();
+
+        /// <summary>
+        /// Set by the platform's Forms.Init: makes the registered renderer of an element being
+        /// shown (of a list cell: its cell renderer's view) and gives it the element.
+        /// </summary>
+        public static Action<Element> CreateRenderer;
 
         #endregion
 
@@ -434,6 +440,8 @@ namespace DraveRix.Host
             }
             foreach (var lvPage in lvPages.Where(p => !lvOld.Contains(p)))
             {
+                // A page has its native view before it appears, as on the platform.
+                EnablePlatform(lvPage);
                 lvPage.SendAppearing();
             }
             return true;
@@ -457,6 +465,7 @@ namespace DraveRix.Host
         {
             if (pElement is VisualElement lvVisual && !lvVisual.IsPlatformEnabled)
             {
+                CreateRenderer?.Invoke(lvVisual);
                 lvVisual.IsPlatformEnabled = true;
             }
             foreach (var lvChild in ((IElementController)pElement).LogicalChildren)
@@ -600,7 +609,7 @@ namespace DraveRix.Host
             {
                 return svScreen.FirstScroller == null ? "Nothing scrolls here." : Scroll(new Target { Element = svScreen.FirstScroller });
             }
-            if (!new[] { "tap", "type", "enter", "pick", "toggle", "date", "scroll" }.Contains(lvVerb))
+            if (!new[] { "tap", "type", "enter", "pick", "toggle", "date", "scan", "scroll" }.Contains(lvVerb))
             {
                 return HelpText;
             }
@@ -650,6 +659,13 @@ namespace DraveRix.Host
                         return "date N yyyy-mm-dd on a date field.";
                     }
                     lvDatePicker.Date = lvDate;
+                    return null;
+                case "scan":
+                    if (Screen.ScanMethod(lvTarget.Element) == null || !File.Exists(lvText))
+                    {
+                        return "scan N file: a camera and an image file (PGM/PPM) for its frame.";
+                    }
+                    Screen.ScanMethod(lvTarget.Element).Invoke(lvTarget.Element, new object[] { lvText });
                     return null;
                 default:
                     return Scroll(lvTarget);

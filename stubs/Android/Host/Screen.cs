@@ -57,6 +57,14 @@ namespace DraveRix.Host
         }
 
         /// <summary>
+        /// The public ScanFile(string) through which a camera view takes an image file as its frame.
+        /// </summary>
+        public static MethodInfo ScanMethod(Element pElement)
+        {
+            return pElement.GetType().GetMethod("ScanFile", new[] { typeof(string) });
+        }
+
+        /// <summary>
         /// The items of a slide selector (ItemSource and OnSlideValueChanged); null for other elements.
         /// </summary>
         public static IList SlideItems(Element pElement)
@@ -106,6 +114,9 @@ namespace DraveRix.Host
                     return;
                 case ActivityIndicator lvIndicator:
                     AddText(pRow, pIndent, lvIndicator.IsRunning ? "(loading)" : null);
+                    return;
+                case View _ when ScanMethod(pElement) != null:
+                    AddTarget(new Target { Element = pElement }, pIndent, "camera");
                     return;
                 case WebView lvWeb:
                     AddText(pRow, pIndent, "(web page " + ((lvWeb.Source as UrlWebViewSource)?.Url ?? "") + ")");
@@ -260,6 +271,10 @@ namespace DraveRix.Host
         static void LayoutCell(ListView pList, ViewCell pCell)
         {
             var lvView = pCell.View;
+            if (!lvView.IsPlatformEnabled)
+            {
+                DeviceHost.CreateRenderer?.Invoke(pCell);
+            }
             DeviceHost.EnablePlatform(lvView);
             double lvWidth = pList.Width > 0 ? pList.Width : Device.Info.ScaledScreenSize.Width;
             double lvHeight = pCell.Height > 0 ? pCell.Height

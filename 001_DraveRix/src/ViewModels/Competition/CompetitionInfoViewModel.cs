@@ -323,6 +323,7 @@ namespace DraveRix.ViewModels.Competition
                 {
                     Competition = Utility.LongTimeFormat(cI.ActivityStartTime, "yyyy.MM.dd") + ThemeUtils.GetLabel("LabelTo") + Utility.LongTimeFormat(cI.ActivityEndTime, "yyyy.MM.dd");
                 }
+                IsBusy = false;
             }
             // A failed join leaves IsParticipate as it was; only a success sends a message to the
             // other pages.
