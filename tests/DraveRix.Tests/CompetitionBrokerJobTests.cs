@@ -152,17 +152,22 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J66_TheRulesShowAndJoiningOpensTheCompetitionAccount()
+        public void J66_TheRulesShowAndJoiningAfterLoggingInOpensTheCompetitionAccount()
         {
             var lvPhone = Phone.Start();
             var lvUser = NewUser();
-            LogIn(lvPhone, lvUser);
 
             lvPhone.Do("tab 3");
             lvPhone.Tap("In Progress");
             Assert.Contains("Initial Fund | 500,000.00HKD", lvPhone.Screen);
             Assert.Contains("Registration | 2024.01.01 to 2030.12.01", lvPhone.Screen);
             Assert.DoesNotContain("(busy)", lvPhone.Screen);
+            lvPhone.Tap("\"Join\"");
+            lvPhone.Do("alert accept");
+            lvPhone.Type("(Email)", lvUser.Email);
+            lvPhone.Type("(Password)", "x");
+            lvPhone.Tap("Confirm");
+            lvPhone.Do("alert cancel");
             lvPhone.Tap("\"Join\"");
 
             Assert.Contains("button \"Registered\"", lvPhone.Screen);

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Xamarin.Forms;
 using DraveRix.ViewModels;
 using DraveRix.ViewModels.Competition;
@@ -145,11 +146,12 @@ namespace DraveRix.Pages.Competition
                     mvViewModel.LoadCompetitionCommand.Execute(null);
                     break;
                 case RefreshMessageType.JOIN_COMPETITION:
-                    // Only the entry that was last tapped is updated. The join message is taken to
-                    // be about that competition. If nothing has been tapped yet, the message is
-                    // ignored.
+                    // The join message is taken to be about the competition last tapped; its entry
+                    // in the list is updated (a reload after a login replaces the tapped entry). If
+                    // nothing has been tapped yet, the message is ignored.
                     if (mvViewModel.CurCompetitionItem != null)
-                        mvViewModel.CurCompetitionItem.IsParticipate = pMessageModel.IsParticipate;
+                        foreach (var lvItem in mvViewModel.CompetitionItems.Where(c => c.CompetitionID == mvViewModel.CurCompetitionItem.CompetitionID))
+                            lvItem.IsParticipate = pMessageModel.IsParticipate;
                     break;
                 case RefreshMessageType.CHANGE_ACCOUNT_CATEGORY:
                     // The header colour depends on the account category. It is read once at
