@@ -360,6 +360,8 @@ namespace DraveRix.Tests
             OpenBrokersPage(lvPhone);
             lvPhone.Tap("DraveRix Securities | Linked");
             Assert.Contains("(BindingWarningPage)", lvPhone.Screen);
+            lvPhone.Tap("Continue");
+            Assert.Contains("(TeachingPage)", lvPhone.Screen);
         }
 
         [Fact]
