@@ -224,6 +224,10 @@ namespace DraveRix.Tests
             lvPhone.Tap("row: Open Account");
 
             Assert.Contains("(web page https://www.broker.example/pages/en/front/account_opening)", lvPhone.Screen);
+            // The platform gives the shown web view its renderer (XFWebViewRenderer), which hands
+            // the form the session.
+            var lvPage = ((NavigationPage)((TabbedPage)Application.Current.MainPage).CurrentPage).CurrentPage;
+            Xamarin.Forms.Platform.Android.Platform.CreateRenderer(lvPage.Descendants().OfType<Controls.XFWebView>().Single());
             Assert.Equal(LoginManager.GetInstance().Cookie, Android.Webkit.CookieManager.Instance.GetCookie("www.broker.example"));
         }
 
