@@ -36,6 +36,11 @@ namespace DraveRix.Host
         static readonly List<object> svDialogs = new List<object>();
         static readonly List<string> svToasts = new List<string>();
 
+        /// <summary>
+        /// The last script the app ran in each web view's page.
+        /// </summary>
+        internal static readonly Dictionary<WebView, string> svScripts = new Dictionary<WebView, string>();
+
         static Thread svMainThread;
         static int svOperations;
         static int svBusy;
@@ -458,10 +463,47 @@ namespace DraveRix.Host
             if (pElement is VisualElement lvVisual && !lvVisual.IsPlatformEnabled)
             {
                 lvVisual.IsPlatformEnabled = true;
+                if (pElement is WebView lvWeb)
+                {
+                    OpenWebView(lvWeb);
+                }
             }
             foreach (var lvChild in ((IElementController)pElement).LogicalChildren)
             {
                 EnablePlatform(lvChild);
+            }
+        }
+
+        /// <summary>
+        /// The phone's web view: it loads each page it is given (nothing is fetched on this host)
+        /// and reports it loaded, as the platform's web view client does; scripts the app runs in
+        /// the page are kept to be shown, and a script's value is JavaScript's "null".
+        /// </summary>
+        static void OpenWebView(WebView pWeb)
+        {
+            pWeb.EvalRequested += (s, e) => svScripts[pWeb] = e.Script;
+            pWeb.EvaluateJavaScriptRequested += pScript =>
+            {
+                svScripts[pWeb] = pScript;
+                return System.Threading.Tasks.Task.FromResult("null");
+            };
+            pWeb.PropertyChanged += (s, e) =>
+            {
+                if (e.PropertyName == WebView.SourceProperty.PropertyName)
+                {
+                    PageLoaded(pWeb);
+                }
+            };
+            PageLoaded(pWeb);
+        }
+
+        static void PageLoaded(WebView pWeb)
+        {
+            var lvSource = pWeb.Source;
+            if (lvSource != null)
+            {
+                Device.BeginInvokeOnMainThread(() => ((IWebViewController)pWeb).SendNavigated(
+                    new WebNavigatedEventArgs(WebNavigationEvent.NewPage, lvSource, (lvSource as UrlWebViewSource)?.Url, WebNavigationResult.Success)));
             }
         }
 
@@ -657,8 +699,9 @@ namespace DraveRix.Host
         }
 
         /// <summary>
-        /// A touch: a button's click, a list row's tap (selection, ItemTapped), a switch or check
-        /// box flipped, a tap gesture, or the click a custom renderer reports through OnTapped.
+        /// A touch: a button's click, a list row's tap (selection, ItemTapped), an item of a row's
+        /// long-press menu, a switch or check box flipped, a tap gesture, or the click a custom
+        /// renderer reports through OnTapped.
         /// </summary>
         static string Tap(Target pTarget)
         {
@@ -666,6 +709,11 @@ namespace DraveRix.Host
             if (pTarget.List != null)
             {
                 pTarget.List.NotifyRowTapped(pTarget.Row, (Cell)lvElement);
+                return null;
+            }
+            if (lvElement is MenuItem lvMenuItem)
+            {
+                ((IMenuItemController)lvMenuItem).Activate();
                 return null;
             }
             if (lvElement is Button lvButton)

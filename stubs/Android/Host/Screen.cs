@@ -108,7 +108,9 @@ namespace DraveRix.Host
                     AddText(pRow, pIndent, lvIndicator.IsRunning ? "(loading)" : null);
                     return;
                 case WebView lvWeb:
-                    AddText(pRow, pIndent, "(web page " + ((lvWeb.Source as UrlWebViewSource)?.Url ?? "") + ")");
+                    DeviceHost.svScripts.TryGetValue(lvWeb, out string lvScript);
+                    AddText(pRow, pIndent, "(web page " + ((lvWeb.Source as UrlWebViewSource)?.Url ?? "")
+                        + (lvScript == null ? "" : ", ran " + (lvScript.Length > 80 ? lvScript.Substring(0, 80) + "..." : lvScript)) + ")");
                     return;
                 case ListView lvList:
                     DrawList(lvList, pIndent);
@@ -223,7 +225,7 @@ namespace DraveRix.Host
 
         /// <summary>
         /// Each row made from the list's template for its item, as the platform's adapter makes it,
-        /// between the list's header and footer.
+        /// followed by the items of its long-press menu, between the list's header and footer.
         /// </summary>
         void DrawList(ListView pList, string pIndent)
         {
@@ -249,6 +251,10 @@ namespace DraveRix.Host
                 {
                     LayoutCell(pList, lvViewCell);
                     Walk(lvViewCell.View, lvRow, pIndent + "  ");
+                }
+                foreach (var lvAction in lvCell.ContextActions)
+                {
+                    AddTarget(new Target { Element = lvAction }, pIndent + "  ", "menu \"" + Clean(lvAction.Text) + "\"");
                 }
             }
             if (pList.Footer is Element lvFooter)
