@@ -3,13 +3,13 @@
 //
 // Fill rule (prices do not move here): a market order fills at once at the best ask (buy) or
 // best bid (sell); a limit order (E or F) fills at once at that price when a buy is at or above
-// the ask or a sell at or below the bid, and otherwise stays pending (PEX) until cancelled or
+// the ask or a sell at or below the bid, and otherwise stays queued (BIX) until cancelled or
 // modified to a crossing price. No fees are charged, so netAmt equals grossAmt.
 namespace TradingServer
 {
     public static class TradingHandlers
     {
-        const string Pending = "PEX", Filled = "FLL", Cancelled = "CAN";
+        const string Pending = "BIX", Filled = "FLL", Cancelled = "CAN";
 
         public static bool IsPending(Order pOrder)
         {

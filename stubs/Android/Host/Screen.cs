@@ -89,7 +89,9 @@ namespace DraveRix.Host
                     AddTarget(new Target { Element = pElement }, pIndent, "entry " + Field(lvEntry.IsPassword ? new string('*', (lvEntry.Text ?? "").Length) : lvEntry.Text, lvEntry.Placeholder));
                     return;
                 case Editor lvEditor:
-                    AddTarget(new Target { Element = pElement }, pIndent, "editor " + Field(lvEditor.Text, lvEditor.Placeholder));
+                    // An editor subclass may hide Placeholder with its own (new), which its renderer shows.
+                    AddTarget(new Target { Element = pElement }, pIndent, "editor " + Field(lvEditor.Text,
+                        lvEditor.GetType().GetProperty("Placeholder", BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)?.GetValue(lvEditor) as string ?? lvEditor.Placeholder));
                     return;
                 case Picker lvPicker:
                     AddTarget(new Target { Element = pElement }, pIndent, "picker " + Field(lvPicker.SelectedIndex < 0 ? "" : lvPicker.Items[lvPicker.SelectedIndex], lvPicker.Title)

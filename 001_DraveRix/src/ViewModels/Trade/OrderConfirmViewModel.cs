@@ -217,12 +217,14 @@ namespace DraveRix.ViewModels.Trade
 
                     DependencyService.Get<ICrossPlatformServices> ().ToastAlert (ThemeUtils.GetLabel ("LabelOrdersHaveBeenSent"));
 
-                    BaseMessageModel refreshMessage = new BaseMessageModel (RefreshMessageType.PLACE_ORDER_SUCCESS);
-                    CurrentPage.Messenger.Send<BaseMessageModel> (refreshMessage);
-
                     // The confirm page is finished before switching tabs, so the history page
                     // opens without this page on the stack.
                     await CurrentPage.OnPageFinish (false);
+
+                    // Sent once this page is off the stack, so the order page that closes itself
+                    // on it is then the top page.
+                    BaseMessageModel refreshMessage = new BaseMessageModel (RefreshMessageType.PLACE_ORDER_SUCCESS);
+                    CurrentPage.Messenger.Send<BaseMessageModel> (refreshMessage);
 
 
                     ArgumentInfo argInfo = new ArgumentInfo ();
