@@ -68,7 +68,7 @@ namespace DraveRix.Tests
             string lvId = Store.Orders.Last().GroupId;
             var lvOrder = Order(lvId);
             Assert.Equal("00700", lvOrder.InstrumentID);
-            Assert.Equal(OrderStatus.PEX.GetStringValue(), lvOrder.Status);
+            Assert.Equal(OrderStatus.BIX.GetStringValue(), lvOrder.Status);
 
             Assert.Equal(ResponseStatus.Success, Call<ModifyOrderRespModel>(new ModifyOrderReqModel { ClientID = LoginManager.GetInstance().ClientID, OrderGroupID = lvId, NewPrice = "341", NewQuantity = "300" }).ResponseStatus);
             lvOrder = Order(lvId);
