@@ -405,8 +405,8 @@ namespace DraveRix.Pages.Friends
             List<Enum> lvMenus = new List<Enum>();
             if (pFriendFeedsModel.FavoriteEnable)
             {
-                // The entry shows the current favourite state of the post.
-                lvMenus.Add(pFriendFeedsModel.Favorite ? EndUserStatus.Favorite : EndUserStatus.Favorited);
+                // The entry offers the opposite of the post's favourite state.
+                lvMenus.Add(pFriendFeedsModel.Favorite ? EndUserStatus.Favorited : EndUserStatus.Favorite);
             }
             if (pFriendFeedsModel.ReportEnabel)
             {
