@@ -30,12 +30,11 @@ namespace DraveRix.Models.ReqModel
         {
             if (TRADING_BS_INSTRUCTIONS == CommentType )
             {
-                // Title and body are added without encoding, so an "&" in the text splits the
-                // parameter.
-                return "title=" + CommentTitle + "&body=" + CommentBody + "&type=" + MessageType;
+                // The body is escaped, so an "&" in the text stays in it.
+                return "title=" + CommentTitle + "&body=" + Utils.Utility.UrlEncode(CommentBody) + "&type=" + MessageType;
             }
             else {
-                return "title=" + CommentTitle + "&body=" + CommentBody;
+                return "title=" + CommentTitle + "&body=" + Utils.Utility.UrlEncode(CommentBody);
             }
         }
     }

@@ -36,7 +36,7 @@ namespace DraveRix.Models.ReqModel
         public override string ToString()
         {
             // Body comes before title, and a null title is sent as an empty value.
-            return "type=" + ContentType + "&body=" + ContentBody + "&title=" + ContentTitle;
+            return "type=" + ContentType + "&body=" + Utils.Utility.UrlEncode(ContentBody) + "&title=" + ContentTitle;
         }
     }
 }
