@@ -1,0 +1,503 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using DraveRix.Enums;
+using DraveRix.Models;
+using DraveRix.Pages;
+using TradingServer;
+using Xamarin.Forms;
+using Xunit;
+
+namespace DraveRix.Tests
+{
+    /// <summary>
+    /// The community jobs: the feeds, likes, bookmarks, reports, posts and comments, messages and
+    /// bulletins.
+    /// </summary>
+    public class CommunityJobTests
+    {
+        #region Helpers
+
+        /// <summary>
+        /// A fresh user on the server, made as registering makes one.
+        /// </summary>
+        static User NewUser(string pNick)
+        {
+            lock (Store.Gate)
+            {
+                var lvUser = new User { Id = Store.NewId(), Email = pNick.ToLowerInvariant() + Store.NewId() + "@draverix.test", Password = "pw", Nick = pNick };
+                Store.AddAccount(lvUser, "M", "Virtual Account", Store.Data.InitialCash);
+                Store.AddUser(lvUser);
+                return lvUser;
+            }
+        }
+
+        static Node NewPost(User pOwner, string pTitle, long pCreated = 0, string pAttaches = "")
+        {
+            lock (Store.Gate)
+            {
+                var lvNode = new Node { Id = Store.NewId(), Kind = "node_posts", OwnerId = pOwner.Id, Title = pTitle, Body = pTitle + " body", Attaches = pAttaches, Created = pCreated > 0 ? pCreated : Store.Now() };
+                Store.Nodes.Add(lvNode);
+                return lvNode;
+            }
+        }
+
+        /// <summary>
+        /// A buy or sell instruction, as the server records one for an order.
+        /// </summary>
+        static Node NewInstruction(User pOwner, string pBS, string pInstrumentId, string pText)
+        {
+            lock (Store.Gate)
+            {
+                var lvNode = new Node { Id = Store.NewId(), Kind = "trading_bs_instructions", OwnerId = pOwner.Id, SubId = pOwner.Accounts[0].InternalId, BS = pBS, InstrumentId = pInstrumentId, Body = pText, Created = Store.Now() };
+                Store.Nodes.Add(lvNode);
+                return lvNode;
+            }
+        }
+
+        /// <summary>
+        /// Logs in through the log-in page that the Orders tab asks for.
+        /// </summary>
+        static void LogIn(Phone pPhone, User pUser)
+        {
+            pPhone.Do("tab 4");
+            pPhone.Do("alert accept");
+            pPhone.Type("(Email)", pUser.Email);
+            pPhone.Type("(Password)", "pw");
+            pPhone.Tap("Confirm");
+            if (pPhone.Screen.Contains("(alert)"))
+            {
+                pPhone.Do("alert cancel");
+            }
+        }
+
+        static void OpenCommunity(Phone pPhone, User pUser)
+        {
+            LogIn(pPhone, pUser);
+            pPhone.Do("tab 5");
+            pPhone.Tap("Community");
+        }
+
+        /// <summary>
+        /// Chooses the entry of the open action sheet.
+        /// </summary>
+        static string Sheet(Phone pPhone, string pEntry)
+        {
+            Match lvMatch = Regex.Match(pPhone.Screen, @"sheet (\d+) """ + Regex.Escape(pEntry) + @"""");
+            Assert.True(lvMatch.Success, "\"" + pEntry + "\" is not in a sheet:\n" + pPhone.Screen);
+            return pPhone.Do("sheet " + lvMatch.Groups[1].Value);
+        }
+
+        /// <summary>
+        /// Opens a page by its code from the page on top of the current tab, as its callers do.
+        /// </summary>
+        static void Open(Phone pPhone, string pCode)
+        {
+            var lvTab = (NavigationPage)((TabbedPage)Application.Current.MainPage).CurrentPage;
+            _ = ((AbsPage)lvTab.CurrentPage).OnPageStart(pCode, new ArgumentInfo(), PagePushMode.PushAsync);
+            pPhone.Do("show");
+        }
+
+        /// <summary>
+        /// The screen line of the row that holds the text.
+        /// </summary>
+        static string Row(Phone pPhone, string pText)
+        {
+            string lvLine = pPhone.Screen.Split('\n').FirstOrDefault(l => l.Contains(pText));
+            Assert.True(lvLine != null, "\"" + pText + "\" is not on the screen:\n" + pPhone.Screen);
+            return lvLine;
+        }
+
+        /// <summary>
+        /// Taps the first image whose name starts with pImage below the line that holds pRowText.
+        /// </summary>
+        static string TapInRow(Phone pPhone, string pRowText, string pImage)
+        {
+            string[] lvLines = pPhone.Screen.Split('\n');
+            int lvRow = Array.FindIndex(lvLines, l => l.Contains(pRowText));
+            Assert.True(lvRow >= 0, "\"" + pRowText + "\" is not on the screen:\n" + pPhone.Screen);
+            string lvLine = lvLines.Skip(lvRow).First(l => l.Contains("image " + pImage));
+            return pPhone.Do("tap " + Regex.Match(lvLine, @"\[(\d+)\]").Groups[1].Value);
+        }
+
+        #endregion
+
+        [Fact]
+        public void J51_TheCommunityFeedsShowLatestFollowingAndTradesWithLivePricesAndLoadOlderItems()
+        {
+            var lvPhone = Phone.Start();
+            var lvAuthor = NewUser("Author");
+            var lvReader = NewUser("Reader");
+            lvReader.Follows.Add(lvAuthor.Id);
+            for (int i = 1; i <= 11; i++)
+            {
+                NewPost(lvAuthor, "Note " + i, Store.Now() + i);
+            }
+            NewInstruction(lvAuthor, "B", "00700", "Buy 100 TENCENT at 350.000");
+
+            OpenCommunity(lvPhone, lvReader);
+            Assert.Contains("Note 11 | Note 11 body | Author", lvPhone.Screen);
+            Assert.DoesNotContain("Note 1 |", lvPhone.Screen);
+            Assert.Contains("10 records", lvPhone.Screen);
+            lvPhone.Do("scroll");
+            Assert.Contains("Note 1 | Note 1 body | Author", lvPhone.Screen);
+
+            lvPhone.Tap("Following");
+            Assert.Contains("Note 11 |", lvPhone.Screen);
+            Assert.DoesNotContain("Why I hold HSBC", lvPhone.Screen);
+
+            lvPhone.Tap("Trades");
+            string lvPrice = Store.InstrumentById("00700").Nominal.ToString("#,##0.000");
+            Assert.Contains("Author | Today", Row(lvPhone, "Buy 100 TENCENT at 350.000"));
+            Assert.Contains("TENCENT | 00700 | " + lvPrice, Row(lvPhone, "Buy 100 TENCENT at 350.000"));
+            Assert.Contains("button \"Copy Buy\"", lvPhone.Screen);
+        }
+
+        [Fact]
+        public void J52_TheFriendFeedListsFollowedAndOwnItemsAndLoadsOlderOnes()
+        {
+            var lvPhone = Phone.Start();
+            var lvAuthor = NewUser("Friend");
+            var lvUser = NewUser("Feeder");
+            lvUser.Follows.Add(lvAuthor.Id);
+            NewPost(lvUser, "Own words", Store.Now() - 1000);
+            for (int i = 1; i <= 10; i++)
+            {
+                NewPost(lvAuthor, "Friend note " + i, Store.Now() + i);
+            }
+                        LogIn(lvPhone, lvUser);
+
+            Open(lvPhone, "400001");
+            Assert.Contains("(FriendFeedPage)", lvPhone.Screen);
+            Assert.Contains("Friend | ", Row(lvPhone, "Friend note 10 body"));
+            Assert.Contains("10 records", lvPhone.Screen);
+            Assert.DoesNotContain("Own words", lvPhone.Screen);
+            lvPhone.Do("scroll");
+            Assert.Contains("Feeder | ", Row(lvPhone, "Own words body"));
+            Assert.DoesNotContain("Why I hold HSBC", lvPhone.Screen);
+        }
+
+        [Fact]
+        public void J53_AHeartLikesAndUnlikesAPostOrATradeInstructionAndTheCountFollows()
+        {
+            var lvPhone = Phone.Start();
+            var lvAuthor = NewUser("Hearted");
+            var lvUser = NewUser("Liker");
+            lvUser.Follows.Add(lvAuthor.Id);
+            var lvPost = NewPost(lvAuthor, "Like me");
+            var lvTrade = NewInstruction(lvAuthor, "S", "00005", "Sell 400 HSBC at 60.000");
+            OpenCommunity(lvPhone, lvUser);
+
+            TapInRow(lvPhone, "Like me body", "like_");
+            Assert.EndsWith("| 1 | 0", Row(lvPhone, "Like me body").TrimEnd());
+            Assert.Contains(lvUser.Id, lvPost.Likes);
+            Assert.Contains(lvAuthor.Id, Store.Notices.Where(n => n.TargetId == lvPost.Id && n.Action == "like").Select(n => n.ToUserId));
+            TapInRow(lvPhone, "Like me body", "like_");
+            Assert.EndsWith("| 0 | 0", Row(lvPhone, "Like me body").TrimEnd());
+            Assert.DoesNotContain(lvUser.Id, lvPost.Likes);
+
+            lvPhone.Tap("Trades");
+            TapInRow(lvPhone, "Sell 400 HSBC", "like_");
+            Assert.EndsWith("| 1 | 0", Row(lvPhone, "Sell 400 HSBC").TrimEnd());
+            Assert.Contains(lvUser.Id, lvTrade.Likes);
+
+            // The post page's heart, and its count back on the feed.
+            lvPhone.Tap("Latest");
+            TapInRow(lvPhone, "Like me body", "comment_icon");
+            lvPhone.Tap("image like_icon");
+            Assert.Contains("Comment | 0 | Like | 1", lvPhone.Screen);
+            lvPhone.Do("back");
+            Assert.EndsWith("| 1 | 0", Row(lvPhone, "Like me body").TrimEnd());
+            Assert.Contains(lvUser.Id, lvPost.Likes);
+        }
+
+        [Fact]
+        public void J54_APostIsBookmarkedAndUnbookmarked()
+        {
+            var lvPhone = Phone.Start();
+            var lvAuthor = NewUser("Marked");
+            var lvUser = NewUser("Marker");
+            lvUser.Follows.Add(lvAuthor.Id);
+            var lvPost = NewPost(lvAuthor, "Worth keeping");
+            OpenCommunity(lvPhone, lvUser);
+
+            // On the post's page, the star (its image is blank in the theme).
+            TapInRow(lvPhone, "Worth keeping body", "comment_icon");
+            lvPhone.Tap("image .png");
+            Assert.Contains(lvUser.Id, lvPost.Favorites);
+            lvPhone.Tap("image .png");
+            Assert.DoesNotContain(lvUser.Id, lvPost.Favorites);
+
+            // On the friend feed, the post's menu.
+            lvPhone.Do("back");
+            Open(lvPhone, "400001");
+            TapInRow(lvPhone, "Worth keeping body", "moments_fold");
+            Sheet(lvPhone, "Favourite");
+            Assert.Contains(lvUser.Id, lvPost.Favorites);
+            TapInRow(lvPhone, "Worth keeping body", "moments_fold");
+            Sheet(lvPhone, "Remove Favourite");
+            Assert.DoesNotContain(lvUser.Id, lvPost.Favorites);
+        }
+
+        [Fact]
+        public void J55_APostIsReportedWithOneOfTheServersReasons()
+        {
+            var lvPhone = Phone.Start();
+            var lvAuthor = NewUser("Spammer");
+            var lvUser = NewUser("Reporter");
+            lvUser.Follows.Add(lvAuthor.Id);
+            var lvPost = NewPost(lvAuthor, "Buy my course");
+                        LogIn(lvPhone, lvUser);
+            Open(lvPhone, "400001");
+
+            TapInRow(lvPhone, "Buy my course body", "moments_fold");
+            Sheet(lvPhone, "Report");
+            foreach (Option lvOption in Store.Data.SpamOptions)
+            {
+                Assert.Contains("\"" + lvOption.Name + "\"", lvPhone.Screen);
+            }
+            Sheet(lvPhone, "Spam or advertising");
+            var lvReport = Store.Reports.Single(r => r["user"] == lvUser.Id);
+            Assert.Equal(lvPost.Id, lvReport["id"]);
+            Assert.Equal(Store.Data.SpamOptions.Single(o => o.Name == "Spam or advertising").Id, lvReport["spam_value"]);
+        }
+
+        [Fact]
+        public void J56_APostIsReadWithItsCommentsAndCommented()
+        {
+            var lvPhone = Phone.Start();
+            var lvAuthor = NewUser("Opinion");
+            var lvOther = NewUser("Early");
+            var lvUser = NewUser("Commenter");
+            var lvPost = NewPost(lvAuthor, "Rates and banks");
+            lock (Store.Gate)
+            {
+                Store.Comments.Add(new Comment { Cid = Store.NewId(), NodeId = lvPost.Id, AuthorId = lvOther.Id, Content = "First!", Created = Store.Now() });
+            }
+            OpenCommunity(lvPhone, lvUser);
+
+            TapInRow(lvPhone, "Rates and banks body", "comment_icon");
+            Assert.Contains("(PostDetailPage)", lvPhone.Screen);
+            Assert.Contains("Opinion | ", lvPhone.Screen);
+            Assert.Contains("Rates and banks body", lvPhone.Screen);
+            Assert.Contains("Early | ", Row(lvPhone, "First!"));
+
+            lvPhone.Type("Write a comment", "P&L=+12% this week");
+            lvPhone.Do("enter " + lvPhone.Find("entry \"P&L"));
+            Assert.Contains("Commenter | ", Row(lvPhone, "| P&L=+12% this week"));
+            Assert.Contains("Comment | 2 | Like | 0", lvPhone.Screen);
+            Assert.Contains("P&L=+12% this week", Store.Comments.Where(c => c.NodeId == lvPost.Id && c.AuthorId == lvUser.Id).Select(c => c.Content));
+
+            lvPhone.Do("back");
+            Assert.EndsWith("| 0 | 2", Row(lvPhone, "Rates and banks body").TrimEnd());
+        }
+
+        [Fact]
+        public void J57_APostWithAPhotoShowsInTheFeedWithItsPicture()
+        {
+            var lvPhone = Phone.Start();
+            var lvUser = NewUser("Poster");
+            string lvImage = Path.Combine(Directory.CreateTempSubdirectory("draverix").FullName, "photo.png");
+            byte[] lvBytes = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGOQizoBAAHaAUGizqgqAAAAAElFTkSuQmCC");
+            File.WriteAllBytes(lvImage, lvBytes);
+            Android.Provider.MediaStore.DeviceImagePath = lvImage;
+            OpenCommunity(lvPhone, lvUser);
+
+            lvPhone.Tap("comment_posting");
+            lvPhone.Type("editor", "My P&L=+3% today, chart below");
+            lvPhone.Tap("moment_post_pic_icon");
+            Sheet(lvPhone, "Photo");
+            lvPhone.Tap("Post");
+
+            Node lvPost = Store.Nodes.Single(n => n.OwnerId == lvUser.Id);
+            Assert.Equal("My P&L=+3% today, chart below", lvPost.Body);
+            Assert.Equal(lvBytes, Store.Files[lvPost.Attaches]);
+            Assert.Contains("(CommunityPage)", lvPhone.Screen);
+            Assert.Contains("Poster | Today", Row(lvPhone, "My P&L=+3% today, chart below"));
+            Assert.Contains("image http://127.0.0.1:", lvPhone.Screen);
+            Assert.Contains("/files/" + lvPost.Attaches, lvPhone.Screen);
+        }
+
+        [Fact]
+        public void J58_ACommentWrittenFromABookmarkCountsOnTheBookmark()
+        {
+            var lvPhone = Phone.Start();
+            var lvAuthor = NewUser("Bookish");
+            var lvUser = NewUser("Reader");
+            var lvPost = NewPost(lvAuthor, "Saved thought");
+            lvPost.Favorites.Add(lvUser.Id);
+                        LogIn(lvPhone, lvUser);
+            lvPhone.Do("tab 1");
+            lvPhone.Do("tap 1");
+            lvPhone.Tap("Bookmarks");
+
+            TapInRow(lvPhone, "Saved thought body", "comment_icon");
+            Assert.Contains("(WriteCommentPage)", lvPhone.Screen);
+            lvPhone.Type("editor", "Still true");
+            lvPhone.Tap("Send");
+            Assert.Contains("(BookMarkPage)", lvPhone.Screen);
+            Assert.EndsWith("| 0 | 1", Row(lvPhone, "Saved thought body").TrimEnd());
+            Assert.Equal("Still true", Store.Comments.Single(c => c.NodeId == lvPost.Id).Content);
+        }
+
+        [Fact]
+        public void J59_APostImageOpensZoomedAndATapClosesIt()
+        {
+            var lvPhone = Phone.Start();
+            var lvAuthor = NewUser("Painter");
+            var lvUser = NewUser("Viewer");
+            lock (Store.Gate)
+            {
+                Store.Files["zoom_test.png"] = Store.Files["banner1.png"];
+            }
+            NewPost(lvAuthor, "Look at this", 0, "zoom_test.png");
+            OpenCommunity(lvPhone, lvUser);
+
+            TapInRow(lvPhone, "Look at this body", "http://");
+            Assert.Contains("(ImageZoomAndMovePage)", lvPhone.Screen);
+            // The picture sits in the pinch-and-pan container, which the screen shows as a tap.
+            var lvPage = (ContentPage)((NavigationPage)((TabbedPage)Application.Current.MainPage).CurrentPage).CurrentPage;
+            var lvImage = (Image)((ContentView)((Grid)lvPage.Content).Children[0]).Content;
+            Assert.EndsWith("/files/zoom_test.png", ((UriImageSource)lvImage.Source).Uri.ToString());
+            lvPhone.Tap("tap:");
+            Assert.Contains("(CommunityPage)", lvPhone.Screen);
+        }
+
+        [Fact]
+        public void J60_MyMessagesListCommentsLikesAndBulletinsAndLoadMore()
+        {
+            var lvPhone = Phone.Start();
+            var lvFan = NewUser("Fan");
+            var lvUser = NewUser("Star");
+            var lvPost = NewPost(lvUser, "My view");
+            lock (Store.Gate)
+            {
+                for (int i = 1; i <= 21; i++)
+                {
+                    Store.Notices.Add(new Notice { ToUserId = lvUser.Id, FromUserId = lvFan.Id, Type = "node_posts", Action = "comment", TargetId = lvPost.Id, TargetDisplay = "My view", Msg = "Reply " + i, Datetime = Store.Now() + i });
+                }
+                Store.Notices.Add(new Notice { ToUserId = lvUser.Id, FromUserId = lvFan.Id, Type = "node_posts", Action = "like", TargetId = lvPost.Id, TargetDisplay = "My view", Msg = "liked your post", Datetime = Store.Now() });
+            }
+                        LogIn(lvPhone, lvUser);
+            lvPhone.Do("tab 1");
+            lvPhone.Do("tap 1");
+            lvPhone.Tap("comment_information");
+
+            Assert.Contains("(CommentLikeMessagesPage)", lvPhone.Screen);
+            Assert.Contains("Fan | commented on Your posts | Reply 21 | My view", lvPhone.Screen);
+            Assert.Contains("20 records", lvPhone.Screen);
+            lvPhone.Do("scroll");
+            Assert.Contains("Fan | commented on Your posts | Reply 1 | My view", lvPhone.Screen);
+            Assert.Contains("21 records", lvPhone.Screen);
+
+            lvPhone.Tap("Likes");
+            Assert.Contains("Fan | liked Your posts | My view", lvPhone.Screen);
+            lvPhone.Tap("Bulletins");
+            Assert.Contains(Store.Data.Bulletins[0].Title + " | ", lvPhone.Screen);
+        }
+
+        [Fact]
+        public void J61_ABulletinOpensWithItsTitleTimeAndBody()
+        {
+            var lvPhone = Phone.Start();
+                        LogIn(lvPhone, NewUser("Bulletin"));
+            lvPhone.Do("tab 1");
+            lvPhone.Do("tap 1");
+            lvPhone.Tap("comment_information");
+            lvPhone.Tap("Bulletins");
+
+            Bulletin lvBulletin = Store.Data.Bulletins[0];
+            lvPhone.Tap(lvBulletin.Title);
+            Assert.Contains("(BulletinDetailsPage)", lvPhone.Screen);
+            Assert.Contains(lvBulletin.Title, lvPhone.Screen);
+            Assert.Contains(DateTimeOffset.FromUnixTimeMilliseconds(lvBulletin.Timestamp).ToLocalTime().ToString("yyyy-MM-dd"), lvPhone.Screen);
+            Assert.Contains(lvBulletin.Body, lvPhone.Screen);
+        }
+
+        [Fact]
+        public void J62_BookmarksAreListedLikedAndRemoved()
+        {
+            var lvPhone = Phone.Start();
+            var lvAuthor = NewUser("Keeper");
+            var lvUser = NewUser("Collector");
+            var lvPost = NewPost(lvAuthor, "Keep this");
+            var lvTrade = NewInstruction(lvAuthor, "B", "00941", "Buy 500 CHINA MOBILE");
+            lvPost.Favorites.Add(lvUser.Id);
+            lvTrade.Favorites.Add(lvUser.Id);
+                        LogIn(lvPhone, lvUser);
+            lvPhone.Do("tab 1");
+            lvPhone.Do("tap 1");
+            lvPhone.Tap("Bookmarks");
+
+            Assert.Contains("Keeper | ", Row(lvPhone, "Keep this body"));
+            Assert.Contains("Keeper | ", Row(lvPhone, "Buy 500 CHINA MOBILE"));
+            Assert.Contains("2 records", lvPhone.Screen);
+            TapInRow(lvPhone, "Keep this body", "like_");
+            Assert.EndsWith("| 1 | 0", Row(lvPhone, "Keep this body").TrimEnd());
+            Assert.Contains(lvUser.Id, lvPost.Likes);
+
+            TapInRow(lvPhone, "Keep this body", "moments_fold");
+            Sheet(lvPhone, "Remove Favourite");
+            Assert.DoesNotContain("Keep this body", lvPhone.Screen);
+            Assert.Contains("1 record", lvPhone.Screen);
+            Assert.DoesNotContain(lvUser.Id, lvPost.Favorites);
+            Assert.Contains(lvUser.Id, lvTrade.Favorites);
+        }
+
+        [Fact]
+        public void TheFeedsWaitForALoginAndEmptyTextIsNeverSent()
+        {
+            var lvPhone = Phone.Start();
+            var lvUser = NewUser("Quiet");
+            NewPost(NewUser("Loud"), "Fresh news");
+                        lvPhone.Do("tab 5");
+            lvPhone.Tap("Community");
+            Assert.DoesNotContain("row:", lvPhone.Screen);
+
+            // Writing asks for a login; once logged in, the feed comes.
+            lvPhone.Tap("comment_posting");
+            lvPhone.Do("alert accept");
+            lvPhone.Type("(Email)", lvUser.Email);
+            lvPhone.Type("(Password)", "pw");
+            lvPhone.Tap("Confirm");
+            if (lvPhone.Screen.Contains("(alert)"))
+            {
+                lvPhone.Do("alert cancel");
+            }
+            Assert.Contains("Fresh news body", lvPhone.Screen);
+
+            int lvNodes = Store.Nodes.Count;
+            int lvComments = Store.Comments.Count;
+            lvPhone.Tap("comment_posting");
+            lvPhone.Type("editor", "   ");
+            lvPhone.Tap("Post");
+            Assert.Contains("(toast) Please enter some content.", lvPhone.Screen);
+            Assert.Contains("(PostingPage)", lvPhone.Screen);
+            lvPhone.Do("back");
+            TapInRow(lvPhone, "Fresh news body", "comment_icon");
+            lvPhone.Do("enter " + lvPhone.Find("Write a comment"));
+            Assert.Equal(lvNodes, Store.Nodes.Count);
+            Assert.Equal(lvComments, Store.Comments.Count);
+        }
+
+        [Fact]
+        public void ALikeTheServerRefusesChangesNothing()
+        {
+            var lvPhone = Phone.Start();
+            var lvAuthor = NewUser("Gone");
+            var lvUser = NewUser("Late");
+            var lvPost = NewPost(lvAuthor, "Soon deleted");
+            OpenCommunity(lvPhone, lvUser);
+            lock (Store.Gate)
+            {
+                Store.Nodes.Remove(lvPost);
+            }
+
+            TapInRow(lvPhone, "Soon deleted body", "like_");
+            Assert.EndsWith("| 0 | 0", Row(lvPhone, "Soon deleted body").TrimEnd());
+            Assert.Contains("like_icon", lvPhone.Screen.Split('\n').SkipWhile(l => !l.Contains("Soon deleted body")).Skip(2).First());
+            Assert.Empty(lvPost.Likes);
+        }
+    }
+}
