@@ -308,6 +308,7 @@ namespace DraveRix.Tests
             lvPhone.Type("editor", "My P&L=+3% today, chart below");
             lvPhone.Tap("moment_post_pic_icon");
             Sheet(lvPhone, "Photo");
+            Android.Provider.MediaStore.DeviceImagePath = null;
             lvPhone.Tap("Post");
 
             Node lvPost = Store.Nodes.Single(n => n.OwnerId == lvUser.Id);
