@@ -68,7 +68,9 @@ namespace DraveRix
             RuntimeData.GetInstance().IsPreFillLogin = false;
             RuntimeData.GetInstance().LoadSpreadTableData();
             // 判斷 手機的 語系
-            string defaultLang = GetCompanyProperty<string>("DefaultLangCode");
+            // The language last chosen in Settings (ThemeUtils.ChangeLanguage saves it under
+            // languagesID) comes before the company's and the phone's.
+            string defaultLang = DependencyService.Get<ICrossPlatformServices>().ReadUserShared("languagesID", GetCompanyProperty<string>("DefaultLangCode"));
             // A company config whose Language node has Override set to true fills DefaultLangCode,
             // so the device culture is only consulted when the company does not force a language.
             if (string.IsNullOrEmpty(defaultLang))

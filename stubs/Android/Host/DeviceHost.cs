@@ -43,6 +43,12 @@ namespace DraveRix.Host
         static List<Page> svShown = new List<Page>();
         static Screen svScreen = new Screen();
 
+        /// <summary>
+        /// Set by the platform's Forms.Init: makes the registered renderer of an element being
+        /// shown (of a list cell: its cell renderer's view) and gives it the element.
+        /// </summary>
+        public static Action<Element> CreateRenderer;
+
         #endregion
 
         /// <summary>
@@ -457,6 +463,7 @@ namespace DraveRix.Host
         {
             if (pElement is VisualElement lvVisual && !lvVisual.IsPlatformEnabled)
             {
+                CreateRenderer?.Invoke(lvVisual);
                 lvVisual.IsPlatformEnabled = true;
             }
             foreach (var lvChild in ((IElementController)pElement).LogicalChildren)

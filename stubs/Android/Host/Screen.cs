@@ -260,6 +260,10 @@ namespace DraveRix.Host
         static void LayoutCell(ListView pList, ViewCell pCell)
         {
             var lvView = pCell.View;
+            if (!lvView.IsPlatformEnabled)
+            {
+                DeviceHost.CreateRenderer?.Invoke(pCell);
+            }
             DeviceHost.EnablePlatform(lvView);
             double lvWidth = pList.Width > 0 ? pList.Width : Device.Info.ScaledScreenSize.Width;
             double lvHeight = pCell.Height > 0 ? pCell.Height

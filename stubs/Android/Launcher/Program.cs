@@ -20,8 +20,11 @@ namespace DraveRix.Launcher
                 Console.Error.WriteLine("DraveRixDroid has no activity with MainLauncher = true.");
                 return 1;
             }
+            // The screen goes to standard output; what the app itself writes (its log) to standard error.
+            var lvScreen = Console.Out;
+            Console.SetOut(Console.Error);
             Activity.StartFromLauncher(lvActivity);
-            return DeviceHost.RunLoop(Console.In, Console.Out);
+            return DeviceHost.RunLoop(Console.In, lvScreen);
         }
     }
 }

@@ -33,7 +33,24 @@ namespace Xamarin.Forms
             }
             DraveRix.Host.DeviceHost.InitForms();
             Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
+            DraveRix.Host.DeviceHost.CreateRenderer = ShowElement;
             IsInitialized = true;
+        }
+
+        /// <summary>
+        /// What the platform does for an element it shows: the element gets its registered
+        /// renderer (a cell: its cell renderer makes the row's view).
+        /// </summary>
+        private static void ShowElement(Element pElement)
+        {
+            if (pElement is Cell lvCell)
+            {
+                Registrar.Registered.GetHandlerForObject<Platform.Android.CellRenderer>(lvCell)?.GetCell(lvCell, null, null, Context);
+            }
+            else if (pElement is VisualElement lvVisual && Platform.Android.Platform.GetRenderer(lvVisual) == null)
+            {
+                Platform.Android.Platform.SetRenderer(lvVisual, Platform.Android.Platform.CreateRenderer(lvVisual));
+            }
         }
     }
 }

@@ -432,6 +432,11 @@ namespace Xamarin.Forms.Platform.Android
 
     public class CellRenderer : IRegisterable
     {
+        public AView GetCell(Cell pItem, AView pConvertView, ViewGroup pParent, Context pContext)
+        {
+            return GetCellCore(pItem, pConvertView, pParent, pContext);
+        }
+
         protected virtual AView GetCellCore(Cell pItem, AView pConvertView, ViewGroup pParent, Context pContext)
         {
             return new global::Android.Widget.LinearLayout(pContext);

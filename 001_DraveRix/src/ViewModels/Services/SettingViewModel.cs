@@ -274,8 +274,8 @@ namespace DraveRix.ViewModels.Services
                     LoadTradingAccountInfo();
                     CurLanguage = mLanguageResp.Language;
                     // Stored under "languagesID" so the server-confirmed language persists beyond
-                    // this screen.
-                    DependencyService.Get<ICrossPlatformServices>().SaveUserShared("languagesID", mLanguageResp.Language.Code);
+                    // this screen; by its Name, as ThemeUtils.ChangeLanguage saves and App reads it.
+                    DependencyService.Get<ICrossPlatformServices>().SaveUserShared("languagesID", mLanguageResp.Language.Name);
                 }
                 // IsBusy is reset whether or not the change succeeded, so a failed request never
                 // leaves the button disabled.
