@@ -186,6 +186,7 @@ namespace DraveRix
                 mvCompanyProperties.Add("QuoteServiceLocation", lvConfigMsg.GetChildNode("QuoteServiceLocation").GetValue());
                 mvCompanyProperties.Add("QuoteClientId", lvConfigMsg.GetChildNode("QuoteClientId").GetValue());
                 mvCompanyProperties.Add("QuoteTokenKey", lvConfigMsg.GetChildNode("QuoteTokenKey").GetValue());
+                mvCompanyProperties.Add("VersionFileLocation", lvConfigMsg.GetChildNode("VersionFileLocation").GetValue());
                 // Default language
                 string defaultSupportLangCode = lvConfigMsg.GetChildNode("Language").GetValue();
                 bool isOverrideDefault = Utility.IsBoolean(lvConfigMsg.GetChildNode("Language").GetAttribute("Override"));

@@ -139,7 +139,7 @@ namespace DraveRix.Droid.Services
         NotificationCompat.Builder mBuilder;
         public void CheckNewVersion()
         {
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create("https://updates.example/release/version.js");
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(App.GetInstance().GetCompanyProperty<string>("VersionFileLocation"));
             try
             {
                 using (WebResponse response = request.GetResponse())

@@ -4,6 +4,8 @@
 // StartFromLauncher.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using Android.Content;
 using Android.Content.PM;
 using Android.OS;
@@ -30,6 +32,22 @@ namespace Android.App
 
     public class Service : ContextWrapper
     {
+        /// <summary>
+        /// The app's services of type T that declare pAction in an intent filter (what the
+        /// manifest tells the system), made as the system makes a service to hand it an event.
+        /// </summary>
+        internal static IEnumerable<T> Declared<T>(string pAction) where T : Service
+        {
+            var lvApps = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic && a.GetReferencedAssemblies().Any(n => n.Name == typeof(Service).Assembly.GetName().Name));
+            foreach (Type lvType in lvApps.SelectMany(a => a.GetTypes()))
+            {
+                if (typeof(T).IsAssignableFrom(lvType) && lvType.GetCustomAttribute<ServiceAttribute>() != null
+                    && lvType.GetCustomAttributes<IntentFilterAttribute>().Any(f => f.Actions.Contains(pAction)))
+                {
+                    yield return (T)Activator.CreateInstance(lvType);
+                }
+            }
+        }
     }
 
     public class Activity : ContextThemeWrapper
@@ -77,6 +95,18 @@ namespace Android.App
         /// </summary>
         public static void StartFromLauncher(Type pActivityType)
         {
+            // The phone's push service delivers to the app from now on (the launcher's push command).
+            DraveRix.Host.DeviceHost.Push = (pKind, pValue) =>
+            {
+                if (pKind == "token")
+                {
+                    Firebase.Iid.FirebaseInstanceId.Refresh(pValue);
+                }
+                else
+                {
+                    Firebase.Messaging.FirebaseMessagingService.Receive(pValue);
+                }
+            };
             Launch(new Intent(Application.Context, pActivityType).AddFlags(ActivityFlags.NewTask), null, -1);
         }
 
@@ -185,6 +215,12 @@ namespace Android.App
             if (!typeof(Activity).IsAssignableFrom(pIntent.ComponentType))
             {
                 throw new ActivityNotFoundException("Unable to find explicit activity class " + pIntent.ComponentType.FullName);
+            }
+            // ClearTop: a running instance of the activity and all above it finish; it starts anew.
+            int lvRunning = (pIntent.Flags & ActivityFlags.ClearTop) != 0 ? svStack.FindIndex(a => a.GetType() == pIntent.ComponentType) : -1;
+            while (lvRunning >= 0 && svStack.Count > lvRunning)
+            {
+                svStack[svStack.Count - 1].Finish();
             }
             Activity lvPrevious = svStack.Count > 0 ? svStack[svStack.Count - 1] : null;
             if (lvPrevious != null && lvPrevious.mvState == State.Resumed)

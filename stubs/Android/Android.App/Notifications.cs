@@ -1,9 +1,12 @@
 // Stands in for android.app's dialogs and notifications (Mono.Android). Nothing is drawn: a
-// dialog or notification that is shown prints its text to stdout.
+// dialog that is shown is answered on the device host's screen like the app's alerts, and a
+// notification is shown there in the status bar.
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using Android.Content;
 using Android.Graphics;
+using Xamarin.Forms.Internals;
 
 namespace Android.App
 {
@@ -32,19 +35,34 @@ namespace Android.App
         public void Show()
         {
             IsShowing = true;
-            Console.WriteLine("[dialog] " + Describe());
+            var lvDialog = Arguments();
+            // A button's handler runs on the main thread, as Android's click handlers do.
+            lvDialog.Result.Task.ContinueWith(t => Xamarin.Forms.Device.BeginInvokeOnMainThread(() => Answer(t.Result)), TaskContinuationOptions.ExecuteSynchronously);
+            DraveRix.Host.DeviceHost.ShowDialog(lvDialog);
         }
 
-        internal virtual string Describe()
+        internal virtual AlertArguments Arguments()
         {
-            return "";
+            return new AlertArguments(null, "", null, "");
+        }
+
+        /// <summary>
+        /// pPositive: the positive button was pressed, else the negative one or the dialog was
+        /// left.
+        /// </summary>
+        internal virtual void Answer(bool pPositive)
+        {
+            IsShowing = false;
         }
     }
 
     public class AlertDialog : Dialog
     {
+        private const int BUTTON_POSITIVE = -1;
+        private const int BUTTON_NEGATIVE = -2;
         private string mvMessage;
-        private readonly SortedDictionary<int, string> mvButtons = new SortedDictionary<int, string>();
+        private readonly Dictionary<int, string> mvButtons = new Dictionary<int, string>();
+        private readonly Dictionary<int, EventHandler<DialogClickEventArgs>> mvHandlers = new Dictionary<int, EventHandler<DialogClickEventArgs>>();
 
         private AlertDialog()
         {
@@ -57,17 +75,31 @@ namespace Android.App
 
         public void SetButton(string pText, EventHandler<DialogClickEventArgs> pHandler)
         {
-            mvButtons[-1] = pText;
+            mvButtons[BUTTON_POSITIVE] = pText;
+            mvHandlers[BUTTON_POSITIVE] = pHandler;
         }
 
         public void SetButton2(string pText, EventHandler<DialogClickEventArgs> pHandler)
         {
-            mvButtons[-2] = pText;
+            mvButtons[BUTTON_NEGATIVE] = pText;
+            mvHandlers[BUTTON_NEGATIVE] = pHandler;
         }
 
-        internal override string Describe()
+        internal override AlertArguments Arguments()
         {
-            return mvMessage + " [" + string.Join("] [", mvButtons.Values) + "]";
+            mvButtons.TryGetValue(BUTTON_POSITIVE, out string lvPositive);
+            mvButtons.TryGetValue(BUTTON_NEGATIVE, out string lvNegative);
+            return new AlertArguments(null, mvMessage, lvPositive, lvNegative ?? "");
+        }
+
+        internal override void Answer(bool pPositive)
+        {
+            base.Answer(pPositive);
+            int lvWhich = pPositive ? BUTTON_POSITIVE : BUTTON_NEGATIVE;
+            if (mvHandlers.TryGetValue(lvWhich, out EventHandler<DialogClickEventArgs> lvHandler))
+            {
+                lvHandler?.Invoke(this, new DialogClickEventArgs(lvWhich));
+            }
         }
 
         public class Builder : Java.Lang.Object
@@ -88,6 +120,8 @@ namespace Android.App
         internal string Title { get; set; }
 
         internal string Text { get; set; }
+
+        internal PendingIntent ContentIntent { get; set; }
 
         public class Builder : Java.Lang.Object
         {
@@ -126,6 +160,7 @@ namespace Android.App
 
             public Builder SetContentIntent(PendingIntent pIntent)
             {
+                mvNotification.ContentIntent = pIntent;
                 return this;
             }
 
@@ -136,7 +171,7 @@ namespace Android.App
 
             public Notification Build()
             {
-                return new Notification { Title = mvNotification.Title, Text = mvNotification.Text };
+                return new Notification { Title = mvNotification.Title, Text = mvNotification.Text, ContentIntent = mvNotification.ContentIntent };
             }
         }
     }
@@ -172,7 +207,8 @@ namespace Android.App
 
         public void Notify(int pId, Notification pNotification)
         {
-            Console.WriteLine("[notification " + pId + "] " + pNotification.Title + ": " + pNotification.Text);
+            Intent lvIntent = pNotification.ContentIntent?.Intent;
+            DraveRix.Host.DeviceHost.ShowNotification(pId, pNotification.Title + ": " + pNotification.Text, lvIntent == null ? (Action)null : () => Activity.Launch(lvIntent, null, -1));
         }
     }
 

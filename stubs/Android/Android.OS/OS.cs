@@ -48,7 +48,8 @@ namespace Android.OS
             get
             {
                 string lvDir = Path.Combine(DeviceStorage.DataRoot, "sdcard");
-                Directory.CreateDirectory(lvDir);
+                // Shared storage comes with its download folder (found by any case on a phone).
+                Directory.CreateDirectory(Path.Combine(lvDir, "download"));
                 return new Java.IO.File(lvDir);
             }
         }

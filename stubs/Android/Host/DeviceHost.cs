@@ -21,7 +21,7 @@ namespace DraveRix.Host
         #region Fields
 
         const string HelpText = "commands: tap N | type N text | enter N | pick N i | toggle N | date N yyyy-mm-dd | tab N | back | scroll [N]"
-            + " | alert accept|cancel | sheet N | wait S | show | quit";
+            + " | alert accept|cancel | sheet N | notification N | push token X | push message TEXT | wait S | show | quit";
 
         static readonly object svLock = new object();
         static readonly Queue<Action> svQueue = new Queue<Action>();
@@ -36,6 +36,11 @@ namespace DraveRix.Host
         static readonly List<object> svDialogs = new List<object>();
         static readonly List<string> svToasts = new List<string>();
 
+        /// <summary>
+        /// The status bar's notifications by id: their text, and what tapping one opens.
+        /// </summary>
+        static readonly SortedDictionary<int, Tuple<string, Action>> svNotifications = new SortedDictionary<int, Tuple<string, Action>>();
+
         static Thread svMainThread;
         static int svOperations;
         static int svBusy;
@@ -48,6 +53,12 @@ namespace DraveRix.Host
         /// shown (of a list cell: its cell renderer's view) and gives it the element.
         /// </summary>
         public static Action<Element> CreateRenderer;
+
+        /// <summary>
+        /// Set by the phone's push service: delivers a new token ("token") or a message
+        /// ("message") to the app.
+        /// </summary>
+        public static Action<string, string> Push;
 
         #endregion
 
@@ -87,6 +98,7 @@ namespace DraveRix.Host
             }
             svDialogs.Clear();
             svToasts.Clear();
+            svNotifications.Clear();
             svShown = new List<Page>();
             svBusy = 0;
             svQuit = false;
@@ -111,6 +123,26 @@ namespace DraveRix.Host
             lock (svLock)
             {
                 svToasts.Add(pText);
+            }
+        }
+
+        /// <summary>
+        /// A native dialog of the app, answered like the Forms alerts (its positive button is
+        /// accept).
+        /// </summary>
+        public static void ShowDialog(AlertArguments pDialog)
+        {
+            svDialogs.Add(pDialog);
+        }
+
+        /// <summary>
+        /// Shows a notification in the status bar, replacing the one with the same id.
+        /// </summary>
+        public static void ShowNotification(int pId, string pText, Action pOpen)
+        {
+            lock (svLock)
+            {
+                svNotifications[pId] = Tuple.Create(pText, pOpen);
             }
         }
 
@@ -519,6 +551,10 @@ namespace DraveRix.Host
                     lvOutput.WriteLine("(toast) " + lvToast);
                 }
                 svToasts.Clear();
+                foreach (var lvNotification in svNotifications)
+                {
+                    lvOutput.WriteLine("(notification " + lvNotification.Key + ") " + lvNotification.Value.Item1);
+                }
             }
             return lvOutput.ToString();
         }
@@ -584,6 +620,19 @@ namespace DraveRix.Host
                 case "alert":
                 case "sheet":
                     return AnswerDialog(lvVerb, lvArgument);
+            }
+            if (lvVerb == "push")
+            {
+                if (Push == null || lvParts.Length < 3 || lvArgument != "token" && lvArgument != "message")
+                {
+                    return "push token X | push message TEXT";
+                }
+                Push(lvArgument, lvParts[2]);
+                return null;
+            }
+            if (lvVerb == "notification")
+            {
+                return OpenNotification(lvArgument);
             }
             if (svDialogs.Count > 0)
             {
@@ -808,6 +857,37 @@ namespace DraveRix.Host
             {
                 svQuit = true;
                 return "(Back on the first page closes the app.)";
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// A tap on a notification: it leaves the status bar and opens what it holds; an activity
+        /// that loads a new application starts it.
+        /// </summary>
+        static string OpenNotification(string pId)
+        {
+            Tuple<string, Action> lvNotification;
+            lock (svLock)
+            {
+                if (!int.TryParse(pId, out int lvId) || !svNotifications.TryGetValue(lvId, out lvNotification))
+                {
+                    return "notification N: the N of a (notification N) shown.";
+                }
+                svNotifications.Remove(lvId);
+            }
+            var lvApp = Application.Current;
+            try
+            {
+                lvNotification.Item2?.Invoke();
+            }
+            catch (Exception lvError) when (lvError.GetType().Name == "ActivityNotFoundException")
+            {
+                return "Nothing on this phone opens it (" + lvError.Message + ").";
+            }
+            if (Application.Current != lvApp)
+            {
+                Start();
             }
             return null;
         }
