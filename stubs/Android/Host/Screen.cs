@@ -315,7 +315,8 @@ namespace DraveRix.Host
 
         static string ItemText(object pItem)
         {
-            return pItem?.GetType().GetProperty("DisplayText")?.GetValue(pItem) as string ?? pItem?.ToString();
+            // An item shown only by its colours (no text) goes by its value.
+            return pItem?.GetType().GetProperty("DisplayText")?.GetValue(pItem) as string ?? pItem?.GetType().GetProperty("DisplayValue")?.GetValue(pItem) as string ?? pItem?.ToString();
         }
 
         /// <summary>

@@ -110,7 +110,8 @@ namespace DraveRix.Droid.Controls.Wheel.Widget
                 mvItemSample = null;
             }
             int lvCount = mvViewAdapter == null ? 0 : mvViewAdapter.GetItemsCount();
-            if (mvCurrentItem >= lvCount)
+            // With no items (an adapter being swapped) the current item is kept for the next ones.
+            if (lvCount > 0 && mvCurrentItem >= lvCount)
             {
                 mvCurrentItem = Math.Max(0, lvCount - 1);
             }
