@@ -60,6 +60,14 @@ namespace DraveRix.Host
         /// </summary>
         public static Action<string, string> Push;
 
+        /// <summary>
+        /// Set by the platform: the app's own native views shown over its pages (a keypad), each
+        /// by its text with what a touch on it does; and a touch on a field's native control
+        /// (which takes the focus).
+        /// </summary>
+        public static Func<IEnumerable<Tuple<string, Action>>> NativeTargets;
+        public static Action<VisualElement> TouchNative;
+
         #endregion
 
         /// <summary>
@@ -530,6 +538,10 @@ namespace DraveRix.Host
                     p == lvTabs.CurrentPage ? "[" + (i + 1) + " " + p.Title + "]" : (i + 1) + " " + p.Title)));
             }
             svScreen.Draw(lvTop);
+            foreach (var lvNative in NativeTargets?.Invoke() ?? Enumerable.Empty<Tuple<string, Action>>())
+            {
+                svScreen.AddNative(lvNative.Item1, lvNative.Item2);
+            }
             lvOutput.Write(svScreen.Text);
             foreach (var lvDialog in svDialogs)
             {
@@ -665,6 +677,10 @@ namespace DraveRix.Host
                 return svScreen.Targets.Count == 0 ? "Nothing on this screen has a number." : "N: 1 to " + svScreen.Targets.Count;
             }
             var lvTarget = svScreen.Targets[lvNumber - 1];
+            if (lvTarget.Native != null)
+            {
+                return lvVerb == "tap" ? Tap(lvTarget) : "[" + lvNumber + "] can only be tapped.";
+            }
             if (lvTarget.Element is VisualElement lvVisual && !lvVisual.IsEnabled || lvTarget.Element is Cell lvCell && !lvCell.IsEnabled)
             {
                 return "[" + lvNumber + "] is disabled.";
@@ -719,6 +735,11 @@ namespace DraveRix.Host
         static string Tap(Target pTarget)
         {
             var lvElement = pTarget.Element;
+            if (pTarget.Native != null)
+            {
+                pTarget.Native();
+                return null;
+            }
             if (pTarget.List != null)
             {
                 pTarget.List.NotifyRowTapped(pTarget.Row, (Cell)lvElement);
@@ -755,6 +776,11 @@ namespace DraveRix.Host
                 {
                     lvTap.SendTapped((View)lvElement);
                 }
+                return null;
+            }
+            if (lvElement is InputView lvField && TouchNative != null)
+            {
+                TouchNative(lvField);
                 return null;
             }
             var lvOnTapped = Screen.TapMethod(lvElement);

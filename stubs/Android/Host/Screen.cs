@@ -20,6 +20,11 @@ namespace DraveRix.Host
         public Element Element;
         public ListView List;
         public int Row;
+
+        /// <summary>
+        /// A native view of the app's own (no element): what a touch on it does.
+        /// </summary>
+        public Action Native;
     }
 
     sealed class Screen
@@ -274,6 +279,11 @@ namespace DraveRix.Host
             {
                 lvView.Layout(lvBounds);
             }
+        }
+
+        public void AddNative(string pText, Action pTouch)
+        {
+            AddTarget(new Target { Native = pTouch }, "", pText);
         }
 
         StringBuilder AddTarget(Target pTarget, string pIndent, string pText)

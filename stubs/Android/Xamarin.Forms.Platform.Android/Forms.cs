@@ -3,8 +3,12 @@
 // the device host) and registers the renderers and dependencies the loaded assemblies export;
 // the activity runs the Forms application's lifecycle.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Android.Content;
 using Android.OS;
+using Android.Views;
+using AView = Android.Views.View;
 using Xamarin.Forms.Internals;
 
 namespace Xamarin.Forms
@@ -34,7 +38,81 @@ namespace Xamarin.Forms
             DraveRix.Host.DeviceHost.InitForms();
             Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
             DraveRix.Host.DeviceHost.CreateRenderer = ShowElement;
+            DraveRix.Host.DeviceHost.NativeTargets = () => NativeTargets(Content()).ToList();
+            DraveRix.Host.DeviceHost.TouchNative = e => (Platform.Android.Platform.GetRenderer(e)?.ViewGroup.GetChildAt(0))?.RequestFocus();
             IsInitialized = true;
+        }
+
+        /// <summary>
+        /// The layout that holds the activity's content (LoadApplication's), where an app adds
+        /// views of its own over the pages.
+        /// </summary>
+        private static ViewGroup Content()
+        {
+            var lvRoot = (Context as global::Android.App.Activity)?.Window.DecorView.FindViewById(global::Android.Resource.Id.Content) as ViewGroup;
+            return lvRoot?.ChildCount > 0 ? lvRoot.GetChildAt(0) as ViewGroup : null;
+        }
+
+        /// <summary>
+        /// The shown buttons and wheel items under pGroup, by their text, with a touch on each.
+        /// </summary>
+        private static IEnumerable<Tuple<string, Action>> NativeTargets(ViewGroup pGroup)
+        {
+            for (int i = 0; pGroup != null && i < pGroup.ChildCount; i++)
+            {
+                AView lvView = pGroup.GetChildAt(i);
+                if (lvView.Visibility != ViewStates.Visible)
+                {
+                    continue;
+                }
+                if (lvView is global::Android.Widget.Button lvButton)
+                {
+                    // A key that shows only an image goes by its id.
+                    string lvFace = string.IsNullOrEmpty(lvButton.Text) ? "(" + lvButton.Resources.GetEntryName(lvButton.Id, "id") + ")" : "\"" + lvButton.Text + "\"";
+                    yield return Tuple.Create("key " + lvFace, (Action)(() => lvButton.PerformClick()));
+                }
+                else if (lvView.GetType().GetProperty("ViewAdapter")?.GetValue(lvView) is object lvAdapter)
+                {
+                    foreach (var lvItem in WheelItems(lvView, (dynamic)lvAdapter))
+                    {
+                        yield return lvItem;
+                    }
+                }
+                else if (lvView is ViewGroup lvGroup)
+                {
+                    foreach (var lvTarget in NativeTargets(lvGroup))
+                    {
+                        yield return lvTarget;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// A wheel's items (its adapter's views); touching one is a tap at its place on the wheel,
+        /// whose current item sits in the middle and the others one item height apart.
+        /// </summary>
+        private static IEnumerable<Tuple<string, Action>> WheelItems(AView pWheel, dynamic pAdapter)
+        {
+            int lvCount = pAdapter.GetItemsCount();
+            if (lvCount == 0)
+            {
+                yield break;
+            }
+            int lvCurrent = ((dynamic)pWheel).CurrentItem;
+            AView lvSample = pAdapter.GetItem(lvCurrent, null, null);
+            lvSample.Measure(AView.MeasureSpec.MakeMeasureSpec(pWheel.Width, MeasureSpecMode.AtMost), AView.MeasureSpec.MakeMeasureSpec(0, MeasureSpecMode.Unspecified));
+            float lvItemHeight = lvSample.MeasuredHeight > 0 ? lvSample.MeasuredHeight : (int)(40 * pWheel.Resources.DisplayMetrics.Density);
+            for (int i = 0; i < lvCount; i++)
+            {
+                float lvY = pWheel.Height / 2f + (i - lvCurrent) * lvItemHeight;
+                string lvText = (pAdapter.GetItem(i, null, null) as global::Android.Widget.TextView)?.Text;
+                yield return Tuple.Create("wheel \"" + lvText + "\"" + (i == lvCurrent ? " (current)" : ""), (Action)(() =>
+                {
+                    pWheel.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Down, 0, lvY, MetaKeyStates.None));
+                    pWheel.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Up, 0, lvY, MetaKeyStates.None));
+                }));
+            }
         }
 
         /// <summary>
