@@ -1,7 +1,8 @@
 // Stands in for the Forms class, ExportRendererAttribute and FormsAppCompatActivity of
 // Xamarin.Forms.Platform.Android: Forms.Init gives Xamarin.Forms its platform services (through
 // the device host) and registers the renderers and dependencies the loaded assemblies export;
-// the activity runs the Forms application's lifecycle.
+// each element shown gets its renderer, and the app's own native views over its pages (a keypad)
+// are shown by the host; the activity runs the Forms application's lifecycle.
 using System;
 using System.Collections.Generic;
 using System.Linq;
