@@ -21,7 +21,7 @@ namespace DraveRix.Host
         #region Fields
 
         const string HelpText = "commands: tap N | type N text | enter N | pick N i | toggle N | date N yyyy-mm-dd | tab N | back | scroll [N]"
-            + " | alert accept|cancel | sheet N | wait S | show | quit";
+            + " | alert accept|cancel | sheet N | notification N | push token X | push message TEXT | wait S | show | quit";
 
         static readonly object svLock = new object();
         static readonly Queue<Action> svQueue = new Queue<Action>();
@@ -41,12 +41,37 @@ namespace DraveRix.Host
         /// </summary>
         internal static readonly Dictionary<WebView, string> svScripts = new Dictionary<WebView, string>();
 
+        /// <summary>
+        /// The status bar's notifications by id: their text, and what tapping one opens.
+        /// </summary>
+        static readonly SortedDictionary<int, Tuple<string, Action>> svNotifications = new SortedDictionary<int, Tuple<string, Action>>();
+
         static Thread svMainThread;
         static int svOperations;
         static int svBusy;
         static bool svQuit;
         static List<Page> svShown = new List<Page>();
         static Screen svScreen = new Screen();
+
+        /// <summary>
+        /// Set by the platform's Forms.Init: makes the registered renderer of an element being
+        /// shown (of a list cell: its cell renderer's view) and gives it the element.
+        /// </summary>
+        public static Action<Element> CreateRenderer;
+
+        /// <summary>
+        /// Set by the phone's push service: delivers a new token ("token") or a message
+        /// ("message") to the app.
+        /// </summary>
+        public static Action<string, string> Push;
+
+        /// <summary>
+        /// Set by the platform: the app's own native views shown over its pages (a keypad), each
+        /// by its text with what a touch on it does; and a touch on a field's native control
+        /// (which takes the focus).
+        /// </summary>
+        public static Func<IEnumerable<Tuple<string, Action>>> NativeTargets;
+        public static Action<VisualElement> TouchNative;
 
         #endregion
 
@@ -86,6 +111,7 @@ namespace DraveRix.Host
             }
             svDialogs.Clear();
             svToasts.Clear();
+            svNotifications.Clear();
             svShown = new List<Page>();
             svBusy = 0;
             svQuit = false;
@@ -110,6 +136,26 @@ namespace DraveRix.Host
             lock (svLock)
             {
                 svToasts.Add(pText);
+            }
+        }
+
+        /// <summary>
+        /// A native dialog of the app, answered like the Forms alerts (its positive button is
+        /// accept).
+        /// </summary>
+        public static void ShowDialog(AlertArguments pDialog)
+        {
+            svDialogs.Add(pDialog);
+        }
+
+        /// <summary>
+        /// Shows a notification in the status bar, replacing the one with the same id.
+        /// </summary>
+        public static void ShowNotification(int pId, string pText, Action pOpen)
+        {
+            lock (svLock)
+            {
+                svNotifications[pId] = Tuple.Create(pText, pOpen);
             }
         }
 
@@ -462,6 +508,7 @@ namespace DraveRix.Host
         {
             if (pElement is VisualElement lvVisual && !lvVisual.IsPlatformEnabled)
             {
+                CreateRenderer?.Invoke(lvVisual);
                 lvVisual.IsPlatformEnabled = true;
                 if (pElement is WebView lvWeb)
                 {
@@ -533,6 +580,10 @@ namespace DraveRix.Host
                     p == lvTabs.CurrentPage ? "[" + (i + 1) + " " + p.Title + "]" : (i + 1) + " " + p.Title)));
             }
             svScreen.Draw(lvTop);
+            foreach (var lvNative in NativeTargets?.Invoke() ?? Enumerable.Empty<Tuple<string, Action>>())
+            {
+                svScreen.AddNative(lvNative.Item1, lvNative.Item2);
+            }
             lvOutput.Write(svScreen.Text);
             foreach (var lvDialog in svDialogs)
             {
@@ -554,6 +605,10 @@ namespace DraveRix.Host
                     lvOutput.WriteLine("(toast) " + lvToast);
                 }
                 svToasts.Clear();
+                foreach (var lvNotification in svNotifications)
+                {
+                    lvOutput.WriteLine("(notification " + lvNotification.Key + ") " + lvNotification.Value.Item1);
+                }
             }
             return lvOutput.ToString();
         }
@@ -620,6 +675,19 @@ namespace DraveRix.Host
                 case "sheet":
                     return AnswerDialog(lvVerb, lvArgument);
             }
+            if (lvVerb == "push")
+            {
+                if (Push == null || lvParts.Length < 3 || lvArgument != "token" && lvArgument != "message")
+                {
+                    return "push token X | push message TEXT";
+                }
+                Push(lvArgument, lvParts[2]);
+                return null;
+            }
+            if (lvVerb == "notification")
+            {
+                return OpenNotification(lvArgument);
+            }
             if (svDialogs.Count > 0)
             {
                 return "A dialog is open: answer it (alert accept|cancel, sheet N, back).";
@@ -651,6 +719,10 @@ namespace DraveRix.Host
                 return svScreen.Targets.Count == 0 ? "Nothing on this screen has a number." : "N: 1 to " + svScreen.Targets.Count;
             }
             var lvTarget = svScreen.Targets[lvNumber - 1];
+            if (lvTarget.Native != null)
+            {
+                return lvVerb == "tap" ? Tap(lvTarget) : "[" + lvNumber + "] can only be tapped.";
+            }
             if (lvTarget.Element is VisualElement lvVisual && !lvVisual.IsEnabled || lvTarget.Element is Cell lvCell && !lvCell.IsEnabled)
             {
                 return "[" + lvNumber + "] is disabled.";
@@ -706,6 +778,11 @@ namespace DraveRix.Host
         static string Tap(Target pTarget)
         {
             var lvElement = pTarget.Element;
+            if (pTarget.Native != null)
+            {
+                pTarget.Native();
+                return null;
+            }
             if (pTarget.List != null)
             {
                 pTarget.List.NotifyRowTapped(pTarget.Row, (Cell)lvElement);
@@ -747,6 +824,11 @@ namespace DraveRix.Host
                 {
                     lvTap.SendTapped((View)lvElement);
                 }
+                return null;
+            }
+            if (lvElement is InputView lvField && TouchNative != null)
+            {
+                TouchNative(lvField);
                 return null;
             }
             var lvOnTapped = Screen.TapMethod(lvElement);
@@ -849,6 +931,37 @@ namespace DraveRix.Host
             {
                 svQuit = true;
                 return "(Back on the first page closes the app.)";
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// A tap on a notification: it leaves the status bar and opens what it holds; an activity
+        /// that loads a new application starts it.
+        /// </summary>
+        static string OpenNotification(string pId)
+        {
+            Tuple<string, Action> lvNotification;
+            lock (svLock)
+            {
+                if (!int.TryParse(pId, out int lvId) || !svNotifications.TryGetValue(lvId, out lvNotification))
+                {
+                    return "notification N: the N of a (notification N) shown.";
+                }
+                svNotifications.Remove(lvId);
+            }
+            var lvApp = Application.Current;
+            try
+            {
+                lvNotification.Item2?.Invoke();
+            }
+            catch (Exception lvError) when (lvError.GetType().Name == "ActivityNotFoundException")
+            {
+                return "Nothing on this phone opens it (" + lvError.Message + ").";
+            }
+            if (Application.Current != lvApp)
+            {
+                Start();
             }
             return null;
         }

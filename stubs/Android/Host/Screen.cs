@@ -20,6 +20,11 @@ namespace DraveRix.Host
         public Element Element;
         public ListView List;
         public int Row;
+
+        /// <summary>
+        /// A native view of the app's own (no element): what a touch on it does.
+        /// </summary>
+        public Action Native;
     }
 
     sealed class Screen
@@ -268,6 +273,10 @@ namespace DraveRix.Host
         static void LayoutCell(ListView pList, ViewCell pCell)
         {
             var lvView = pCell.View;
+            if (!lvView.IsPlatformEnabled)
+            {
+                DeviceHost.CreateRenderer?.Invoke(pCell);
+            }
             DeviceHost.EnablePlatform(lvView);
             double lvWidth = pList.Width > 0 ? pList.Width : Device.Info.ScaledScreenSize.Width;
             double lvHeight = pCell.Height > 0 ? pCell.Height
@@ -278,6 +287,11 @@ namespace DraveRix.Host
             {
                 lvView.Layout(lvBounds);
             }
+        }
+
+        public void AddNative(string pText, Action pTouch)
+        {
+            AddTarget(new Target { Native = pTouch }, "", pText);
         }
 
         StringBuilder AddTarget(Target pTarget, string pIndent, string pText)
@@ -319,7 +333,8 @@ namespace DraveRix.Host
 
         static string ItemText(object pItem)
         {
-            return pItem?.GetType().GetProperty("DisplayText")?.GetValue(pItem) as string ?? pItem?.ToString();
+            // An item shown only by its colours (no text) goes by its value.
+            return pItem?.GetType().GetProperty("DisplayText")?.GetValue(pItem) as string ?? pItem?.GetType().GetProperty("DisplayValue")?.GetValue(pItem) as string ?? pItem?.ToString();
         }
 
         /// <summary>
