@@ -24,15 +24,17 @@ namespace DraveRix.Tests
 
         public string Screen { get; private set; }
 
-        public static Phone Start()
+        /// <summary>A fresh phone, or with pDataDir the same phone started again (its stored preferences kept).</summary>
+        public static Phone Start(string pDataDir = null)
         {
             StartServer();
-            Environment.SetEnvironmentVariable("DRAVERIX_DATA", Directory.CreateTempSubdirectory("draverix").FullName);
+            Environment.SetEnvironmentVariable("DRAVERIX_DATA", pDataDir ?? Directory.CreateTempSubdirectory("draverix").FullName);
             // The shared code keeps the session in singletons; a new start on a phone begins without them.
             foreach (var lvType in new[] { typeof(Runtime.LoginManager), typeof(Runtime.RuntimeData) })
             {
                 lvType.GetField("svInstance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
             }
+            App.svIsLoginShow = App.svLoginPopupAlert = false;
             Activity.StartFromLauncher(typeof(SplashScreenActivity));
             return new Phone { Screen = DeviceHost.Start() };
         }

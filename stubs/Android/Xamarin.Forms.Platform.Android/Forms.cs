@@ -27,11 +27,11 @@ namespace Xamarin.Forms
         public static void Init(Context pActivity, Bundle pBundle)
         {
             Context = pActivity;
+            DraveRix.Host.DeviceHost.InitForms();
             if (IsInitialized)
             {
                 return;
             }
-            DraveRix.Host.DeviceHost.InitForms();
             Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
             IsInitialized = true;
         }
