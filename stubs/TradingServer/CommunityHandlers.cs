@@ -329,7 +329,7 @@ namespace TradingServer
         {
             var lvBanners = Store.Data.Banners.Where(b => b.Placement == pReq.Q("display")).Select(b => new
             {
-                id = b.Id, text = b.Text, title = b.Title, image = pReq.FileUrl(b.Image), flash = b.Flash, click_url = b.ClickUrl, display = b.Display
+                id = b.Id, text = b.Text, title = b.Title, image = pReq.FileUrl(b.Image), flash = b.Flash, click_url = pReq.FileUrl(b.ClickUrl), display = b.Display
             }).ToList();
             return Api.Ok(new { rows = lvBanners, count = lvBanners.Count.ToString() });
         }

@@ -1,6 +1,6 @@
 // Stand-in for the DraveRix app's back-end: one 127.0.0.1 server for the main API (under
 // /services/), the quote server (under /quote/services/v0/), the update check's version file
-// (/release/version.js) and the images it hands out (/files/<name>).
+// (/release/version.js) and the images and pages it hands out (/files/<name>).
 //
 //   dotnet run --project stubs/TradingServer -- --port 5080
 //   options: --port N | --urls URL, --seed FILE, --quote-client-id ID, --quote-token-key KEY
@@ -340,7 +340,7 @@ namespace TradingServer
                 else if (lvPath.StartsWith("/files/") && Store.Files.TryGetValue(lvPath.Substring(7), out byte[] lvFile))
                 {
                     lvResult = lvFile;
-                    lvContentType = lvPath.EndsWith(".png") ? "image/png" : "application/octet-stream";
+                    lvContentType = lvPath.EndsWith(".png") ? "image/png" : lvPath.EndsWith(".html") ? "text/html; charset=utf-8" : "application/octet-stream";
                 }
                 else
                 {

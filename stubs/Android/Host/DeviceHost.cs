@@ -59,6 +59,12 @@ namespace DraveRix.Host
             }
         }
 
+        /// <summary>
+        /// Set by the platform part: the texts shown by the native view of an element whose own
+        /// renderer draws its content; null when the app gives the element no renderer of its own.
+        /// </summary>
+        public static Func<VisualElement, IEnumerable<string>> NativeTexts;
+
         internal static bool IsMainThread
         {
             get { return Thread.CurrentThread == svMainThread; }
@@ -458,11 +464,46 @@ namespace DraveRix.Host
             if (pElement is VisualElement lvVisual && !lvVisual.IsPlatformEnabled)
             {
                 lvVisual.IsPlatformEnabled = true;
+                if (lvVisual is WebView lvWeb)
+                {
+                    lvWeb.PropertyChanged += (s, e) =>
+                    {
+                        if (e.PropertyName == WebView.SourceProperty.PropertyName)
+                        {
+                            Load(lvWeb);
+                        }
+                    };
+                    Load(lvWeb);
+                }
             }
             foreach (var lvChild in ((IElementController)pElement).LogicalChildren)
             {
                 EnablePlatform(lvChild);
             }
+        }
+
+        /// <summary>
+        /// A web view's new source loads as the platform's web view client reports it: Navigating,
+        /// then (unless cancelled) Navigated. Nothing is fetched: the screen shows the address, or
+        /// the text of the page the app gave as HTML.
+        /// </summary>
+        static void Load(WebView pWeb)
+        {
+            var lvSource = pWeb.Source;
+            if (lvSource == null)
+            {
+                return;
+            }
+            string lvUrl = (lvSource as UrlWebViewSource)?.Url ?? (lvSource as HtmlWebViewSource)?.BaseUrl ?? "";
+            Post(() =>
+            {
+                var lvNavigating = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, lvSource, lvUrl);
+                ((IWebViewController)pWeb).SendNavigating(lvNavigating);
+                if (!lvNavigating.Cancel)
+                {
+                    ((IWebViewController)pWeb).SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, lvSource, lvUrl, WebNavigationResult.Success));
+                }
+            });
         }
 
         static string Show()

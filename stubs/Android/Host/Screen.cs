@@ -108,7 +108,7 @@ namespace DraveRix.Host
                     AddText(pRow, pIndent, lvIndicator.IsRunning ? "(loading)" : null);
                     return;
                 case WebView lvWeb:
-                    AddText(pRow, pIndent, "(web page " + ((lvWeb.Source as UrlWebViewSource)?.Url ?? "") + ")");
+                    AddText(pRow, pIndent, "(web page " + ((lvWeb.Source as UrlWebViewSource)?.Url ?? PageText((lvWeb.Source as HtmlWebViewSource)?.Html)) + ")");
                     return;
                 case ListView lvList:
                     DrawList(lvList, pIndent);
@@ -120,6 +120,17 @@ namespace DraveRix.Host
                 object lvCurrent = pElement.GetType().GetProperty("CurrentItem")?.GetValue(pElement);
                 AddTarget(new Target { Element = pElement }, pIndent, "selector {" + string.Join(" | ", lvSlideItems.Cast<object>().Select((o, i) =>
                     o == lvCurrent ? "[" + (i + 1) + " " + ItemText(o) + "]" : (i + 1) + " " + ItemText(o))) + "}");
+                return;
+            }
+            var lvPagerPage = PagerPage(pElement, out string lvPagerText);
+            if (lvPagerPage != null)
+            {
+                var lvPageRow = IsTappable(lvPagerPage) ? AddTarget(new Target { Element = lvPagerPage }, pIndent, lvPagerText) : null;
+                if (lvPageRow == null)
+                {
+                    AddText(pRow, pIndent, lvPagerText);
+                }
+                WalkChildren(lvPagerPage, lvPageRow, pIndent + "  ");
                 return;
             }
             if (FirstScroller == null && pElement is ScrollView)
@@ -153,10 +164,48 @@ namespace DraveRix.Host
             {
                 WalkLine(lvStack.Children, pIndent);
             }
+            else if (pElement is Layout && ((IElementController)pElement).LogicalChildren.Count == 0 && DeviceHost.NativeTexts?.Invoke((Layout)pElement) is IEnumerable<string> lvNative)
+            {
+                AddText(pRow, pIndent, string.Join(" | ", lvNative));
+            }
             else
             {
                 WalkChildren(pElement, pRow, pIndent);
             }
+        }
+
+        /// <summary>
+        /// The page a pager (ItemsSource, ItemTemplate, Position) shows, made from its template for
+        /// the item at Position as its renderer makes it, and the line that tells it ("page 1/2:");
+        /// null for other elements and an empty pager.
+        /// </summary>
+        static View PagerPage(Element pElement, out string pText)
+        {
+            pText = null;
+            var lvType = pElement.GetType();
+            var lvItems = lvType.GetProperty("ItemsSource")?.GetValue(pElement) as IList;
+            var lvTemplate = lvType.GetProperty("ItemTemplate")?.GetValue(pElement) as DataTemplate;
+            var lvPosition = lvType.GetProperty("Position")?.GetValue(pElement) as int?;
+            if (lvItems == null || lvTemplate == null || lvPosition == null || lvPosition < 0 || lvPosition >= lvItems.Count)
+            {
+                return null;
+            }
+            object lvItem = lvItems[lvPosition.Value];
+            var lvPage = (View)((lvTemplate as DataTemplateSelector)?.SelectTemplate(lvItem, pElement) ?? lvTemplate).CreateContent();
+            lvPage.BindingContext = lvItem;
+            pText = "page " + (lvPosition + 1) + "/" + lvItems.Count + ":";
+            return lvPage;
+        }
+
+        /// <summary>
+        /// The text a web page given as HTML shows: no head or scripts, a line for each block.
+        /// </summary>
+        static string PageText(string pHtml)
+        {
+            string lvText = Regex.Replace(pHtml ?? "", @"<(head|script|style)\b.*?</\1\s*>", "", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            lvText = Regex.Replace(lvText, @"<br\s*/?>|</(p|div|tr|li|h\d)\s*>", "\n", RegexOptions.IgnoreCase);
+            lvText = Regex.Replace(lvText, @"</t[dh]\s*>", " ", RegexOptions.IgnoreCase);
+            return System.Net.WebUtility.HtmlDecode(Regex.Replace(lvText, "<[^>]*>", "")).Trim();
         }
 
         /// <summary>

@@ -3,6 +3,7 @@
 // the device host) and registers the renderers and dependencies the loaded assemblies export;
 // the activity runs the Forms application's lifecycle.
 using System;
+using System.Collections.Generic;
 using Android.Content;
 using Android.OS;
 using Xamarin.Forms.Internals;
@@ -33,7 +34,45 @@ namespace Xamarin.Forms
             }
             DraveRix.Host.DeviceHost.InitForms();
             Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
+            DraveRix.Host.DeviceHost.NativeTexts = NativeTexts;
             IsInitialized = true;
+        }
+
+        /// <summary>
+        /// The texts of the native views that the element's renderer shows, when the app exports a
+        /// renderer for it (made on first use, as the platform makes it when the element shows).
+        /// </summary>
+        private static IEnumerable<string> NativeTexts(VisualElement pElement)
+        {
+            var lvRenderer = Platform.Android.Platform.GetRenderer(pElement);
+            if (lvRenderer == null)
+            {
+                Type lvHandler = Registrar.Registered.GetHandlerType(pElement.GetType());
+                if (lvHandler == null || lvHandler.Assembly == typeof(Forms).Assembly)
+                {
+                    return null;
+                }
+                lvRenderer = Platform.Android.Platform.CreateRenderer(pElement);
+                Platform.Android.Platform.SetRenderer(pElement, lvRenderer);
+            }
+            var lvTexts = new List<string>();
+            var lvViews = new List<global::Android.Views.View> { lvRenderer.View };
+            for (int i = 0; i < lvViews.Count; i++)
+            {
+                if (lvViews[i].Visibility != global::Android.Views.ViewStates.Visible)
+                {
+                    continue;
+                }
+                if (lvViews[i] is global::Android.Widget.TextView lvText && lvText.Text.Length > 0)
+                {
+                    lvTexts.Add(lvText.Text);
+                }
+                for (int j = 0; lvViews[i] is global::Android.Views.ViewGroup lvGroup && j < lvGroup.ChildCount; j++)
+                {
+                    lvViews.Insert(i + 1 + j, lvGroup.GetChildAt(j));
+                }
+            }
+            return lvTexts;
         }
     }
 }
