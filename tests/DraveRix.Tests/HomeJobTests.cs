@@ -77,7 +77,7 @@ namespace DraveRix.Tests
                 Assert.Contains("Southbound wrap 3 ", lvPhone.Screen);
                 Assert.DoesNotContain("Southbound wrap 2 ", lvPhone.Screen);
                 Assert.Contains("Southbound wrap 1 ", lvPhone.Do("scroll"));
-                lvPhone.Do("scroll"); Assert.True(lvPhone.Screen.Contains("12 records"), lvPhone.Screen);
+                Assert.Contains("12 records", lvPhone.Do("scroll"));
             }
             finally
             {
@@ -162,18 +162,17 @@ namespace DraveRix.Tests
         /// </summary>
         static void LogIn(Phone pPhone, string pEmail)
         {
-            string lvLog = "";
-            lvLog += pPhone.Tap("default_icon.png");
-            lvLog += pPhone.Tap("Log In");
-            lvLog += pPhone.Type("(Email)", pEmail);
-            lvLog += pPhone.Type("(Password)", "secret");
-            lvLog += pPhone.Tap("Confirm");
+            pPhone.Tap("default_icon.png");
+            pPhone.Tap("Log In");
+            pPhone.Type("(Email)", pEmail);
+            pPhone.Type("(Password)", "secret");
+            pPhone.Tap("Confirm");
             while (pPhone.Screen.Contains("(alert)"))
             {
-                lvLog += pPhone.Do("alert cancel");
+                pPhone.Do("alert cancel");
             }
-            lvLog += pPhone.Do("back");
-            Assert.True(pPhone.Screen.Contains("(HomePage)"), lvLog);
+            pPhone.Do("back");
+            Assert.Contains("(HomePage)", pPhone.Screen);
         }
 
         /// <summary>

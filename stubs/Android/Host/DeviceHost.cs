@@ -78,7 +78,7 @@ namespace DraveRix.Host
         /// </summary>
         public static void InitForms()
         {
-            svMainThread = Thread.CurrentThread;
+            UseCallingThread();
             // An app started again in the same process (as the tests do) begins on a clean phone.
             lock (svLock)
             {
@@ -93,7 +93,6 @@ namespace DraveRix.Host
             MessagingCenter.Unsubscribe<Page, AlertArguments>(svSubscriber, Page.AlertSignalName);
             MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(svSubscriber, Page.ActionSheetSignalName);
             MessagingCenter.Unsubscribe<Page, bool>(svSubscriber, Page.BusySetSignalName);
-            SynchronizationContext.SetSynchronizationContext(new MainThreadContext());
             Device.PlatformServices = new PlatformServices();
             Device.Info = new PhoneInfo();
             Device.SetIdiom(TargetIdiom.Phone);
@@ -101,6 +100,16 @@ namespace DraveRix.Host
             MessagingCenter.Subscribe<Page, AlertArguments>(svSubscriber, Page.AlertSignalName, (p, a) => svDialogs.Add(a));
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(svSubscriber, Page.ActionSheetSignalName, (p, a) => svDialogs.Add(a));
             MessagingCenter.Subscribe<Page, bool>(svSubscriber, Page.BusySetSignalName, (p, b) => svBusy = Math.Max(0, svBusy + (b ? 1 : -1)));
+        }
+
+        /// <summary>
+        /// Makes the calling thread the UI thread, with its queue as the thread's context (a start
+        /// of the app in a process that has run it before, as the tests do, may be on another).
+        /// </summary>
+        public static void UseCallingThread()
+        {
+            svMainThread = Thread.CurrentThread;
+            SynchronizationContext.SetSynchronizationContext(new MainThreadContext());
         }
 
         /// <summary>

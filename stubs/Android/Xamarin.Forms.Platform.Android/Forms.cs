@@ -30,6 +30,7 @@ namespace Xamarin.Forms
             Context = pActivity;
             if (IsInitialized)
             {
+                DraveRix.Host.DeviceHost.UseCallingThread();
                 return;
             }
             DraveRix.Host.DeviceHost.InitForms();
