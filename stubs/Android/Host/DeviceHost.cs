@@ -89,6 +89,12 @@ namespace DraveRix.Host
             }
         }
 
+        /// <summary>
+        /// Set by the platform part: the texts shown by the native view of an element whose own
+        /// renderer draws its content; null when the app gives the element no renderer of its own.
+        /// </summary>
+        public static Func<VisualElement, IEnumerable<string>> NativeTexts;
+
         internal static bool IsMainThread
         {
             get { return Thread.CurrentThread == svMainThread; }
@@ -102,7 +108,7 @@ namespace DraveRix.Host
         /// </summary>
         public static void InitForms()
         {
-            svMainThread = Thread.CurrentThread;
+            UseCallingThread();
             // An app started again in the same process (as the tests do) begins on a clean phone.
             lock (svLock)
             {
@@ -118,7 +124,6 @@ namespace DraveRix.Host
             MessagingCenter.Unsubscribe<Page, AlertArguments>(svSubscriber, Page.AlertSignalName);
             MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(svSubscriber, Page.ActionSheetSignalName);
             MessagingCenter.Unsubscribe<Page, bool>(svSubscriber, Page.BusySetSignalName);
-            SynchronizationContext.SetSynchronizationContext(new MainThreadContext());
             Device.PlatformServices = new PlatformServices();
             Device.Info = new PhoneInfo();
             Device.SetIdiom(TargetIdiom.Phone);
@@ -126,6 +131,16 @@ namespace DraveRix.Host
             MessagingCenter.Subscribe<Page, AlertArguments>(svSubscriber, Page.AlertSignalName, (p, a) => svDialogs.Add(a));
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(svSubscriber, Page.ActionSheetSignalName, (p, a) => svDialogs.Add(a));
             MessagingCenter.Subscribe<Page, bool>(svSubscriber, Page.BusySetSignalName, (p, b) => svBusy = Math.Max(0, svBusy + (b ? 1 : -1)));
+        }
+
+        /// <summary>
+        /// Makes the calling thread the UI thread, with its queue as the thread's context (a start
+        /// of the app in a process that has run it before, as the tests do, may be on another).
+        /// </summary>
+        public static void UseCallingThread()
+        {
+            svMainThread = Thread.CurrentThread;
+            SynchronizationContext.SetSynchronizationContext(new MainThreadContext());
         }
 
         /// <summary>
@@ -522,9 +537,10 @@ namespace DraveRix.Host
         }
 
         /// <summary>
-        /// The phone's web view: it loads each page it is given (nothing is fetched on this host)
-        /// and reports it loaded, as the platform's web view client does; scripts the app runs in
-        /// the page are kept to be shown, and a script's value is JavaScript's "null".
+        /// The phone's web view: it loads each page it is given, as the platform's web view client
+        /// reports it (Navigating, then unless cancelled Navigated; nothing is fetched on this host);
+        /// scripts the app runs in the page are kept to be shown, and a script's value is
+        /// JavaScript's "null".
         /// </summary>
         static void OpenWebView(WebView pWeb)
         {
@@ -538,20 +554,29 @@ namespace DraveRix.Host
             {
                 if (e.PropertyName == WebView.SourceProperty.PropertyName)
                 {
-                    PageLoaded(pWeb);
+                    Load(pWeb);
                 }
             };
-            PageLoaded(pWeb);
+            Load(pWeb);
         }
 
-        static void PageLoaded(WebView pWeb)
+        static void Load(WebView pWeb)
         {
             var lvSource = pWeb.Source;
-            if (lvSource != null)
+            if (lvSource == null)
             {
-                Device.BeginInvokeOnMainThread(() => ((IWebViewController)pWeb).SendNavigated(
-                    new WebNavigatedEventArgs(WebNavigationEvent.NewPage, lvSource, (lvSource as UrlWebViewSource)?.Url, WebNavigationResult.Success)));
+                return;
             }
+            string lvUrl = (lvSource as UrlWebViewSource)?.Url ?? (lvSource as HtmlWebViewSource)?.BaseUrl ?? "";
+            Post(() =>
+            {
+                var lvNavigating = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, lvSource, lvUrl);
+                ((IWebViewController)pWeb).SendNavigating(lvNavigating);
+                if (!lvNavigating.Cancel)
+                {
+                    ((IWebViewController)pWeb).SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, lvSource, lvUrl, WebNavigationResult.Success));
+                }
+            });
         }
 
         static string Show()
