@@ -20,6 +20,11 @@ namespace DraveRix.Host
         public Element Element;
         public ListView List;
         public int Row;
+
+        /// <summary>
+        /// A native view of the app's own (no element): what a touch on it does.
+        /// </summary>
+        public Action Native;
     }
 
     sealed class Screen
@@ -97,7 +102,9 @@ namespace DraveRix.Host
                     AddTarget(new Target { Element = pElement }, pIndent, "entry " + Field(lvEntry.IsPassword ? new string('*', (lvEntry.Text ?? "").Length) : lvEntry.Text, lvEntry.Placeholder));
                     return;
                 case Editor lvEditor:
-                    AddTarget(new Target { Element = pElement }, pIndent, "editor " + Field(lvEditor.Text, lvEditor.Placeholder));
+                    // An editor subclass may hide Placeholder with its own (new), which its renderer shows.
+                    AddTarget(new Target { Element = pElement }, pIndent, "editor " + Field(lvEditor.Text,
+                        lvEditor.GetType().GetProperty("Placeholder", BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)?.GetValue(lvEditor) as string ?? lvEditor.Placeholder));
                     return;
                 case Picker lvPicker:
                     AddTarget(new Target { Element = pElement }, pIndent, "picker " + Field(lvPicker.SelectedIndex < 0 ? "" : lvPicker.Items[lvPicker.SelectedIndex], lvPicker.Title)
@@ -119,7 +126,9 @@ namespace DraveRix.Host
                     AddTarget(new Target { Element = pElement }, pIndent, "camera");
                     return;
                 case WebView lvWeb:
-                    AddText(pRow, pIndent, "(web page " + ((lvWeb.Source as UrlWebViewSource)?.Url ?? "") + ")");
+                    DeviceHost.svScripts.TryGetValue(lvWeb, out string lvScript);
+                    AddText(pRow, pIndent, "(web page " + ((lvWeb.Source as UrlWebViewSource)?.Url ?? PageText((lvWeb.Source as HtmlWebViewSource)?.Html))
+                        + (lvScript == null ? "" : ", ran " + (lvScript.Length > 80 ? lvScript.Substring(0, 80) + "..." : lvScript)) + ")");
                     return;
                 case ListView lvList:
                     DrawList(lvList, pIndent);
@@ -131,6 +140,17 @@ namespace DraveRix.Host
                 object lvCurrent = pElement.GetType().GetProperty("CurrentItem")?.GetValue(pElement);
                 AddTarget(new Target { Element = pElement }, pIndent, "selector {" + string.Join(" | ", lvSlideItems.Cast<object>().Select((o, i) =>
                     o == lvCurrent ? "[" + (i + 1) + " " + ItemText(o) + "]" : (i + 1) + " " + ItemText(o))) + "}");
+                return;
+            }
+            var lvPagerPage = PagerPage(pElement, out string lvPagerText);
+            if (lvPagerPage != null)
+            {
+                var lvPageRow = IsTappable(lvPagerPage) ? AddTarget(new Target { Element = lvPagerPage }, pIndent, lvPagerText) : null;
+                if (lvPageRow == null)
+                {
+                    AddText(pRow, pIndent, lvPagerText);
+                }
+                WalkChildren(lvPagerPage, lvPageRow, pIndent + "  ");
                 return;
             }
             if (FirstScroller == null && pElement is ScrollView)
@@ -164,10 +184,48 @@ namespace DraveRix.Host
             {
                 WalkLine(lvStack.Children, pIndent);
             }
+            else if (pElement is Layout && ((IElementController)pElement).LogicalChildren.Count == 0 && DeviceHost.NativeTexts?.Invoke((Layout)pElement) is IEnumerable<string> lvNative)
+            {
+                AddText(pRow, pIndent, string.Join(" | ", lvNative));
+            }
             else
             {
                 WalkChildren(pElement, pRow, pIndent);
             }
+        }
+
+        /// <summary>
+        /// The page a pager (ItemsSource, ItemTemplate, Position) shows, made from its template for
+        /// the item at Position as its renderer makes it, and the line that tells it ("page 1/2:");
+        /// null for other elements and an empty pager.
+        /// </summary>
+        static View PagerPage(Element pElement, out string pText)
+        {
+            pText = null;
+            var lvType = pElement.GetType();
+            var lvItems = lvType.GetProperty("ItemsSource")?.GetValue(pElement) as IList;
+            var lvTemplate = lvType.GetProperty("ItemTemplate")?.GetValue(pElement) as DataTemplate;
+            var lvPosition = lvType.GetProperty("Position")?.GetValue(pElement) as int?;
+            if (lvItems == null || lvTemplate == null || lvPosition == null || lvPosition < 0 || lvPosition >= lvItems.Count)
+            {
+                return null;
+            }
+            object lvItem = lvItems[lvPosition.Value];
+            var lvPage = (View)((lvTemplate as DataTemplateSelector)?.SelectTemplate(lvItem, pElement) ?? lvTemplate).CreateContent();
+            lvPage.BindingContext = lvItem;
+            pText = "page " + (lvPosition + 1) + "/" + lvItems.Count + ":";
+            return lvPage;
+        }
+
+        /// <summary>
+        /// The text a web page given as HTML shows: no head or scripts, a line for each block.
+        /// </summary>
+        static string PageText(string pHtml)
+        {
+            string lvText = Regex.Replace(pHtml ?? "", @"<(head|script|style)\b.*?</\1\s*>", "", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            lvText = Regex.Replace(lvText, @"<br\s*/?>|</(p|div|tr|li|h\d)\s*>", "\n", RegexOptions.IgnoreCase);
+            lvText = Regex.Replace(lvText, @"</t[dh]\s*>", " ", RegexOptions.IgnoreCase);
+            return System.Net.WebUtility.HtmlDecode(Regex.Replace(lvText, "<[^>]*>", "")).Trim();
         }
 
         /// <summary>
@@ -234,7 +292,7 @@ namespace DraveRix.Host
 
         /// <summary>
         /// Each row made from the list's template for its item, as the platform's adapter makes it,
-        /// between the list's header and footer.
+        /// followed by the items of its long-press menu, between the list's header and footer.
         /// </summary>
         void DrawList(ListView pList, string pIndent)
         {
@@ -261,6 +319,10 @@ namespace DraveRix.Host
                     LayoutCell(pList, lvViewCell);
                     Walk(lvViewCell.View, lvRow, pIndent + "  ");
                 }
+                foreach (var lvAction in lvCell.ContextActions)
+                {
+                    AddTarget(new Target { Element = lvAction }, pIndent + "  ", "menu \"" + Clean(lvAction.Text) + "\"");
+                }
             }
             if (pList.Footer is Element lvFooter)
             {
@@ -271,6 +333,10 @@ namespace DraveRix.Host
         static void LayoutCell(ListView pList, ViewCell pCell)
         {
             var lvView = pCell.View;
+            if (!lvView.IsPlatformEnabled)
+            {
+                DeviceHost.CreateRenderer?.Invoke(pCell);
+            }
             DeviceHost.EnablePlatform(lvView);
             double lvWidth = pList.Width > 0 ? pList.Width : Device.Info.ScaledScreenSize.Width;
             double lvHeight = pCell.Height > 0 ? pCell.Height
@@ -281,6 +347,11 @@ namespace DraveRix.Host
             {
                 lvView.Layout(lvBounds);
             }
+        }
+
+        public void AddNative(string pText, Action pTouch)
+        {
+            AddTarget(new Target { Native = pTouch }, "", pText);
         }
 
         StringBuilder AddTarget(Target pTarget, string pIndent, string pText)
@@ -322,7 +393,8 @@ namespace DraveRix.Host
 
         static string ItemText(object pItem)
         {
-            return pItem?.GetType().GetProperty("DisplayText")?.GetValue(pItem) as string ?? pItem?.ToString();
+            // An item shown only by its colours (no text) goes by its value.
+            return pItem?.GetType().GetProperty("DisplayText")?.GetValue(pItem) as string ?? pItem?.GetType().GetProperty("DisplayValue")?.GetValue(pItem) as string ?? pItem?.ToString();
         }
 
         /// <summary>
