@@ -224,10 +224,6 @@ namespace DraveRix.Tests
             lvPhone.Tap("row: Open Account");
 
             Assert.Contains("(web page https://www.broker.example/pages/en/front/account_opening)", lvPhone.Screen);
-            // The platform gives the shown web view its renderer (XFWebViewRenderer), which hands
-            // the form the session.
-            var lvPage = ((NavigationPage)((TabbedPage)Application.Current.MainPage).CurrentPage).CurrentPage;
-            Xamarin.Forms.Platform.Android.Platform.CreateRenderer(lvPage.Descendants().OfType<Controls.XFWebView>().Single());
             Assert.Equal(LoginManager.GetInstance().Cookie, Android.Webkit.CookieManager.Instance.GetCookie("www.broker.example"));
         }
 
@@ -358,7 +354,8 @@ namespace DraveRix.Tests
             lvPhone.Tap("Scan QR Code");
             lvPhone.Do("scan " + lvPhone.Find("camera") + " " + QrPicture(lvToken));
 
-            Assert.Contains("Linked successfully.", lvPhone.Screen);
+            Assert.Contains("Link Result (BindingResultPage)", lvPhone.Screen);
+            Assert.Contains("image validation_finish", lvPhone.Screen);
             Assert.Equal("R" + lvToken, lvUser.Brokers["1"].ClientId);
             lvPhone.Tap("Done");
             OpenBrokersPage(lvPhone);

@@ -48,7 +48,6 @@ namespace DraveRix.Host
 
         static Thread svMainThread;
         static int svOperations;
-        static int svBusy;
         static bool svQuit;
         static List<Page> svShown = new List<Page>();
         static Screen svScreen = new Screen();
@@ -119,18 +118,15 @@ namespace DraveRix.Host
             svToasts.Clear();
             svNotifications.Clear();
             svShown = new List<Page>();
-            svBusy = 0;
             svQuit = false;
             MessagingCenter.Unsubscribe<Page, AlertArguments>(svSubscriber, Page.AlertSignalName);
             MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(svSubscriber, Page.ActionSheetSignalName);
-            MessagingCenter.Unsubscribe<Page, bool>(svSubscriber, Page.BusySetSignalName);
             Device.PlatformServices = new PlatformServices();
             Device.Info = new PhoneInfo();
             Device.SetIdiom(TargetIdiom.Phone);
             DependencyService.Register<ISystemResourcesProvider, SystemResources>();
             MessagingCenter.Subscribe<Page, AlertArguments>(svSubscriber, Page.AlertSignalName, (p, a) => svDialogs.Add(a));
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(svSubscriber, Page.ActionSheetSignalName, (p, a) => svDialogs.Add(a));
-            MessagingCenter.Subscribe<Page, bool>(svSubscriber, Page.BusySetSignalName, (p, b) => svBusy = Math.Max(0, svBusy + (b ? 1 : -1)));
         }
 
         /// <summary>
@@ -500,8 +496,6 @@ namespace DraveRix.Host
             }
             foreach (var lvPage in lvPages.Where(p => !lvOld.Contains(p)))
             {
-                // A page has its native view before it appears, as on the platform.
-                EnablePlatform(lvPage);
                 lvPage.SendAppearing();
             }
             return true;
@@ -599,7 +593,9 @@ namespace DraveRix.Host
             {
                 lvHeader += " over " + ShownPages().TakeWhile(p => !IsPopup(p)).Last().GetType().Name;
             }
-            lvOutput.WriteLine(lvHeader + (svBusy > 0 ? " (busy)" : "") + " ----");
+            // The busy indicator shows while a shown page is busy (what the platform counts from
+            // Page.BusySetSignalName, whose message a page not yet given its native view sends late).
+            lvOutput.WriteLine(lvHeader + (svShown.Any(p => p.IsBusy) ? " (busy)" : "") + " ----");
             var lvTabs = Tabs();
             if (lvTabs != null)
             {
