@@ -2,6 +2,7 @@
 // here): an Xamarin.Forms Image with the loading options DraveRix sets and the calls it makes.
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using FFImageLoading.Cache;
@@ -44,7 +45,8 @@ namespace FFImageLoading.Forms
             var lvSource = Source;
             if (lvSource is FileImageSource lvFile)
             {
-                return File.Exists(lvFile.File) ? File.ReadAllBytes(lvFile.File) : null;
+                string lvPath = File.Exists(lvFile.File) ? lvFile.File : PackagedImage(lvFile.File);
+                return lvPath == null ? null : File.ReadAllBytes(lvPath);
             }
             if (lvSource is UriImageSource lvUri)
             {
@@ -65,6 +67,18 @@ namespace FFImageLoading.Forms
                 }
             }
             return null;
+        }
+
+        /// <summary>
+        /// A name that is no file on the device is one of the app's drawables, found as the
+        /// platform finds them: in the Resources/drawable* folders packaged beside the app.
+        /// </summary>
+        static string PackagedImage(string pName)
+        {
+            string lvResources = Path.Combine(System.AppContext.BaseDirectory, "Resources");
+            return Directory.Exists(lvResources)
+                ? Directory.GetDirectories(lvResources, "drawable*").Select(d => Path.Combine(d, Path.GetFileName(pName))).FirstOrDefault(File.Exists)
+                : null;
         }
 
         /// <summary>
