@@ -21,7 +21,7 @@ namespace DraveRix.Host
         #region Fields
 
         const string HelpText = "commands: tap N | type N text | enter N | pick N i | toggle N | date N yyyy-mm-dd | tab N | back | scroll [N]"
-            + " | alert accept|cancel | sheet N | wait S | show | quit";
+            + " | alert accept|cancel | sheet N | image FILE | wait S | show | quit";
 
         static readonly object svLock = new object();
         static readonly Queue<Action> svQueue = new Queue<Action>();
@@ -549,6 +549,12 @@ namespace DraveRix.Host
         #region Commands
 
         /// <summary>
+        /// What "image FILE" does: the launcher names the picture the phone's camera takes or its
+        /// gallery hands back next.
+        /// </summary>
+        public static Action<string> ImageNamed { get; set; }
+
+        /// <summary>
         /// Carries out one command; returns a message instead of the screen when nothing was done.
         /// </summary>
         static string Execute(string pLine)
@@ -574,6 +580,13 @@ namespace DraveRix.Host
                     return null;
                 case "back":
                     return Back();
+                case "image":
+                    if (ImageNamed == null)
+                    {
+                        return "This phone has no camera.";
+                    }
+                    ImageNamed(pLine.Trim().Substring(lvVerb.Length).Trim());
+                    return null;
                 case "alert":
                 case "sheet":
                     return AnswerDialog(lvVerb, lvArgument);

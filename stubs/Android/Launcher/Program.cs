@@ -20,6 +20,7 @@ namespace DraveRix.Launcher
                 Console.Error.WriteLine("DraveRixDroid has no activity with MainLauncher = true.");
                 return 1;
             }
+            DeviceHost.ImageNamed = p => Android.Provider.MediaStore.DeviceImagePath = p;
             Activity.StartFromLauncher(lvActivity);
             return DeviceHost.RunLoop(Console.In, Console.Out);
         }
