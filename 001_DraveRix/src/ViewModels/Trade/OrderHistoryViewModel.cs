@@ -323,6 +323,7 @@ namespace DraveRix.ViewModels.Trade
                         // The new data is filtered once against the current status. The setter
                         // cannot do this, because the status has not changed.
                         FilterOrdersByCurrentOrderStatus ();
+                        IsEmpty = false;
 
                     }
                     else
