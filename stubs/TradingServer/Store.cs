@@ -268,6 +268,8 @@ namespace TradingServer
                 Accounts[lvAccount.InternalId] = lvAccount;
             }
             pUser.DefaultSubId ??= pUser.Accounts[0].InternalId;
+            // The profile page sends the region back as a number, so every user has one.
+            pUser.Region = pUser.Region.Length > 0 ? pUser.Region : Data.Regions[0].Id;
         }
 
         public static SubAccount AddAccount(User pUser, string pCategory, string pDisplayName, decimal pFund, string pClientId = null)
