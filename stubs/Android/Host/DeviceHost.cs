@@ -77,7 +77,8 @@ namespace DraveRix.Host
             lock (svLock)
             {
                 svQueue.Clear();
-                svTimers.Clear();
+                // Animation frames stay: the platform's one animation ticker keeps running.
+                svTimers.RemoveAll(t => !t.Frames);
             }
             svDialogs.Clear();
             svToasts.Clear();

@@ -27,11 +27,12 @@ namespace Xamarin.Forms
         public static void Init(Context pActivity, Bundle pBundle)
         {
             Context = pActivity;
+            // Every start of the app (the tests start it again in the same process) gets a clean phone.
+            DraveRix.Host.DeviceHost.InitForms();
             if (IsInitialized)
             {
                 return;
             }
-            DraveRix.Host.DeviceHost.InitForms();
             Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
             IsInitialized = true;
         }
