@@ -112,8 +112,8 @@ namespace DraveRix.Host
             // An app started again in the same process (as the tests do) begins on a clean phone.
             lock (svLock)
             {
-                svQueue.Clear();
-                // Animation frames stay: the platform's one animation ticker keeps running.
+                // Queued work stays (Xamarin.Forms queues its pending layout pass once per process),
+                // and so do animation frames: the platform's one animation ticker keeps running.
                 svTimers.RemoveAll(t => !t.Frames);
             }
             svDialogs.Clear();
