@@ -23,6 +23,7 @@ namespace DraveRix.Launcher
             // The screen goes to standard output; what the app itself writes (its log) to standard error.
             var lvScreen = Console.Out;
             Console.SetOut(Console.Error);
+            DeviceHost.ImageNamed = p => Android.Provider.MediaStore.DeviceImagePath = p;
             Activity.StartFromLauncher(lvActivity);
             return DeviceHost.RunLoop(Console.In, lvScreen);
         }
