@@ -9,6 +9,8 @@ using TradingServer;
 using Xamarin.Forms;
 using Xunit;
 
+using static DraveRix.Tests.Phone;
+
 namespace DraveRix.Tests
 {
     /// <summary>
@@ -19,19 +21,6 @@ namespace DraveRix.Tests
     {
         #region Helpers
 
-        /// <summary>
-        /// A fresh user on the server, made as registering makes one.
-        /// </summary>
-        static User NewUser(string pNick)
-        {
-            lock (Store.Gate)
-            {
-                var lvUser = new User { Id = Store.NewId(), Email = pNick.ToLowerInvariant() + Store.NewId() + "@draverix.test", Password = "pw", Nick = pNick };
-                Store.AddAccount(lvUser, "M", "Virtual Account", Store.Data.InitialCash);
-                Store.AddUser(lvUser);
-                return lvUser;
-            }
-        }
 
         static Node NewPost(User pOwner, string pTitle, long pCreated = 0, string pAttaches = "")
         {

@@ -40,6 +40,20 @@ namespace DraveRix.Tests
         }
 
         /// <summary>
+        /// A fresh user on the server, as registering makes one (one virtual account).
+        /// </summary>
+        public static TradingServer.User NewUser(string pNick)
+        {
+            lock (TradingServer.Store.Gate)
+            {
+                var lvUser = new TradingServer.User { Id = TradingServer.Store.NewId(), Email = pNick.ToLowerInvariant() + TradingServer.Store.NewId() + "@draverix.test", Password = "pw", Nick = pNick };
+                TradingServer.Store.AddAccount(lvUser, "M", "Virtual Account", TradingServer.Store.Data.InitialCash);
+                TradingServer.Store.AddUser(lvUser);
+                return lvUser;
+            }
+        }
+
+        /// <summary>
         /// One launcher command (tap N, type N text, tab N, back, alert accept...).
         /// </summary>
         public string Do(string pCommand)

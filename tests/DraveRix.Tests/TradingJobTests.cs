@@ -4,6 +4,8 @@ using System.Text.RegularExpressions;
 using TradingServer;
 using Xunit;
 
+using static DraveRix.Tests.Phone;
+
 namespace DraveRix.Tests
 {
     /// <summary>
@@ -14,19 +16,6 @@ namespace DraveRix.Tests
     {
         #region Helpers
 
-        /// <summary>
-        /// A fresh user on the server, as registering makes one (one virtual account).
-        /// </summary>
-        static User NewUser(string pNick)
-        {
-            lock (Store.Gate)
-            {
-                var lvUser = new User { Id = Store.NewId(), Email = pNick.ToLowerInvariant() + Store.NewId() + "@draverix.test", Password = "pw", Nick = pNick };
-                Store.AddAccount(lvUser, "M", "Virtual Account", Store.Data.InitialCash);
-                Store.AddUser(lvUser);
-                return lvUser;
-            }
-        }
 
         /// <summary>
         /// An order entered on the server for the user's account, as the order page sends it.
