@@ -187,6 +187,7 @@ namespace DraveRix
                 mvCompanyProperties.Add("QuoteClientId", lvConfigMsg.GetChildNode("QuoteClientId").GetValue());
                 mvCompanyProperties.Add("QuoteTokenKey", lvConfigMsg.GetChildNode("QuoteTokenKey").GetValue());
                 mvCompanyProperties.Add("VersionFileLocation", lvConfigMsg.GetChildNode("VersionFileLocation").GetValue());
+                mvCompanyProperties.Add("WebSiteLocation", lvConfigMsg.GetChildNode("WebSiteLocation").GetValue());
                 // Default language
                 string defaultSupportLangCode = lvConfigMsg.GetChildNode("Language").GetValue();
                 bool isOverrideDefault = Utility.IsBoolean(lvConfigMsg.GetChildNode("Language").GetAttribute("Override"));

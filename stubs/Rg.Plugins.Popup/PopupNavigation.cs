@@ -11,11 +11,6 @@ namespace Rg.Plugins.Popup.Services
     {
         static readonly List<PopupPage> svPopupStack = new List<PopupPage>();
 
-        public static IReadOnlyList<PopupPage> PopupStack
-        {
-            get { return svPopupStack; }
-        }
-
         internal static Task PushAsync(INavigation pNavigation, PopupPage pPage, bool pAnimate)
         {
             svPopupStack.Add(pPage);

@@ -1,6 +1,5 @@
 // Stand-in for Rg.Plugins.Popup.Pages.PopupPage (package Rg.Plugins.Popup, not served here): a
 // page shown modally over the current one through PushPopupAsync.
-using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 
 namespace Rg.Plugins.Popup.Pages
@@ -22,18 +21,6 @@ namespace Rg.Plugins.Popup.Pages
         protected virtual bool OnBackgroundClicked()
         {
             return CloseWhenBackgroundIsClicked;
-        }
-
-        /// <summary>
-        /// What the platform calls on a tap outside the content: closes the top popup when
-        /// OnBackgroundClicked agrees.
-        /// </summary>
-        public void SendBackgroundClick()
-        {
-            if (OnBackgroundClicked())
-            {
-                PopupNavigation.PopAsync();
-            }
         }
     }
 }

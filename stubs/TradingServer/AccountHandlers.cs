@@ -242,14 +242,5 @@ namespace TradingServer
             pReq.User.Promotions[pReq.F("id")] = pReq.F("agree");
             return Api.Text("Saved");
         }
-
-        public static object Page(Req pReq)
-        {
-            if (!Store.Data.Pages.TryGetValue(pReq.Seg[2], out string lvBody))
-            {
-                return Api.Error("Page not found.");
-            }
-            return Api.Ok(new { title = pReq.Seg[2], body = lvBody });
-        }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the DraveRix app's back-end: one 127.0.0.1 server for the main API (under
 // /services/), the quote server (under /quote/services/v0/), the update check's version file
-// (/release/version.js) and the images and pages it hands out (/files/<name>).
+// (/release/version.js), the images and pages it hands out (/files/<name>) and the web site's
+// information pages (/pages/..., in each language).
 //
 //   dotnet run --project stubs/TradingServer -- --port 5080
 //   options: --port N | --urls URL, --seed FILE, --quote-client-id ID, --quote-token-key KEY
@@ -111,7 +112,6 @@ namespace TradingServer
             Add("POST", "v1/customer/*/verifyActivate", true, AccountHandlers.VerifyActivate);
             Add("POST", "v1/customer/*/verifyValidate", true, AccountHandlers.VerifyValidate);
             Add("GET", "v1/customer/*/agreement", true, AccountHandlers.QueryPromotion);
-            Add("GET", "v1/page/*", false, AccountHandlers.Page);
             #endregion
 
             #region Trading
@@ -336,6 +336,11 @@ namespace TradingServer
                 else if (lvPath == "/release/version.js")
                 {
                     lvResult = BrokerHandlers.Version(lvReq);
+                }
+                else if (lvPath.StartsWith("/pages/") && Store.Data.Pages.TryGetValue(lvPath.Substring(7), out string lvPage))
+                {
+                    lvResult = lvPage;
+                    lvContentType = "text/html; charset=utf-8";
                 }
                 else if (lvPath.StartsWith("/files/") && Store.Files.TryGetValue(lvPath.Substring(7), out byte[] lvFile))
                 {

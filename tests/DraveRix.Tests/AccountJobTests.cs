@@ -7,6 +7,8 @@ using TradingServer;
 using Xamarin.Forms;
 using Xunit;
 
+using static DraveRix.Tests.Phone;
+
 namespace DraveRix.Tests
 {
     /// <summary>
@@ -21,10 +23,9 @@ namespace DraveRix.Tests
         public void J1_LogInOpensTheAccountAndTheAutoLoginBoxStoresIt()
         {
             var lvPhone = Phone.Start();
-            string lvEmail = NewUser();
+            string lvEmail = NewUser("J7").Email;
 
             LogIn(lvPhone, lvEmail);
-            lvPhone.Do("alert cancel");
 
             Assert.Contains("My Account (MyServicesCenterPage)", lvPhone.Screen);
             Assert.Contains("Trading Account | Virtual Account", lvPhone.Screen);
@@ -37,9 +38,8 @@ namespace DraveRix.Tests
         public void J2_AtTheNextStartTheStoredAccountLogsInByItself()
         {
             var lvPhone = Phone.Start();
-            string lvEmail = NewUser();
+            string lvEmail = NewUser("J7").Email;
             LogIn(lvPhone, lvEmail);
-            lvPhone.Do("alert cancel");
             int lvSessions = SessionsOf(lvEmail).Count;
 
             lvPhone = Phone.Start(Environment.GetEnvironmentVariable("DRAVERIX_DATA"));
@@ -92,11 +92,12 @@ namespace DraveRix.Tests
         {
             var lvPhone = OpenRegister();
 
-            foreach (var lvLink in new[] { ("Disclaimer", "disclaimer"), ("Privacy Notice", "privacy"), ("Promotion Terms", "promotion_terms") })
+            foreach (var lvLink in new[] { ("Disclaimer", "are not investment advice."), ("Privacy Notice", "to send verification codes."), ("Promotion Terms", "virtual money to practise with.") })
             {
                 lvPhone.Tap(lvLink.Item1);
                 Assert.Contains("(WebViewPage)", lvPhone.Screen);
-                Assert.Contains("(web page https://www.portal.example/pages/basic_page/en/" + lvLink.Item2 + ".html", lvPhone.Screen);
+                Assert.Contains("(web page " + lvLink.Item1 + " / ", lvPhone.Screen);
+                Assert.Contains(lvLink.Item2 + ")", lvPhone.Screen);
                 lvPhone.Do("back");
             }
         }
@@ -105,7 +106,7 @@ namespace DraveRix.Tests
         public void J6_AMailedCodeResetsAForgottenPassword()
         {
             var lvPhone = OpenForgotPassword();
-            string lvEmail = NewUser();
+            string lvEmail = NewUser("J7").Email;
 
             lvPhone.Type("(Email)", lvEmail);
             lvPhone.Tap("\"Confirm\"");
@@ -118,7 +119,7 @@ namespace DraveRix.Tests
             Assert.Contains("Log In (LoginPage)", lvPhone.Screen);
             lock (Store.Gate)
             {
-                Assert.NotEqual("x", Store.UserByEmail(lvEmail).Password);
+                Assert.NotEqual("pw", Store.UserByEmail(lvEmail).Password);
                 Assert.DoesNotContain(Store.Sessions.Values, s => s.ResetCode != null && Store.UserById(s.ResetUserId)?.Email == lvEmail);
             }
         }
@@ -127,9 +128,8 @@ namespace DraveRix.Tests
         public void J7_LogOutEndsTheSessionOnBothSidesAndForgetsTheAutoLogin()
         {
             var lvPhone = Phone.Start();
-            string lvEmail = NewUser();
+            string lvEmail = NewUser("J7").Email;
             LogIn(lvPhone, lvEmail);
-            lvPhone.Do("alert cancel");
 
             lvPhone.Tap("Log Out");
             Assert.Contains("(alert) Are you sure you want to log out?", lvPhone.Screen);
@@ -155,7 +155,7 @@ namespace DraveRix.Tests
             Assert.Contains("entry \"\" (New Password)", lvPhone.Screen);
             lock (Store.Gate)
             {
-                Assert.NotEqual("x", Store.UserByEmail(lvEmail).Password);
+                Assert.NotEqual("pw", Store.UserByEmail(lvEmail).Password);
             }
         }
 
@@ -169,7 +169,7 @@ namespace DraveRix.Tests
             lvPhone.Type("(Enter verification code)", VerifyCodeOf(lvEmail));
             lvPhone.Tap("\"Verify\"");
 
-            Assert.Contains("Your email address has been verified.", lvPhone.Screen);
+            Assert.Contains("Binding successful.", lvPhone.Screen);
             lock (Store.Gate)
             {
                 Assert.Equal("Y", Store.UserByEmail(lvEmail).EmailVerified);
@@ -180,11 +180,9 @@ namespace DraveRix.Tests
         public void J10_TheLoginBulletinShowsAndIsMarkedRead()
         {
             var lvPhone = Phone.Start();
-            string lvEmail = NewUser();
+            string lvEmail = NewUser("J7").Email;
 
-            LogIn(lvPhone, lvEmail);
-            Assert.Contains("(alert) Welcome to DraveRix: Practise trading", lvPhone.Screen);
-            lvPhone.Do("alert cancel");
+            Assert.Contains("(alert) Welcome to DraveRix: Practise trading", LogIn(lvPhone, lvEmail));
 
             lock (Store.Gate)
             {
@@ -225,7 +223,7 @@ namespace DraveRix.Tests
         public void LogInRefusesBadInputAndUnknownUsersAndWithoutTheAutoLoginBoxStoresNoAccount()
         {
             var lvPhone = Phone.Start();
-            string lvEmail = NewUser();
+            string lvEmail = NewUser("J7").Email;
             lvPhone.Tap("default_icon");
             lvPhone.Tap("Log In");
             lvPhone.Do("toggle " + lvPhone.Find("checkbox"));
@@ -253,7 +251,7 @@ namespace DraveRix.Tests
         public void RegisterRefusesAMissingOrInvalidEmailDifferingPasswordsAndATakenEmail()
         {
             var lvPhone = OpenRegister();
-            string lvTaken = NewUser();
+            string lvTaken = NewUser("J7").Email;
 
             lvPhone.Tap("\"Confirm\"");
             Assert.Contains("(alert) Error: Please enter your email address.", lvPhone.Screen);
@@ -278,7 +276,7 @@ namespace DraveRix.Tests
         public void ResetRefusesAnUnknownEmailDifferingPasswordsAndAWrongCode()
         {
             var lvPhone = OpenForgotPassword();
-            string lvEmail = NewUser();
+            string lvEmail = NewUser("J7").Email;
 
             lvPhone.Type("(Email)", "nobody7@draverix.test");
             Assert.Contains("(toast) No account uses this e-mail address.", lvPhone.Tap("\"Confirm\""));
@@ -295,7 +293,7 @@ namespace DraveRix.Tests
             Assert.Contains("Forgot Password (ForgotPasswordPage)", lvPhone.Screen);
             lock (Store.Gate)
             {
-                Assert.Equal("x", Store.UserByEmail(lvEmail).Password);
+                Assert.Equal("pw", Store.UserByEmail(lvEmail).Password);
             }
         }
 
@@ -311,7 +309,7 @@ namespace DraveRix.Tests
             Assert.Contains("(toast) The passwords do not match.", lvPhone.Tap("\"Confirm\""));
             lock (Store.Gate)
             {
-                Assert.Equal("x", Store.UserByEmail(lvEmail).Password);
+                Assert.Equal("pw", Store.UserByEmail(lvEmail).Password);
             }
         }
 
@@ -333,31 +331,6 @@ namespace DraveRix.Tests
         #endregion
 
         #region Helpers
-
-        /// <summary>A fresh user made by the server's own registration (password "x").</summary>
-        private static string NewUser()
-        {
-            string lvEmail = "j7" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@draverix.test";
-            lock (Store.Gate)
-            {
-                AccountHandlers.Register(new Req { Form = new Dictionary<string, string> { ["username"] = lvEmail, ["userpwd"] = "x", ["userpwd_confirm"] = "x" } });
-            }
-            return lvEmail;
-        }
-
-        /// <summary>Home avatar, "Log In", the form; leaves the bulletin alert open.</summary>
-        private static void LogIn(Phone pPhone, string pEmail, bool pAutoLogin = true)
-        {
-            pPhone.Tap("default_icon");
-            pPhone.Tap("Log In");
-            pPhone.Type("(Email)", pEmail);
-            pPhone.Type("(Password)", "abc123");
-            if (pPhone.Screen.Contains("checkbox on") != pAutoLogin)
-            {
-                pPhone.Do("toggle " + pPhone.Find("checkbox"));
-            }
-            pPhone.Tap("\"Confirm\"");
-        }
 
         private static Phone OpenRegister()
         {
@@ -381,9 +354,8 @@ namespace DraveRix.Tests
         private static Phone OpenFromMore(string pRow, out string pEmail)
         {
             var lvPhone = Phone.Start();
-            pEmail = NewUser();
+            pEmail = NewUser("J7").Email;
             LogIn(lvPhone, pEmail);
-            lvPhone.Do("alert cancel");
             lvPhone.Do("tab 5");
             lvPhone.Tap(pRow);
             return lvPhone;

@@ -45,25 +45,9 @@ namespace DraveRix.Tests
             }
         }
 
-        /// <summary>
-        /// Logs in through the log-in page that the Orders tab asks for.
-        /// </summary>
-        static void LogIn(Phone pPhone, User pUser)
-        {
-            pPhone.Do("tab 4");
-            pPhone.Do("alert accept");
-            pPhone.Type("(Email)", pUser.Email);
-            pPhone.Type("(Password)", "pw");
-            pPhone.Tap("Confirm");
-            if (pPhone.Screen.Contains("(alert)"))
-            {
-                pPhone.Do("alert cancel");
-            }
-        }
-
         static void OpenCommunity(Phone pPhone, User pUser)
         {
-            LogIn(pPhone, pUser);
+            LogIn(pPhone, pUser.Email);
             pPhone.Do("tab 5");
             pPhone.Tap("Community");
         }
@@ -96,18 +80,6 @@ namespace DraveRix.Tests
             string lvLine = pPhone.Screen.Split('\n').FirstOrDefault(l => l.Contains(pText));
             Assert.True(lvLine != null, "\"" + pText + "\" is not on the screen:\n" + pPhone.Screen);
             return lvLine;
-        }
-
-        /// <summary>
-        /// Taps the first image whose name starts with pImage below the line that holds pRowText.
-        /// </summary>
-        static string TapInRow(Phone pPhone, string pRowText, string pImage)
-        {
-            string[] lvLines = pPhone.Screen.Split('\n');
-            int lvRow = Array.FindIndex(lvLines, l => l.Contains(pRowText));
-            Assert.True(lvRow >= 0, "\"" + pRowText + "\" is not on the screen:\n" + pPhone.Screen);
-            string lvLine = lvLines.Skip(lvRow).First(l => l.Contains("image " + pImage));
-            return pPhone.Do("tap " + Regex.Match(lvLine, @"\[(\d+)\]").Groups[1].Value);
         }
 
         #endregion
@@ -155,7 +127,7 @@ namespace DraveRix.Tests
             {
                 NewPost(lvAuthor, "Friend note " + i, Store.Now() + i);
             }
-                        LogIn(lvPhone, lvUser);
+            LogIn(lvPhone, lvUser.Email);
 
             Open(lvPhone, "400001");
             Assert.Contains("(FriendFeedPage)", lvPhone.Screen);
@@ -178,22 +150,22 @@ namespace DraveRix.Tests
             var lvTrade = NewInstruction(lvAuthor, "S", "00005", "Sell 400 HSBC at 60.000");
             OpenCommunity(lvPhone, lvUser);
 
-            TapInRow(lvPhone, "Like me body", "like_");
+            lvPhone.TapBelow("Like me body", "image like_");
             Assert.EndsWith("| 1 | 0", Row(lvPhone, "Like me body").TrimEnd());
             Assert.Contains(lvUser.Id, lvPost.Likes);
             Assert.Contains(lvAuthor.Id, Store.Notices.Where(n => n.TargetId == lvPost.Id && n.Action == "like").Select(n => n.ToUserId));
-            TapInRow(lvPhone, "Like me body", "like_");
+            lvPhone.TapBelow("Like me body", "image like_");
             Assert.EndsWith("| 0 | 0", Row(lvPhone, "Like me body").TrimEnd());
             Assert.DoesNotContain(lvUser.Id, lvPost.Likes);
 
             lvPhone.Tap("Trades");
-            TapInRow(lvPhone, "Sell 400 HSBC", "like_");
+            lvPhone.TapBelow("Sell 400 HSBC", "image like_");
             Assert.EndsWith("| 1 | 0", Row(lvPhone, "Sell 400 HSBC").TrimEnd());
             Assert.Contains(lvUser.Id, lvTrade.Likes);
 
             // The post page's heart, and its count back on the feed.
             lvPhone.Tap("Latest");
-            TapInRow(lvPhone, "Like me body", "comment_icon");
+            lvPhone.TapBelow("Like me body", "image comment_icon");
             lvPhone.Tap("image like_icon");
             Assert.Contains("Comment | 0 | Like | 1", lvPhone.Screen);
             lvPhone.Do("back");
@@ -211,20 +183,20 @@ namespace DraveRix.Tests
             var lvPost = NewPost(lvAuthor, "Worth keeping");
             OpenCommunity(lvPhone, lvUser);
 
-            // On the post's page, the star (its image is blank in the theme).
-            TapInRow(lvPhone, "Worth keeping body", "comment_icon");
-            lvPhone.Tap("image .png");
+            // On the post's page, the star.
+            lvPhone.TapBelow("Worth keeping body", "image comment_icon");
+            lvPhone.Tap("image feed_post_fav.png");
             Assert.Contains(lvUser.Id, lvPost.Favorites);
-            lvPhone.Tap("image .png");
+            lvPhone.Tap("image feed_post_fav_hit.png");
             Assert.DoesNotContain(lvUser.Id, lvPost.Favorites);
 
             // On the friend feed, the post's menu.
             lvPhone.Do("back");
             Open(lvPhone, "400001");
-            TapInRow(lvPhone, "Worth keeping body", "moments_fold");
+            lvPhone.TapBelow("Worth keeping body", "image moments_fold");
             Sheet(lvPhone, "Favourite");
             Assert.Contains(lvUser.Id, lvPost.Favorites);
-            TapInRow(lvPhone, "Worth keeping body", "moments_fold");
+            lvPhone.TapBelow("Worth keeping body", "image moments_fold");
             Sheet(lvPhone, "Remove Favourite");
             Assert.DoesNotContain(lvUser.Id, lvPost.Favorites);
         }
@@ -237,10 +209,10 @@ namespace DraveRix.Tests
             var lvUser = NewUser("Reporter");
             lvUser.Follows.Add(lvAuthor.Id);
             var lvPost = NewPost(lvAuthor, "Buy my course");
-                        LogIn(lvPhone, lvUser);
+            LogIn(lvPhone, lvUser.Email);
             Open(lvPhone, "400001");
 
-            TapInRow(lvPhone, "Buy my course body", "moments_fold");
+            lvPhone.TapBelow("Buy my course body", "image moments_fold");
             Sheet(lvPhone, "Report");
             foreach (Option lvOption in Store.Data.SpamOptions)
             {
@@ -266,7 +238,7 @@ namespace DraveRix.Tests
             }
             OpenCommunity(lvPhone, lvUser);
 
-            TapInRow(lvPhone, "Rates and banks body", "comment_icon");
+            lvPhone.TapBelow("Rates and banks body", "image comment_icon");
             Assert.Contains("(PostDetailPage)", lvPhone.Screen);
             Assert.Contains("Opinion | ", lvPhone.Screen);
             Assert.Contains("Rates and banks body", lvPhone.Screen);
@@ -317,12 +289,10 @@ namespace DraveRix.Tests
             var lvUser = NewUser("Reader");
             var lvPost = NewPost(lvAuthor, "Saved thought");
             lvPost.Favorites.Add(lvUser.Id);
-                        LogIn(lvPhone, lvUser);
-            lvPhone.Do("tab 1");
-            lvPhone.Do("tap 1");
+            LogIn(lvPhone, lvUser.Email);
             lvPhone.Tap("Bookmarks");
 
-            TapInRow(lvPhone, "Saved thought body", "comment_icon");
+            lvPhone.TapBelow("Saved thought body", "image comment_icon");
             Assert.Contains("(WriteCommentPage)", lvPhone.Screen);
             lvPhone.Type("editor", "Still true");
             lvPhone.Tap("Send");
@@ -344,7 +314,7 @@ namespace DraveRix.Tests
             NewPost(lvAuthor, "Look at this", 0, "zoom_test.png");
             OpenCommunity(lvPhone, lvUser);
 
-            TapInRow(lvPhone, "Look at this body", "http://");
+            lvPhone.TapBelow("Look at this body", "image http://");
             Assert.Contains("(ImageZoomAndMovePage)", lvPhone.Screen);
             // The picture sits in the pinch-and-pan container, which the screen shows as a tap.
             var lvPage = (ContentPage)((NavigationPage)((TabbedPage)Application.Current.MainPage).CurrentPage).CurrentPage;
@@ -369,9 +339,7 @@ namespace DraveRix.Tests
                 }
                 Store.Notices.Add(new Notice { ToUserId = lvUser.Id, FromUserId = lvFan.Id, Type = "node_posts", Action = "like", TargetId = lvPost.Id, TargetDisplay = "My view", Msg = "liked your post", Datetime = Store.Now() });
             }
-                        LogIn(lvPhone, lvUser);
-            lvPhone.Do("tab 1");
-            lvPhone.Do("tap 1");
+            LogIn(lvPhone, lvUser.Email);
             lvPhone.Tap("comment_information");
 
             Assert.Contains("(CommentLikeMessagesPage)", lvPhone.Screen);
@@ -391,9 +359,7 @@ namespace DraveRix.Tests
         public void J61_ABulletinOpensWithItsTitleTimeAndBody()
         {
             var lvPhone = Phone.Start();
-                        LogIn(lvPhone, NewUser("Bulletin"));
-            lvPhone.Do("tab 1");
-            lvPhone.Do("tap 1");
+            LogIn(lvPhone, NewUser("Bulletin").Email);
             lvPhone.Tap("comment_information");
             lvPhone.Tap("Bulletins");
 
@@ -415,19 +381,17 @@ namespace DraveRix.Tests
             var lvTrade = NewInstruction(lvAuthor, "B", "00941", "Buy 500 CHINA MOBILE");
             lvPost.Favorites.Add(lvUser.Id);
             lvTrade.Favorites.Add(lvUser.Id);
-                        LogIn(lvPhone, lvUser);
-            lvPhone.Do("tab 1");
-            lvPhone.Do("tap 1");
+            LogIn(lvPhone, lvUser.Email);
             lvPhone.Tap("Bookmarks");
 
             Assert.Contains("Keeper | ", Row(lvPhone, "Keep this body"));
             Assert.Contains("Keeper | ", Row(lvPhone, "Buy 500 CHINA MOBILE"));
             Assert.Contains("2 records", lvPhone.Screen);
-            TapInRow(lvPhone, "Keep this body", "like_");
+            lvPhone.TapBelow("Keep this body", "image like_");
             Assert.EndsWith("| 1 | 0", Row(lvPhone, "Keep this body").TrimEnd());
             Assert.Contains(lvUser.Id, lvPost.Likes);
 
-            TapInRow(lvPhone, "Keep this body", "moments_fold");
+            lvPhone.TapBelow("Keep this body", "image moments_fold");
             Sheet(lvPhone, "Remove Favourite");
             Assert.DoesNotContain("Keep this body", lvPhone.Screen);
             Assert.Contains("1 record", lvPhone.Screen);
@@ -465,7 +429,7 @@ namespace DraveRix.Tests
             Assert.Contains("(toast) Please enter some content.", lvPhone.Screen);
             Assert.Contains("(PostingPage)", lvPhone.Screen);
             lvPhone.Do("back");
-            TapInRow(lvPhone, "Fresh news body", "comment_icon");
+            lvPhone.TapBelow("Fresh news body", "image comment_icon");
             lvPhone.Do("enter " + lvPhone.Find("Write a comment"));
             Assert.Equal(lvNodes, Store.Nodes.Count);
             Assert.Equal(lvComments, Store.Comments.Count);
@@ -484,7 +448,7 @@ namespace DraveRix.Tests
                 Store.Nodes.Remove(lvPost);
             }
 
-            TapInRow(lvPhone, "Soon deleted body", "like_");
+            lvPhone.TapBelow("Soon deleted body", "image like_");
             Assert.EndsWith("| 0 | 0", Row(lvPhone, "Soon deleted body").TrimEnd());
             Assert.Contains("like_icon", lvPhone.Screen.Split('\n').SkipWhile(l => !l.Contains("Soon deleted body")).Skip(2).First());
             Assert.Empty(lvPost.Likes);

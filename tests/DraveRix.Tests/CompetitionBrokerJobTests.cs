@@ -8,6 +8,8 @@ using TradingServer;
 using Xamarin.Forms;
 using Xunit;
 
+using static DraveRix.Tests.Phone;
+
 namespace DraveRix.Tests
 {
     /// <summary>
@@ -19,35 +21,15 @@ namespace DraveRix.Tests
         #region Helpers
 
         /// <summary>
-        /// A new user as registration makes one; linked: bound to broker 1 as a QR code binds it.
+        /// The user bound to broker 1, as a QR code binds one: a cash account there, open.
         /// </summary>
-        static User NewUser(bool pVerified = false, bool pLinked = false)
+        static User Linked(User pUser)
         {
             lock (Store.Gate)
             {
-                var lvUser = new User { Id = Store.NewId(), Nick = "J13 Tester", EmailVerified = pVerified ? "Y" : "N" };
-                lvUser.Email = "j13-" + lvUser.Id + "@draverix.test";
-                Store.AddAccount(lvUser, "M", "Virtual Account", Store.Data.InitialCash);
-                Store.AddUser(lvUser);
-                if (pLinked)
-                {
-                    Store.AddAccount(lvUser, "R", "Cash Account", 0, "R" + lvUser.Id).BrokerId = "1";
-                    lvUser.Brokers["1"] = new BrokerLink { ClientId = "R" + lvUser.Id, AccountState = "Ready" };
-                }
-                return lvUser;
-            }
-        }
-
-        static void LogIn(Phone pPhone, User pUser)
-        {
-            pPhone.Do("tab 4");
-            pPhone.Do("alert accept");
-            pPhone.Type("(Email)", pUser.Email);
-            pPhone.Type("(Password)", "x");
-            pPhone.Tap("Confirm");
-            if (pPhone.Screen.Contains("(alert)"))
-            {
-                pPhone.Do("alert cancel");
+                Store.AddAccount(pUser, "R", "Cash Account", 0, "R" + pUser.Id).BrokerId = "1";
+                pUser.Brokers["1"] = new BrokerLink { ClientId = "R" + pUser.Id, AccountState = "Ready" };
+                return pUser;
             }
         }
 
@@ -138,9 +120,9 @@ namespace DraveRix.Tests
         public void J65_TheLadderRanksByPeriodWithTheUsersOwnRowFirst()
         {
             var lvPhone = Phone.Start();
-            var lvUser = NewUser();
+            var lvUser = NewUser("J13 Tester");
             JoinOnServer(lvUser, 1000000);
-            LogIn(lvPhone, lvUser);
+            LogIn(lvPhone, lvUser.Email);
 
             lvPhone.Do("tab 3");
             lvPhone.Tap("image http");
@@ -155,7 +137,7 @@ namespace DraveRix.Tests
         public void J66_TheRulesShowAndJoiningAfterLoggingInOpensTheCompetitionAccount()
         {
             var lvPhone = Phone.Start();
-            var lvUser = NewUser();
+            var lvUser = NewUser("J13 Tester");
 
             lvPhone.Do("tab 3");
             lvPhone.Tap("In Progress");
@@ -181,8 +163,8 @@ namespace DraveRix.Tests
         public void JoiningACompetitionAlreadyJoinedElsewhereShowsTheServersRefusal()
         {
             var lvPhone = Phone.Start();
-            var lvUser = NewUser();
-            LogIn(lvPhone, lvUser);
+            var lvUser = NewUser("J13 Tester");
+            LogIn(lvPhone, lvUser.Email);
             lvPhone.Do("tab 3");
             lvPhone.Tap("In Progress");
             JoinOnServer(lvUser, 500000);
@@ -202,8 +184,8 @@ namespace DraveRix.Tests
         public void J68_OpeningAnAccountSendsAnUnverifiedUserToVerifyTheirEmail()
         {
             var lvPhone = Phone.Start();
-            var lvUser = NewUser();
-            LogIn(lvPhone, lvUser);
+            var lvUser = NewUser("J13 Tester");
+            LogIn(lvPhone, lvUser.Email);
 
             lvPhone.Do("tab 5");
             lvPhone.Tap("Partner Brokers");
@@ -217,36 +199,38 @@ namespace DraveRix.Tests
         public void J69_AccountOpeningShowsTheBrokersFormWithTheSession()
         {
             var lvPhone = Phone.Start();
-            LogIn(lvPhone, NewUser(pVerified: true));
+            var lvUser = NewUser("J13 Tester");
+            lvUser.EmailVerified = "Y";
+            LogIn(lvPhone, lvUser.Email);
 
             lvPhone.Do("tab 5");
             lvPhone.Tap("Partner Brokers");
             lvPhone.Tap("row: Open Account");
 
-            Assert.Contains("(web page https://www.broker.example/pages/en/front/account_opening)", lvPhone.Screen);
-            Assert.Equal(LoginManager.GetInstance().Cookie, Android.Webkit.CookieManager.Instance.GetCookie("www.broker.example"));
+            Assert.Contains("(web page Account Opening / Fill in the broker's form to open a cash account.)", lvPhone.Screen);
+            Assert.Equal(LoginManager.GetInstance().Cookie, Android.Webkit.CookieManager.Instance.GetCookie("127.0.0.1"));
         }
 
         [Fact]
         public void J70_J71_TheServiceCentreShowsTheAccountAndLeadsToTheDepositGuide()
         {
             var lvPhone = Phone.Start();
-            var lvUser = NewUser(pLinked: true);
-            LogIn(lvPhone, lvUser);
+            // The seeded user whose account at the broker is open.
+            LogIn(lvPhone, "client@draverix.test");
 
             OpenServiceCentre(lvPhone);
-            Assert.Contains("Account Number | R" + lvUser.Id, lvPhone.Screen);
+            Assert.Contains("Account Number | R880002", lvPhone.Screen);
             lvPhone.Tap("Deposit Guide");
 
-            Assert.Contains("(web page https://www.brokerage.example/pages/basic_page/en/deposit_guide.html)", lvPhone.Screen);
+            Assert.Contains("(web page Deposit Guide / Transfer the money to the broker's bank account", lvPhone.Screen);
         }
 
         [Fact]
         public void J72_ADepositNotificationShowsTheBankDetailsAndIsRecorded()
         {
             var lvPhone = Phone.Start();
-            var lvUser = NewUser(pLinked: true);
-            LogIn(lvPhone, lvUser);
+            var lvUser = Linked(NewUser("J13 Tester"));
+            LogIn(lvPhone, lvUser.Email);
             OpenServiceCentre(lvPhone);
 
             lvPhone.Tap("\"Deposit\"");
@@ -266,8 +250,8 @@ namespace DraveRix.Tests
         public void TheDepositAmountIsCheckedByThePageAndByTheServer()
         {
             var lvPhone = Phone.Start();
-            var lvUser = NewUser(pLinked: true);
-            LogIn(lvPhone, lvUser);
+            var lvUser = Linked(NewUser("J13 Tester"));
+            LogIn(lvPhone, lvUser.Email);
             OpenServiceCentre(lvPhone);
             lvPhone.Tap("\"Deposit\"");
 
@@ -289,8 +273,8 @@ namespace DraveRix.Tests
         public void J73_AWithdrawalToAnOverseasBankIsRecorded()
         {
             var lvPhone = Phone.Start();
-            var lvUser = NewUser(pLinked: true);
-            LogIn(lvPhone, lvUser);
+            var lvUser = Linked(NewUser("J13 Tester"));
+            LogIn(lvPhone, lvUser.Email);
             OpenServiceCentre(lvPhone);
 
             lvPhone.Tap("Withdrawal");
@@ -313,8 +297,8 @@ namespace DraveRix.Tests
         public void TheWithdrawalPageChecksEachFieldInTurn()
         {
             var lvPhone = Phone.Start();
-            var lvUser = NewUser(pLinked: true);
-            LogIn(lvPhone, lvUser);
+            var lvUser = Linked(NewUser("J13 Tester"));
+            LogIn(lvPhone, lvUser.Email);
             OpenServiceCentre(lvPhone);
             lvPhone.Tap("Withdrawal");
 
@@ -345,9 +329,9 @@ namespace DraveRix.Tests
         public void J74_ScanningTheBrokersQrCodeLinksTheAccount()
         {
             var lvPhone = Phone.Start();
-            var lvUser = NewUser();
+            var lvUser = NewUser("J13 Tester");
             string lvToken = NewBindToken();
-            LogIn(lvPhone, lvUser);
+            LogIn(lvPhone, lvUser.Email);
 
             OpenBrokersPage(lvPhone);
             lvPhone.Tap("DraveRix Securities | Not Linked");
@@ -356,6 +340,7 @@ namespace DraveRix.Tests
 
             Assert.Contains("Link Result (BindingResultPage)", lvPhone.Screen);
             Assert.Contains("image validation_finish", lvPhone.Screen);
+            Assert.Contains("Binding successful.", lvPhone.Screen);
             Assert.Equal("R" + lvToken, lvUser.Brokers["1"].ClientId);
             lvPhone.Tap("Done");
             OpenBrokersPage(lvPhone);
@@ -369,9 +354,9 @@ namespace DraveRix.Tests
         public void CodesTheServerRefusesAreReportedAndScanningGoesOn()
         {
             var lvPhone = Phone.Start();
-            var lvUser = NewUser();
-            string lvUsedToken = NewBindToken(NewUser());
-            LogIn(lvPhone, lvUser);
+            var lvUser = NewUser("J13 Tester");
+            string lvUsedToken = NewBindToken(NewUser("J13 Tester"));
+            LogIn(lvPhone, lvUser.Email);
             OpenBrokersPage(lvPhone);
             lvPhone.Tap("DraveRix Securities | Not Linked");
             lvPhone.Tap("Scan QR Code");

@@ -7,6 +7,8 @@ using DraveRix.Host;
 using TradingServer;
 using Xunit;
 
+using static DraveRix.Tests.Phone;
+
 namespace DraveRix.Tests
 {
     /// <summary>
@@ -22,6 +24,7 @@ namespace DraveRix.Tests
             Assert.Contains("tap: Net Equity(HKD)  -", lvPhone.Screen);
 
             LogIn(lvPhone, lvEmail);
+            lvPhone.Do("back");
 
             decimal lvValue = 4000 * Store.InstrumentById("00005").Nominal;
             Assert.Contains("tap: Home Test Account", lvPhone.Screen);
@@ -39,6 +42,7 @@ namespace DraveRix.Tests
             var lvPhone = Phone.Start();
             string lvEmail = NewUserWithHsbcShares(out SubAccount lvAccount);
             LogIn(lvPhone, lvEmail);
+            lvPhone.Do("back");
             Assert.DoesNotContain("tap: Net Equity(HKD)  -", lvPhone.Screen);
 
             lock (Store.Gate)
@@ -129,7 +133,7 @@ namespace DraveRix.Tests
             lvPhone.Tap("page 1/2:");
             Assert.Contains("(BannerPage)", lvPhone.Screen);
             Assert.Contains("Join the Spring Trading Challenge", lvPhone.Screen);
-            Assert.Contains("/files/spring-challenge.html)", lvPhone.Screen);
+            Assert.Contains("(web page Spring Trading Challenge / Trade Hong Kong stocks with HK$500,000 of virtual money.", lvPhone.Screen);
             lvPhone.Do("back");
 
             Assert.Contains("banner2.png", PassTime(lvPhone, 20));
@@ -145,34 +149,16 @@ namespace DraveRix.Tests
         /// </summary>
         static string NewUserWithHsbcShares(out SubAccount pAccount)
         {
-            var lvUser = new User { Id = Store.NewId(), Nick = "Home Tester" };
-            lvUser.Email = "home" + lvUser.Id + "@draverix.test";
+            var lvUser = NewUser("Home Tester");
             lock (Store.Gate)
             {
-                pAccount = Store.AddAccount(lvUser, "M", "Home Test Account", 500000);
+                pAccount = lvUser.Accounts[0];
+                pAccount.DisplayName = "Home Test Account";
+                pAccount.InitialFund = 500000;
                 pAccount.Cash = 150000;
                 pAccount.Positions["00005"] = new Position { Qty = 4000, Cost = 240000 };
-                Store.AddUser(lvUser);
             }
             return lvUser.Email;
-        }
-
-        /// <summary>
-        /// Logs in from the home tab's avatar and comes back to the home tab.
-        /// </summary>
-        static void LogIn(Phone pPhone, string pEmail)
-        {
-            pPhone.Tap("default_icon.png");
-            pPhone.Tap("Log In");
-            pPhone.Type("(Email)", pEmail);
-            pPhone.Type("(Password)", "secret");
-            pPhone.Tap("Confirm");
-            while (pPhone.Screen.Contains("(alert)"))
-            {
-                pPhone.Do("alert cancel");
-            }
-            pPhone.Do("back");
-            Assert.Contains("(HomePage)", pPhone.Screen);
         }
 
         /// <summary>

@@ -6,6 +6,8 @@ using Plugin.CurrentActivity;
 using TradingServer;
 using Xunit;
 
+using static DraveRix.Tests.Phone;
+
 namespace DraveRix.Tests
 {
     /// <summary>
@@ -15,47 +17,10 @@ namespace DraveRix.Tests
     {
         #region Helpers
 
-        /// <summary>
-        /// A fresh user on the (started) server with one custom list, "My Watchlist", holding pItems
-        /// ("code:MARKET").
-        /// </summary>
-        private static User NewUser(params string[] pItems)
-        {
-            lock (Store.Gate)
-            {
-                var lvUser = new User { Id = Store.NewId() };
-                lvUser.Email = "market" + lvUser.Id + "@draverix.test";
-                lvUser.Nick = "Market " + lvUser.Id;
-                Store.AddAccount(lvUser, "M", "Virtual Account", Store.Data.InitialCash);
-                lvUser.Watchlists.Add(NewList(lvUser, "My Watchlist", pItems));
-                Store.AddUser(lvUser);
-                return lvUser;
-            }
-        }
-
         private static Watchlist NewList(User pUser, string pTitle, params string[] pItems)
         {
             string lvFid = Store.NewId();
             return new Watchlist { Fid = lvFid, Name = "wl_" + lvFid, Title = pTitle, Category = "C", IsDefault = pUser.Watchlists.Count == 0 ? "Y" : "N", Items = pItems.ToList() };
-        }
-
-        /// <summary>
-        /// The user logged in from My Account, back on the home page.
-        /// </summary>
-        private static Phone LogIn(Phone pPhone, User pUser)
-        {
-            pPhone.Tap("default_icon.png");
-            pPhone.Tap("Log In");
-            pPhone.Type("(Email)", pUser.Email);
-            pPhone.Type("(Password)", "pw");
-            pPhone.Tap("Confirm");
-            if (pPhone.Screen.Contains("(alert)"))
-            {
-                pPhone.Do("alert cancel");
-            }
-            pPhone.Do("back");
-            Assert.Contains("(HomePage)", pPhone.Screen);
-            return pPhone;
         }
 
         private static Phone Search(Phone pPhone, string pKeyword)
@@ -92,7 +57,10 @@ namespace DraveRix.Tests
         [Fact]
         public void J17_SearchFindsStocksAndInvestorsAndOpensTheQuoteOrTheInvestor()
         {
-            var lvPhone = Search(LogIn(Phone.Start(), NewUser()), "o");
+            var lvPhone = Phone.Start();
+            LogIn(lvPhone, NewUser("Market").Email);
+            lvPhone.Do("back");
+            Search(lvPhone, "o");
 
             Assert.Contains("00005 | Hong Kong | HSBC HOLDINGS | Stocks", lvPhone.Screen);
             Assert.Contains("tap: Demo Trader", lvPhone.Screen);
@@ -158,7 +126,9 @@ namespace DraveRix.Tests
                     Store.AddUser(lvUser);
                 }
             }
-            Search(LogIn(lvPhone, NewUser()), lvKey);
+            LogIn(lvPhone, NewUser("Market").Email);
+            lvPhone.Do("back");
+            Search(lvPhone, lvKey);
             lvPhone.Tap("More related players");
 
             Assert.Contains("(MoreCustomerPage)", lvPhone.Screen);
@@ -174,7 +144,8 @@ namespace DraveRix.Tests
         [Fact]
         public void J20_TheWatchlistTabShowsTheCurrentListWithServerPrices()
         {
-            var lvPhone = LogIn(Phone.Start(), NewUser("00941:HKEX", "00005:HKEX"));
+            var lvPhone = Phone.Start();
+            LogIn(lvPhone, NewUser("Market", "00941:HKEX", "00005:HKEX").Email);
 
             lvPhone.Do("tab 2");
 
@@ -188,8 +159,8 @@ namespace DraveRix.Tests
         public void J21_RemovingAStockFromTheCurrentWatchlistSavesIt()
         {
             var lvPhone = Phone.Start();
-            var lvUser = NewUser("00700:HKEX", "00005:HKEX");
-            LogIn(lvPhone, lvUser);
+            var lvUser = NewUser("Market", "00700:HKEX", "00005:HKEX");
+            LogIn(lvPhone, lvUser.Email);
             lvPhone.Do("tab 2");
 
             lvPhone.Do("tap " + (lvPhone.Find("TENCENT") + 1));
@@ -205,7 +176,9 @@ namespace DraveRix.Tests
         [Fact]
         public void J22_ChoosingAWatchlistShowsIt()
         {
-            var lvPhone = OpenWatchlists(LogIn(Phone.Start(), NewUser("00700:HKEX")));
+            var lvPhone = Phone.Start();
+            LogIn(lvPhone, NewUser("Market", "00700:HKEX").Email);
+            OpenWatchlists(lvPhone);
 
             lvPhone.Tap("HK Blue Chips");
 
@@ -218,8 +191,9 @@ namespace DraveRix.Tests
         public void J23_CreatingAWatchlistAddsItOnTheServer()
         {
             var lvPhone = Phone.Start();
-            var lvUser = NewUser();
-            OpenWatchlists(LogIn(lvPhone, lvUser));
+            var lvUser = NewUser("Market");
+            LogIn(lvPhone, lvUser.Email);
+            OpenWatchlists(lvPhone);
 
             lvPhone.Tap("create_watchlist_bg.png");
             lvPhone.Type("(Watchlist name)", "Tech Picks");
@@ -233,8 +207,9 @@ namespace DraveRix.Tests
         public void J23_AWatchlistTitleThatIsBlankTooLongOrTakenIsRefused()
         {
             var lvPhone = Phone.Start();
-            var lvUser = NewUser();
-            OpenWatchlists(LogIn(lvPhone, lvUser));
+            var lvUser = NewUser("Market");
+            LogIn(lvPhone, lvUser.Email);
+            OpenWatchlists(lvPhone);
 
             foreach (var lvCase in new[] { ("", "Please enter some content."), (new string('x', 51), "Up to 50 characters"), ("My Watchlist", "A watchlist with this name already exists.") })
             {
@@ -250,8 +225,9 @@ namespace DraveRix.Tests
         public void J24_RenamingAWatchlistChangesItsTitleOnTheServer()
         {
             var lvPhone = Phone.Start();
-            var lvUser = NewUser();
-            OpenWatchlists(LogIn(lvPhone, lvUser));
+            var lvUser = NewUser("Market");
+            LogIn(lvPhone, lvUser.Email);
+            OpenWatchlists(lvPhone);
 
             lvPhone.Tap("Rename Watchlist");
             lvPhone.Type("entry \"My Watchlist\"", "Core Holdings");
@@ -265,12 +241,13 @@ namespace DraveRix.Tests
         public void J25_DeletingAWatchlistRemovesItOnTheServer()
         {
             var lvPhone = Phone.Start();
-            var lvUser = NewUser();
+            var lvUser = NewUser("Market");
             lock (Store.Gate)
             {
                 lvUser.Watchlists.Add(NewList(lvUser, "Spare"));
             }
-            OpenWatchlists(LogIn(lvPhone, lvUser));
+            LogIn(lvPhone, lvUser.Email);
+            OpenWatchlists(lvPhone);
 
             lvPhone.Do("tap " + (lvPhone.Find("row: Spare") + 2));
 
@@ -282,12 +259,14 @@ namespace DraveRix.Tests
         public void J26_AStockIsAddedToAndRemovedFromSeveralWatchlistsAtOnce()
         {
             var lvPhone = Phone.Start();
-            var lvUser = NewUser();
+            var lvUser = NewUser("Market");
             lock (Store.Gate)
             {
                 lvUser.Watchlists.Add(NewList(lvUser, "Second"));
             }
-            Search(LogIn(lvPhone, lvUser), "HSBC");
+            LogIn(lvPhone, lvUser.Email);
+            lvPhone.Do("back");
+            Search(lvPhone, "HSBC");
 
             lvPhone.Tap("search_addstock");
             Assert.Contains("(SelectWatchlistPopup)", lvPhone.Screen);
@@ -358,8 +337,8 @@ namespace DraveRix.Tests
         public void J28_TheQuotePageFavouritesKeepStarredStocks()
         {
             var lvPhone = Phone.Start();
-            var lvUser = NewUser("00700:HKEX");
-            LogIn(lvPhone, lvUser);
+            var lvUser = NewUser("Market", "00700:HKEX");
+            LogIn(lvPhone, lvUser.Email);
             lvPhone.Do("tab 2");
             lvPhone.Tap("TENCENT");
 

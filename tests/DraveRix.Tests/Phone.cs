@@ -40,17 +40,44 @@ namespace DraveRix.Tests
         }
 
         /// <summary>
-        /// A fresh user on the server, as registering makes one (one virtual account).
+        /// A fresh user on the server, as registering makes one: one virtual account and the
+        /// default watchlist, "My Watchlist", here holding pItems ("code:MARKET").
         /// </summary>
-        public static TradingServer.User NewUser(string pNick)
+        public static TradingServer.User NewUser(string pNick, params string[] pItems)
         {
             lock (TradingServer.Store.Gate)
             {
-                var lvUser = new TradingServer.User { Id = TradingServer.Store.NewId(), Email = pNick.ToLowerInvariant() + TradingServer.Store.NewId() + "@draverix.test", Password = "pw", Nick = pNick };
+                var lvUser = new TradingServer.User { Id = TradingServer.Store.NewId(), Password = "pw", Nick = pNick };
+                lvUser.Email = pNick.Replace(" ", "").ToLowerInvariant() + lvUser.Id + "@draverix.test";
                 TradingServer.Store.AddAccount(lvUser, "M", "Virtual Account", TradingServer.Store.Data.InitialCash);
+                lvUser.Watchlists.Add(new TradingServer.Watchlist { Fid = TradingServer.Store.NewId(), Name = "wl_" + lvUser.Id, Title = "My Watchlist", Category = "C", IsDefault = "Y", Datetime = TradingServer.Store.Now(), Items = pItems.ToList() });
                 TradingServer.Store.AddUser(lvUser);
                 return lvUser;
             }
+        }
+
+        /// <summary>
+        /// Logs in from the home tab's avatar (the service centre's Log In), with or without the
+        /// auto-login box, and closes the bulletins it shows; the phone stays on the service centre.
+        /// Returns the screen that the login answered with.
+        /// </summary>
+        public static string LogIn(Phone pPhone, string pEmail, bool pAutoLogin = true)
+        {
+            pPhone.Tap("default_icon");
+            pPhone.Tap("Log In");
+            pPhone.Type("(Email)", pEmail);
+            pPhone.Type("(Password)", "pw");
+            if (pPhone.Screen.Contains("checkbox on") != pAutoLogin)
+            {
+                pPhone.Do("toggle " + pPhone.Find("checkbox"));
+            }
+            string lvAnswer = pPhone.Tap("\"Confirm\"");
+            while (pPhone.Screen.Contains("(alert)"))
+            {
+                pPhone.Do("alert cancel");
+            }
+            Assert.Contains("(MyServicesCenterPage)", pPhone.Screen);
+            return lvAnswer;
         }
 
         /// <summary>
@@ -75,6 +102,18 @@ namespace DraveRix.Tests
         public string Tap(string pText)
         {
             return Do("tap " + Find(pText));
+        }
+
+        /// <summary>
+        /// Taps the first element whose line holds pTarget, from the first line that holds pText
+        /// on (a button or an image of the list row that shows pText).
+        /// </summary>
+        public string TapBelow(string pText, string pTarget)
+        {
+            var lvLines = Screen.Split('\n').SkipWhile(l => !l.Contains(pText)).ToList();
+            var lvLine = lvLines.FirstOrDefault(l => Regex.IsMatch(l, @"^\s*\[\d+\]") && l.Contains(pTarget));
+            Assert.True(lvLine != null, "\"" + pTarget + "\" is not on the screen below \"" + pText + "\":\n" + Screen);
+            return Do("tap " + Regex.Match(lvLine, @"\[(\d+)\]").Groups[1].Value);
         }
 
         public string Type(string pField, string pText)

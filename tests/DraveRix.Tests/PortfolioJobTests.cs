@@ -36,28 +36,11 @@ namespace DraveRix.Tests
         }
 
         /// <summary>
-        /// Logs in from the service centre (Home's avatar), where it stays.
-        /// </summary>
-        static void LogIn(Phone pPhone, User pUser)
-        {
-            pPhone.Do("tap 1");
-            pPhone.Tap("Log In");
-            pPhone.Type("(Email)", pUser.Email);
-            pPhone.Type("(Password)", "pw");
-            pPhone.Tap("Confirm");
-            if (pPhone.Screen.Contains("(alert)"))
-            {
-                pPhone.Do("alert cancel");
-            }
-            Assert.Contains("(MyServicesCenterPage)", pPhone.Screen);
-        }
-
-        /// <summary>
         /// Logs in and opens the competition's ladder (the analyst's competition account is on it).
         /// </summary>
         static void OpenLadder(Phone pPhone, User pUser)
         {
-            LogIn(pPhone, pUser);
+            LogIn(pPhone, pUser.Email);
             pPhone.Do("tab 3");
             pPhone.Tap("poster1.png");
             Assert.Contains("(LadderPage)", pPhone.Screen);
@@ -76,16 +59,6 @@ namespace DraveRix.Tests
             var lvTaps = lvLines.Take(lvLabels).Reverse().Take(lvNames.Count).Reverse().ToList();
             var lvMatch = Regex.Match(lvTaps[lvNames.IndexOf(pLabel)], @"\[(\d+)\] tap: (.*)$");
             return (int.Parse(lvMatch.Groups[1].Value), lvMatch.Groups[2].Value.Trim());
-        }
-
-        /// <summary>
-        /// Taps the first image named pImage (any, when empty) below the line that holds pText.
-        /// </summary>
-        static void TapImageBelow(Phone pPhone, string pText, string pImage)
-        {
-            var lvLines = pPhone.Screen.Split('\n').SkipWhile(l => !l.Contains(pText)).ToList();
-            Assert.True(lvLines.Count > 0, pPhone.Screen);
-            pPhone.Do("tap " + Regex.Match(lvLines.First(l => l.Contains("image " + pImage)), @"\[(\d+)\]").Groups[1].Value);
         }
 
         static string Money(decimal pValue)
@@ -108,7 +81,7 @@ namespace DraveRix.Tests
             }
             PlaceOrder(lvUser, lvUser.Accounts[0], "B", "00700", "100", "M", "");
             PlaceOrder(lvUser, lvUser.Accounts[0], "B", "00005", "400", "E", "50");
-            LogIn(lvPhone, lvUser);
+            LogIn(lvPhone, lvUser.Email);
 
             lvPhone.Tap("Trading Account");
             Assert.Contains("My Portfolio | Virtual Account", lvPhone.Screen);
@@ -199,7 +172,7 @@ namespace DraveRix.Tests
             var lvUser = NewUser("Subscriber");
             OpenLadder(lvPhone, lvUser);
 
-            lvPhone.Tap("button \"Subscribe\"");
+            lvPhone.TapBelow("HK Analyst |", "button \"Subscribe\"");
             Assert.Contains("button \"Subscribed\"", lvPhone.Screen);
             Assert.Contains(AnalystGame, lvUser.Subscriptions);
             lvPhone.Tap("HK Analyst |");
@@ -224,7 +197,7 @@ namespace DraveRix.Tests
             {
                 lvUser.Subscriptions.Add(AnalystMain);
             }
-            LogIn(lvPhone, lvUser);
+            LogIn(lvPhone, lvUser.Email);
 
             lvPhone.Tap("Subscriptions");
             Assert.Contains("(SubscriptionPage)", lvPhone.Screen);
@@ -241,7 +214,7 @@ namespace DraveRix.Tests
             var lvPhone = Phone.Start();
             OpenLadder(lvPhone, NewUser("Viewer"));
             lvPhone.Tap("HK Analyst |");
-            TapImageBelow(lvPhone, "Description:", "");
+            lvPhone.TapBelow("Description:", "image ");
 
             Assert.Contains("(PersonalInformationPage)", lvPhone.Screen);
             Assert.Contains("HK Analyst", lvPhone.Screen);
@@ -262,10 +235,10 @@ namespace DraveRix.Tests
 
             var lvPost = Store.NodeById("3002");
             int lvLikes = lvPost.Likes.Count;
-            TapImageBelow(lvPhone, "A yield above 7%", "like_icon.png");
+            lvPhone.TapBelow("A yield above 7%", "image like_icon.png");
             Assert.Contains(lvUser.Id, lvPost.Likes);
             Assert.Contains("row: " + (lvLikes + 1) + " | Comment", lvPhone.Screen);
-            TapImageBelow(lvPhone, "A yield above 7%", "like_bluehit.png");
+            lvPhone.TapBelow("A yield above 7%", "image like_bluehit.png");
             Assert.DoesNotContain(lvUser.Id, lvPost.Likes);
         }
 
@@ -279,7 +252,7 @@ namespace DraveRix.Tests
             {
                 lvFan.Follows.Add(lvUser.Id);
             }
-            LogIn(lvPhone, lvUser);
+            LogIn(lvPhone, lvUser.Email);
 
             lvPhone.Tap("Followers");
             Assert.Contains("(ListOfFollowerPage)", lvPhone.Screen);
@@ -298,7 +271,7 @@ namespace DraveRix.Tests
             {
                 lvUser.Follows.Add(Analyst);
             }
-            LogIn(lvPhone, lvUser);
+            LogIn(lvPhone, lvUser.Email);
 
             lvPhone.Tap("Following");
             Assert.Contains("(ListOfFollowingPage)", lvPhone.Screen);
@@ -313,7 +286,7 @@ namespace DraveRix.Tests
         {
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Centre");
-            LogIn(lvPhone, lvUser);
+            LogIn(lvPhone, lvUser.Email);
 
             Assert.Contains("tap: Centre", lvPhone.Screen);
             Assert.Contains("tap: Trading Account | Virtual Account", lvPhone.Screen);
@@ -336,7 +309,7 @@ namespace DraveRix.Tests
         {
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Editor");
-            LogIn(lvPhone, lvUser);
+            LogIn(lvPhone, lvUser.Email);
             lvPhone.Tap("tap: Editor");
 
             lvPhone.Tap("row: Display Name");
@@ -370,7 +343,7 @@ namespace DraveRix.Tests
             string lvGallery = Path.Combine(lvDir, "gallery.png"), lvCamera = Path.Combine(lvDir, "camera.png");
             File.WriteAllBytes(lvGallery, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGM4IScHAAK2AQU0pnWqAAAAAElFTkSuQmCC"));
             File.WriteAllBytes(lvCamera, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGOQkzsBAAFiAQURG6MhAAAAAElFTkSuQmCC"));
-            LogIn(lvPhone, lvUser);
+            LogIn(lvPhone, lvUser.Email);
             lvPhone.Tap("tap: Face");
             try
             {
@@ -411,7 +384,7 @@ namespace DraveRix.Tests
                 lvReal = Store.AddAccount(lvUser, "R", "Cash Account", 100000m);
             }
             PlaceOrder(lvUser, lvReal, "B", "00005", "400", "E", "50");
-            LogIn(lvPhone, lvUser);
+            LogIn(lvPhone, lvUser.Email);
             lvPhone.Do("tab 4");
             Assert.Contains("No records", lvPhone.Screen);
             lvPhone.Do("tab 5");
@@ -437,7 +410,7 @@ namespace DraveRix.Tests
         {
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Keeper");
-            LogIn(lvPhone, lvUser);
+            LogIn(lvPhone, lvUser.Email);
             lvPhone.Tap("tap: Keeper");
             Android.Provider.MediaStore.DeviceImagePath = null;
             lvPhone.Do("tap " + (lvPhone.Find("tap: Save") + 1));
@@ -466,7 +439,7 @@ namespace DraveRix.Tests
             {
                 lvReal = Store.AddAccount(lvUser, "R", "Cash Account", 0m);
             }
-            LogIn(lvPhone, lvUser);
+            LogIn(lvPhone, lvUser.Email);
             lvPhone.Do("tab 5");
             lvPhone.Tap("Switch Account");
             lock (Store.Gate)
@@ -490,13 +463,13 @@ namespace DraveRix.Tests
             var lvUser = NewUser("Late");
             lvPhone.Do("tab 3");
             lvPhone.Tap("poster1.png");
-            lvPhone.Tap("button \"Subscribe\"");
+            lvPhone.TapBelow("HK Analyst |", "button \"Subscribe\"");
             Assert.Contains("(LoginPage)", lvPhone.Screen);
             Assert.DoesNotContain(lvUser.Id, Store.Users.Values.Where(u => u.Subscriptions.Contains(AnalystGame)).Select(u => u.Id));
             lvPhone.Do("back");
 
             lvPhone.Do("tab 1");
-            LogIn(lvPhone, lvUser);
+            LogIn(lvPhone, lvUser.Email);
             lvPhone.Do("tab 3");
             lvPhone.Tap("HK Analyst |");
             lock (Store.Gate)

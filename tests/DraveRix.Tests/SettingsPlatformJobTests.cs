@@ -14,6 +14,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Xunit;
 
+using static DraveRix.Tests.Phone;
+
 namespace DraveRix.Tests
 {
     /// <summary>
@@ -25,9 +27,9 @@ namespace DraveRix.Tests
         [Fact]
         public void ChangingTheLanguageTellsTheServerRenamesEveryScreenAndIsKeptForTheNextStart()
         {
-            var lvUser = NewUser();
+            var lvUser = NewUser("J14");
             var lvPhone = Phone.Start();
-            LogIn(lvPhone, lvUser);
+            LogIn(lvPhone, lvUser.Email);
 
             lvPhone.Do("tab 5");
             lvPhone.Tap("Settings");
@@ -121,12 +123,12 @@ namespace DraveRix.Tests
             lvPhone.Do("tab 5");
             lvPhone.Tap("About Us and Disclaimers");
             var lvPages = new[] { "About Us", "Disclaimer", "Privacy Notice", "Client Agreement" };
-            var lvAddresses = lvPages.Select(p => WebPage(lvPhone, "row: " + p)).ToList();
+            var lvTexts = lvPages.Select(p => WebPage(lvPhone, "row: " + p)).ToList();
 
-            Assert.EndsWith("/en/about_us.html", lvAddresses[0]);
-            Assert.EndsWith("/en/disclaimer.html", lvAddresses[1]);
-            Assert.EndsWith("/en/privacy.html", lvAddresses[2]);
-            Assert.EndsWith("/en/whale_client_agreement.html", lvAddresses[3]);
+            Assert.Equal("About Us / DraveRix is a practice trading app with a community around it.", lvTexts[0]);
+            Assert.Equal("Disclaimer / Prices and news are for practice only and are not investment advice.", lvTexts[1]);
+            Assert.Equal("Privacy Notice / Your e-mail address is used only to sign in and to send verification codes.", lvTexts[2]);
+            Assert.Equal("Client Agreement / Orders are placed on virtual accounts only; no real money changes hands.", lvTexts[3]);
 
             lvPhone.Do("back");
             lvPhone.Tap("Settings");
@@ -135,7 +137,7 @@ namespace DraveRix.Tests
             lvPhone.Tap("關於我們及免責聲明");
             foreach (string lvPage in new[] { "關於我們", "免責聲明", "私隱聲明", "客戶協議" })
             {
-                Assert.Contains("/zh-hant/", WebPage(lvPhone, "row: " + lvPage));
+                Assert.StartsWith(lvPage + " / ", WebPage(lvPhone, "row: " + lvPage));
             }
         }
 
@@ -160,13 +162,13 @@ namespace DraveRix.Tests
         [Fact]
         public void APushTokenReachesTheServerOnceLoggedInAndAMessageNotifiesAndOpensTheApp()
         {
-            var lvUser = NewUser();
+            var lvUser = NewUser("J14");
             string lvToken = "tok-" + Guid.NewGuid().ToString("N");
             var lvPhone = Phone.Start();
 
             lvPhone.Do("push token " + lvToken + "-a");
             Assert.Empty(lvUser.Devices);
-            LogIn(lvPhone, lvUser);
+            LogIn(lvPhone, lvUser.Email);
             Assert.StartsWith("AndroidFCM ", lvUser.Devices[lvToken + "-a"]);
             lvPhone.Do("push token " + lvToken + "-b");
             Assert.True(lvUser.Devices.ContainsKey(lvToken + "-b"));
@@ -244,39 +246,13 @@ namespace DraveRix.Tests
 
         #region Helpers
 
-        private static User NewUser()
-        {
-            lock (Store.Gate)
-            {
-                var lvUser = new User { Id = Store.NewId(), Email = "j14-" + Guid.NewGuid().ToString("N") + "@draverix.test", Password = "x" };
-                lvUser.Nick = lvUser.Email.Split('@')[0];
-                Store.AddAccount(lvUser, "M", "Virtual Account", Store.Data.InitialCash);
-                lvUser.Watchlists.Add(new Watchlist { Fid = Store.NewId(), Name = "wl_" + lvUser.Id, Title = "My Watchlist", Category = "C", IsDefault = "Y", Datetime = Store.Now() });
-                Store.AddUser(lvUser);
-                return lvUser;
-            }
-        }
-
-        private static void LogIn(Phone pPhone, User pUser)
-        {
-            pPhone.Do("tab 4");
-            pPhone.Do("alert accept");
-            pPhone.Type("(Email)", pUser.Email);
-            pPhone.Type("(Password)", "x");
-            pPhone.Tap("button \"Confirm\"");
-            if (pPhone.Screen.Contains("(alert) Welcome"))
-            {
-                pPhone.Do("alert cancel");
-            }
-        }
-
         private static ICrossPlatformServices Prefs()
         {
             return DependencyService.Get<ICrossPlatformServices>();
         }
 
         /// <summary>
-        /// Opens the row's page and goes back; the address its web view shows.
+        /// Opens the row's page and goes back; what its web view shows.
         /// </summary>
         private static string WebPage(Phone pPhone, string pRow)
         {

@@ -39,25 +39,6 @@ namespace DraveRix.Tests
         }
 
         /// <summary>
-        /// Logs in from the prompt the Orders tab shows; the app returns to Home.
-        /// </summary>
-        static Phone LogIn(Phone pPhone, User pUser)
-        {
-            var lvPhone = pPhone;
-            lvPhone.Do("tab 4");
-            lvPhone.Do("alert accept");
-            lvPhone.Type("(Email)", pUser.Email);
-            lvPhone.Type("(Password)", "pw");
-            lvPhone.Tap("button \"Confirm\"");
-            if (lvPhone.Screen.Contains("(alert)"))
-            {
-                lvPhone.Do("alert cancel");
-            }
-            Assert.Contains("(HomePage)", lvPhone.Screen);
-            return lvPhone;
-        }
-
-        /// <summary>
         /// Opens TENCENT's quote from the Markets tab and taps its ask: the order page opens at that price.
         /// </summary>
         static void OpenOrderPageFromQuote(Phone pPhone)
@@ -95,7 +76,9 @@ namespace DraveRix.Tests
         [Fact]
         public void J30_AnOrderEnteredFromAQuoteIsCheckedOnThePageAndGoesToTheConfirmPage()
         {
-            var lvPhone = LogIn(Phone.Start(), NewUser("Entry"));
+            var lvPhone = Phone.Start();
+            LogIn(lvPhone, NewUser("Entry", "00700:HKEX").Email);
+            lvPhone.Do("back");
             OpenOrderPageFromQuote(lvPhone);
             Assert.Contains("00700 | TENCENT", lvPhone.Screen);
             Assert.Contains("editor \"350.200\"", lvPhone.Screen);
@@ -132,8 +115,9 @@ namespace DraveRix.Tests
         public void J31_ConfirmingPlacesTheOrderOnTheServerAndShowsTheOrdersTabAfterItsRefusals()
         {
             var lvPhone = Phone.Start();
-            var lvUser = NewUser("Placer");
-            LogIn(lvPhone, lvUser);
+            var lvUser = NewUser("Placer", "00700:HKEX");
+            LogIn(lvPhone, lvUser.Email);
+            lvPhone.Do("back");
             OpenOrderPageFromQuote(lvPhone);
 
             // What the server refuses stays on the confirm page as a toast.
@@ -180,7 +164,8 @@ namespace DraveRix.Tests
             {
                 TradingHandlers.CancelOrder(new Req { User = lvUser, Form = new Dictionary<string, string> { ["orderGroupID"] = PlaceOrder(lvUser, "B", "02800", "500", "18").GroupId } });
             }
-            LogIn(lvPhone, lvUser);
+            LogIn(lvPhone, lvUser.Email);
+            lvPhone.Do("back");
 
             lvPhone.Do("tab 4");
             Assert.Contains("row: TENCENT | 00700 | Buy | Price | 340.000 | Qty | 200 | Gross Amount | 68,000.00 | Filled Qty | 0 | Queued", lvPhone.Screen);
@@ -201,7 +186,8 @@ namespace DraveRix.Tests
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Canceller");
             var lvOrder = PlaceOrder(lvUser, "B", "00700", "200", "340");
-            LogIn(lvPhone, lvUser);
+            LogIn(lvPhone, lvUser.Email);
+            lvPhone.Do("back");
             lvPhone.Do("tab 4");
             lvPhone.Tap("circle.png");
             lvPhone.Tap("Cancel Order");
@@ -220,7 +206,8 @@ namespace DraveRix.Tests
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Modifier");
             var lvOrder = PlaceOrder(lvUser, "B", "00700", "200", "340");
-            LogIn(lvPhone, lvUser);
+            LogIn(lvPhone, lvUser.Email);
+            lvPhone.Do("back");
             lvPhone.Do("tab 4");
             lvPhone.Tap("circle.png");
             lvPhone.Tap("Modify Order");
@@ -259,7 +246,8 @@ namespace DraveRix.Tests
             {
                 lvUser.Follows.Add(lvInvestor.Id);
             }
-            LogIn(lvPhone, lvUser);
+            LogIn(lvPhone, lvUser.Email);
+            lvPhone.Do("back");
 
             // My portfolio: sell the holding.
             lvPhone.Tap("Net Equity");
@@ -303,7 +291,8 @@ namespace DraveRix.Tests
             {
                 lvUser.Follows.Add(lvTrader.Id);
             }
-            LogIn(lvPhone, lvUser);
+            LogIn(lvPhone, lvUser.Email);
+            lvPhone.Do("back");
             lvPhone.Tap("Stock Forum");
             lvPhone.Tap("tap: Trades");
             Assert.Contains("Sell 400 00005 HSBC HOLDINGS @ 70", lvPhone.Screen);
@@ -323,12 +312,13 @@ namespace DraveRix.Tests
         public void AnAccountTheServerMarksAsNotTradingIsRefusedOnTheOrderPage()
         {
             var lvPhone = Phone.Start();
-            var lvUser = NewUser("Blocked");
+            var lvUser = NewUser("Blocked", "00700:HKEX");
             lock (Store.Gate)
             {
                 lvUser.Accounts[0].State = "0";
             }
-            LogIn(lvPhone, lvUser);
+            LogIn(lvPhone, lvUser.Email);
+            lvPhone.Do("back");
             OpenOrderPageFromQuote(lvPhone);
             TypeIn(lvPhone, 2, "100");
             lvPhone.Tap("Place Order");

@@ -3,7 +3,8 @@ using Android.OS;
 namespace DraveRix.Droid.Renderer
 {
     /// <summary>
-    /// Main-thread handler that passes the messages it is given to its callback.
+    /// Main-thread handler made with a callback, which it only keeps: its callers (the marquees)
+    /// send it no messages, so it handles none.
     /// </summary>
     public class CallbackHandler : Handler
     {

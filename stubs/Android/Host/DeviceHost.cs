@@ -42,6 +42,12 @@ namespace DraveRix.Host
         internal static readonly Dictionary<WebView, string> svScripts = new Dictionary<WebView, string>();
 
         /// <summary>
+        /// What the address of each web view given one answered with; none where it did not answer.
+        /// </summary>
+        internal static readonly Dictionary<WebView, string> svPages = new Dictionary<WebView, string>();
+        static readonly System.Net.Http.HttpClient svBrowser = new System.Net.Http.HttpClient { Timeout = TimeSpan.FromSeconds(5) };
+
+        /// <summary>
         /// The status bar's notifications by id: their text, and what tapping one opens.
         /// </summary>
         static readonly SortedDictionary<int, Tuple<string, Action>> svNotifications = new SortedDictionary<int, Tuple<string, Action>>();
@@ -535,7 +541,7 @@ namespace DraveRix.Host
 
         /// <summary>
         /// The phone's web view: it loads each page it is given, as the platform's web view client
-        /// reports it (Navigating, then unless cancelled Navigated; nothing is fetched on this host);
+        /// reports it (Navigating, then unless cancelled the address is fetched and Navigated);
         /// scripts the app runs in the page are kept to be shown, and a script's value is
         /// JavaScript's "null".
         /// </summary>
@@ -569,8 +575,20 @@ namespace DraveRix.Host
             {
                 var lvNavigating = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, lvSource, lvUrl);
                 ((IWebViewController)pWeb).SendNavigating(lvNavigating);
+                svPages.Remove(pWeb);
                 if (!lvNavigating.Cancel)
                 {
+                    if (lvSource is UrlWebViewSource)
+                    {
+                        try
+                        {
+                            svPages[pWeb] = svBrowser.GetStringAsync(lvUrl).GetAwaiter().GetResult();
+                        }
+                        catch (Exception lvError) when (lvError is System.Net.Http.HttpRequestException || lvError is OperationCanceledException || lvError is InvalidOperationException)
+                        {
+                            // The address does not answer: the page shows the address alone.
+                        }
+                    }
                     ((IWebViewController)pWeb).SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, lvSource, lvUrl, WebNavigationResult.Success));
                 }
             });

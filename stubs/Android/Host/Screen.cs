@@ -127,7 +127,8 @@ namespace DraveRix.Host
                     return;
                 case WebView lvWeb:
                     DeviceHost.svScripts.TryGetValue(lvWeb, out string lvScript);
-                    AddText(pRow, pIndent, "(web page " + ((lvWeb.Source as UrlWebViewSource)?.Url ?? PageText((lvWeb.Source as HtmlWebViewSource)?.Html))
+                    DeviceHost.svPages.TryGetValue(lvWeb, out string lvPage);
+                    AddText(pRow, pIndent, "(web page " + (lvPage != null ? PageText(lvPage) : (lvWeb.Source as UrlWebViewSource)?.Url ?? PageText((lvWeb.Source as HtmlWebViewSource)?.Html))
                         + (lvScript == null ? "" : ", ran " + (lvScript.Length > 80 ? lvScript.Substring(0, 80) + "..." : lvScript)) + ")");
                     return;
                 case ListView lvList:
@@ -218,7 +219,7 @@ namespace DraveRix.Host
         }
 
         /// <summary>
-        /// The text a web page given as HTML shows: no head or scripts, a line for each block.
+        /// The text a web page shows (given as HTML or fetched from its address): no head or scripts, a line for each block.
         /// </summary>
         static string PageText(string pHtml)
         {

@@ -77,7 +77,7 @@ namespace DraveRix.Pages.Competition
                 VerticalOptions = LayoutOptions.Start,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 HeightRequest = 內容高,
-                Source = string.Format("https://www.terms-site.example/pages/basic_page/{0}/cisi_promotion_terms.html", ThemeUtils.GetCurrentLanguage().Code)
+                Source = string.Format(App.svInstance.GetCompanyProperty<string>("WebSiteLocation") + "pages/basic_page/{0}/cisi_promotion_terms.html", ThemeUtils.GetCurrentLanguage().Code)
             };
 
             var topLayout = new StackLayout

@@ -409,7 +409,7 @@ namespace DraveRix.Pages.Login
                 await OnPageStart("800005",
                     new ArgumentInfo(
                         ThemeUtils.GetLabel("TitleDisclaimer"),
-                        string.Format("https://www.portal.example/pages/basic_page/{0}/disclaimer.html",
+                        string.Format(App.svInstance.GetCompanyProperty<string>("WebSiteLocation") + "pages/basic_page/{0}/disclaimer.html",
                         ThemeUtils.GetCurrentLanguage().Code)), PagePushMode.PushModalAsync);
             }
             else if (sender == mvPrivacyNoticeLabel)
@@ -417,7 +417,7 @@ namespace DraveRix.Pages.Login
                 await OnPageStart("800005",
                     new ArgumentInfo(
                         ThemeUtils.GetLabel("TitlePrivacyNotice"), 
-                        string.Format("https://www.portal.example/pages/basic_page/{0}/privacy.html",
+                        string.Format(App.svInstance.GetCompanyProperty<string>("WebSiteLocation") + "pages/basic_page/{0}/privacy.html",
                         ThemeUtils.GetCurrentLanguage().Code)),PagePushMode.PushModalAsync);
             }
             else if (sender == mvPromotionLabel)
@@ -425,7 +425,7 @@ namespace DraveRix.Pages.Login
                 await OnPageStart("800005",
                     new ArgumentInfo(
                         ThemeUtils.GetLabel("LabelPromotionDisclaimer"),
-                        string.Format("https://www.portal.example/pages/basic_page/{0}/promotion_terms.html",
+                        string.Format(App.svInstance.GetCompanyProperty<string>("WebSiteLocation") + "pages/basic_page/{0}/promotion_terms.html",
                         ThemeUtils.GetCurrentLanguage().Code)), PagePushMode.PushModalAsync);
             }
             else if (sender == mvBtnConfirm)

@@ -28,7 +28,7 @@ namespace DraveRix.Pages.Services
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 WidthRequest = 100,
                 HeightRequest = 100,
-                Source = String.Format("https://www.broker-site.example/pages/basic_page/{0}/about_us.html", ThemeUtils.GetCurrentLanguage().Code)
+                Source = String.Format(App.svInstance.GetCompanyProperty<string>("WebSiteLocation") + "pages/basic_page/{0}/about_us.html", ThemeUtils.GetCurrentLanguage().Code)
             };
            
 

@@ -136,7 +136,7 @@ namespace DraveRix.Pages.Services
 				HorizontalOptions = LayoutOptions.FillAndExpand,
 				WidthRequest = 100,
 				HeightRequest = 100,
-				Source = string.Format("https://www.broker.example/pages/{0}/front/account_opening", ThemeUtils.GetCurrentLanguage().Code)
+				Source = string.Format(App.svInstance.GetCompanyProperty<string>("WebSiteLocation") + "pages/{0}/front/account_opening", ThemeUtils.GetCurrentLanguage().Code)
 			};
 
 			Content = new StackLayout

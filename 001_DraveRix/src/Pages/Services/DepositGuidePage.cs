@@ -30,7 +30,7 @@ namespace DraveRix.Pages.Services
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 WidthRequest = 100d,
                 HeightRequest = 100d,
-                Source = $"https://www.brokerage.example/pages/basic_page/{ThemeUtils.GetCurrentLanguage().Code}/deposit_guide.html"
+                Source = App.svInstance.GetCompanyProperty<string>("WebSiteLocation") + $"pages/basic_page/{ThemeUtils.GetCurrentLanguage().Code}/deposit_guide.html"
             };
 
             var lvMainLayout = new StackLayout

@@ -22,7 +22,7 @@ namespace DraveRix.Pages.Services
 				VerticalOptions = LayoutOptions.FillAndExpand,
 				WidthRequest = PageContentWidth,
 				HeightRequest = PageContentHeight,
-				Source = string.Format("https://www.content-host.example/pages/basic_page/{0}/disclaimer.html", Theme.ThemeUtils.GetCurrentLanguage().Code),
+				Source = string.Format(App.svInstance.GetCompanyProperty<string>("WebSiteLocation") + "pages/basic_page/{0}/disclaimer.html", Theme.ThemeUtils.GetCurrentLanguage().Code),
 			};
 
 			var contentLaayout = new StackLayout {

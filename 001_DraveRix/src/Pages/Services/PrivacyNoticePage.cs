@@ -27,7 +27,7 @@ namespace DraveRix.Pages.Services
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 WidthRequest = PageContentWidth,
                 HeightRequest = PageContentHeight,
-                Source = string.Format("https://www.notice-host.example/pages/basic_page/{0}/privacy.html", ThemeUtils.GetCurrentLanguage().Code)
+                Source = string.Format(App.svInstance.GetCompanyProperty<string>("WebSiteLocation") + "pages/basic_page/{0}/privacy.html", ThemeUtils.GetCurrentLanguage().Code)
             };
 
             // Despite its name, this is a plain layout with no pull-to-refresh.

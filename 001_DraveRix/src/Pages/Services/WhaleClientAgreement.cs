@@ -37,7 +37,7 @@ namespace DraveRix.Pages.Services
             {
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
-                Source = string.Format("https://www.invest-docs.example/pages/basic_page/{0}/whale_client_agreement.html", ThemeUtils.GetCurrentLanguage().Code),
+                Source = string.Format(App.svInstance.GetCompanyProperty<string>("WebSiteLocation") + "pages/basic_page/{0}/whale_client_agreement.html", ThemeUtils.GetCurrentLanguage().Code),
             };
 
             //添加到主界面

@@ -374,8 +374,8 @@ namespace DraveRix.ViewModels.Friends
         /// </summary>
         void UpdateBarImages()
         {
-            DLikeImageSource = ThemeUtils.GetImageSource(mvPostItemModel.Like ? "like_bluehit" : "like_icon");
-            FavoriteImageSource = ThemeUtils.GetImageSource(mvPostItemModel.Favorite ? "favorite_bluehit" : "favorite_icon");
+            DLikeImageSource = ThemeUtils.GetImageSource(mvPostItemModel.Like ? TagName.RSC_LIKE_BLUEHIT : TagName.RSC_LIKE_ICON);
+            FavoriteImageSource = ThemeUtils.GetImageSource(mvPostItemModel.Favorite ? TagName.RSC_FEED_POST_FAV_HIT : TagName.RSC_FEED_POST_FAV);
         }
 
         void OptionItemsAddData(List<AllCommentModel> pCommentList)
