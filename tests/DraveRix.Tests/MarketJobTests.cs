@@ -17,10 +17,13 @@ namespace DraveRix.Tests
     {
         #region Helpers
 
-        private static Watchlist NewList(User pUser, string pTitle, params string[] pItems)
+        /// <summary>
+        /// A further, empty custom list beside the user's default one.
+        /// </summary>
+        private static Watchlist NewList(string pTitle)
         {
             string lvFid = Store.NewId();
-            return new Watchlist { Fid = lvFid, Name = "wl_" + lvFid, Title = pTitle, Category = "C", IsDefault = pUser.Watchlists.Count == 0 ? "Y" : "N", Items = pItems.ToList() };
+            return new Watchlist { Fid = lvFid, Name = "wl_" + lvFid, Title = pTitle, Category = "C" };
         }
 
         private static Phone Search(Phone pPhone, string pKeyword)
@@ -244,7 +247,7 @@ namespace DraveRix.Tests
             var lvUser = NewUser("Market");
             lock (Store.Gate)
             {
-                lvUser.Watchlists.Add(NewList(lvUser, "Spare"));
+                lvUser.Watchlists.Add(NewList("Spare"));
             }
             LogIn(lvPhone, lvUser.Email);
             OpenWatchlists(lvPhone);
@@ -262,7 +265,7 @@ namespace DraveRix.Tests
             var lvUser = NewUser("Market");
             lock (Store.Gate)
             {
-                lvUser.Watchlists.Add(NewList(lvUser, "Second"));
+                lvUser.Watchlists.Add(NewList("Second"));
             }
             LogIn(lvPhone, lvUser.Email);
             lvPhone.Do("back");

@@ -90,12 +90,14 @@ namespace DraveRix.Tests
         }
 
         /// <summary>
-        /// The number the screen gives the first element whose line holds the text.
+        /// The number the screen gives the first element whose line holds the text; with pBelow,
+        /// the first from the line that holds pBelow on.
         /// </summary>
-        public int Find(string pText)
+        public int Find(string pText, string pBelow = null)
         {
-            var lvLine = Screen.Split('\n').FirstOrDefault(l => Regex.IsMatch(l, @"^\s*\[\d+\]") && l.Contains(pText));
-            Assert.True(lvLine != null, "\"" + pText + "\" is not on the screen:\n" + Screen);
+            var lvLines = Screen.Split('\n').SkipWhile(l => pBelow != null && !l.Contains(pBelow));
+            var lvLine = lvLines.FirstOrDefault(l => Regex.IsMatch(l, @"^\s*\[\d+\]") && l.Contains(pText));
+            Assert.True(lvLine != null, "\"" + pText + "\" is not on the screen" + (pBelow == null ? "" : " below \"" + pBelow + "\"") + ":\n" + Screen);
             return int.Parse(Regex.Match(lvLine, @"\[(\d+)\]").Groups[1].Value);
         }
 
@@ -110,10 +112,7 @@ namespace DraveRix.Tests
         /// </summary>
         public string TapBelow(string pText, string pTarget)
         {
-            var lvLines = Screen.Split('\n').SkipWhile(l => !l.Contains(pText)).ToList();
-            var lvLine = lvLines.FirstOrDefault(l => Regex.IsMatch(l, @"^\s*\[\d+\]") && l.Contains(pTarget));
-            Assert.True(lvLine != null, "\"" + pTarget + "\" is not on the screen below \"" + pText + "\":\n" + Screen);
-            return Do("tap " + Regex.Match(lvLine, @"\[(\d+)\]").Groups[1].Value);
+            return Do("tap " + Find(pTarget, pText));
         }
 
         public string Type(string pField, string pText)
