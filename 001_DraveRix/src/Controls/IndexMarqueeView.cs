@@ -33,9 +33,8 @@ namespace DraveRix.Controls
 		public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Create("ItemsSource", typeof(IEnumerable), typeof(IndexMarqueeView), null, BindingMode.TwoWay, propertyChanged: ItemsSourceChanged);
 		public IEnumerable ItemsSource
 		{
-			// Cast to IList, so an ItemsSource that is an IEnumerable but not an IList throws when
-			// read.
-			get { return (IList)GetValue(ItemsSourceProperty); }
+			// Returned as IEnumerable, so any enumerable source can be read.
+			get { return (IEnumerable)GetValue(ItemsSourceProperty); }
 			set { SetValue(ItemsSourceProperty, value); }
 		}
 		/// <summary>
@@ -90,7 +89,7 @@ namespace DraveRix.Controls
 		#endregion
 		/// <summary>
 		/// The fixed-size root layout is added as a child in this constructor, so OnChildAdded
-		/// hides it and starts the cycle before any ItemsSource is set.
+		/// hides it and calls Begin before any ItemsSource is set.
 		/// </summary>
 		public IndexMarqueeView(double viewWidth, double viewHeight)
 		{
@@ -216,6 +215,15 @@ namespace DraveRix.Controls
 			Begin();
 		}
 
+		protected override void OnParentSet()
+		{
+			base.OnParentSet();
+			if (Parent != null)
+			{
+				Begin();
+			}
+		}
+
 		private void InitChildView(View view)
 		{
 			view.IsVisible = false;
@@ -236,15 +244,20 @@ namespace DraveRix.Controls
 		/// <summary>
 		/// Hides the shown child, moves to the next one, wrapping to 0, and slides it in. Then it
 		/// schedules itself again on the UI context after Interval. The loop keeps polling even
-		/// when there are no children, and IsRunning is never reset.
+		/// when there are no children, and stops, resetting IsRunning, once the view has no parent.
 		/// </summary>
 		private async void Run()
 		{
+			if (Parent == null)
+			{
+				IsRunning = false;
+				return;
+			}
+			IsRunning = true;
 			if (Children.Count > 0)
 			{
-				IsRunning = true;
 				View currentView;
-				if (Current != null) // 如果有前一項目是顯示的，就要把他歸位(以便再次出現時可以作 Animate)
+				if (Current != null && Current.Value < Children.Count) // 如果有前一項目是顯示的，就要把他歸位(以便再次出現時可以作 Animate)
 				{
 					// The previous child is shown again before Current moves on, so it is back in
 					// place when its next turn comes.
@@ -353,12 +366,11 @@ namespace DraveRix.Controls
 					RemoveChildren(e.OldItems, e.OldStartingIndex);
 					break;
 				case NotifyCollectionChangedAction.Move:
-					// Move and Replace are not handled; the children keep their old order and
-					// content.
-					Debugger.Break();
+					// Move and Replace rebuild all children from the source.
+					UpdateChildren();
 					break;
 				case NotifyCollectionChangedAction.Replace:
-					Debugger.Break();
+					UpdateChildren();
 					break;
 				case NotifyCollectionChangedAction.Reset:
 					UpdateChildren();
