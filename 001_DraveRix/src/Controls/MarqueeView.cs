@@ -174,7 +174,7 @@ namespace DraveRix.Controls
                         return true;
                     }
                 }
-                return false;
+                return true;
 
             });
         }
