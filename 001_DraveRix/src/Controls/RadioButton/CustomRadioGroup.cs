@@ -42,8 +42,11 @@ namespace DraveRix.Controls.RadioButton
                     bindableRadioGroup.Children.Clear();
 
                     int i = 0;
-                    // Setting ItemsSource to null throws here, because the loop runs without a
-                    // null check.
+                    // A null ItemsSource leaves the group empty.
+                    if (bindableRadioGroup.ItemsSource == null)
+                    {
+                        return;
+                    }
                     foreach (var itemObject in bindableRadioGroup.ItemsSource)
                     {
                         var radioButton = new CustomRadioButton()
