@@ -138,9 +138,12 @@ namespace DraveRix.Controls
                     }
                     else
                     {
-                        // Only a null or empty avatar falls back to the default icon. A relative
-                        // or malformed string makes the Uri constructor throw UriFormatException.
-                        customerIcon.Source = ImageSource.FromUri(new Uri(cell.Avatar));
+                        // A relative or malformed avatar also falls back to the default icon.
+                        Uri avatarUri;
+                        if (Uri.TryCreate(cell.Avatar, UriKind.Absolute, out avatarUri))
+                            customerIcon.Source = ImageSource.FromUri(avatarUri);
+                        else
+                            customerIcon.Source = ThemeUtils.GetDefaultUserIcon();
                     }
                     
                     customerName.Text = cell.NickName;
