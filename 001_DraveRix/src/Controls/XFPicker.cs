@@ -39,7 +39,9 @@ namespace DraveRix.Controls
 		/// </summary>
 		private void ItemsSourceChanged()
 		{
+			var currentValue = CurrentValue;
 			this.Items.Clear();
+			CurrentValue = currentValue;
 			if (ItemsSource == null)
 			{
 				return;
@@ -48,6 +50,7 @@ namespace DraveRix.Controls
 			{
 				this.Items.Add(s.Display);
 			}
+			UpdateSelectedIndex();
 			if (this.SelectedIndex < 0 && this.Items.Count > 0)
 			{
 				this.SelectedIndex = 0;
