@@ -63,7 +63,7 @@ namespace DraveRix.Extensions
 
             container.Children.Add(grid);
 
-            container.BindingContext = "ProgressDisplay";
+            container.ClassId = "ProgressDisplay";
 
             //Set content onto container page
             page.Content = container;
