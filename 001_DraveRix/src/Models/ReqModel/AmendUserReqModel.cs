@@ -1,3 +1,4 @@
+using System;
 using Newtonsoft.Json;
 
 namespace DraveRix.Models.ReqModel
@@ -30,11 +31,16 @@ namespace DraveRix.Models.ReqModel
         public override string ToString()
         {
             // A null field becomes an empty value, for example "nick=&".
-            var amendStr = "id=" + UserID + "&nick=" + NickName + "&desc=" + Desc + "&birth=" + Birth + "&gender=" + Gender + "&region=" + Region;
+            var amendStr = "id=" + UserID + "&nick=" + EscapeValue(NickName) + "&desc=" + EscapeValue(Desc) + "&birth=" + Birth + "&gender=" + Gender + "&region=" + Region;
             // The avatar is appended only when it is non-empty, so the current avatar is left as
             // it is.
             if (!string.IsNullOrEmpty(Avatar)) { amendStr = amendStr + "&avatar=" + Avatar; }
             return amendStr;
+        }
+
+        private static string EscapeValue(string value)
+        {
+            return value == null ? string.Empty : Uri.EscapeDataString(value);
         }
     }
 }
