@@ -175,10 +175,9 @@ namespace DraveRix.Pages.Market
                     });
                 }
 
-                // This check does not depend on the login branch above. A guest who taps buy or
-                // sell while a code is loaded is prompted and still falls through to the status
-                // check.
-                if (!string.IsNullOrWhiteSpace(mvViewModel.StockCode))
+                // This check runs only for a logged-in user. A guest who taps buy or sell is
+                // prompted to log in and goes no further.
+                else if (!string.IsNullOrWhiteSpace(mvViewModel.StockCode))
                 {
                     // An order page opens only when the client status is Active.
                     // Every other status shows the inactive user toast instead.
