@@ -140,14 +140,18 @@ namespace DraveRix.Pages.Market
 			};
 
 			// The web content calls back with a string that is opened as a URI in the system
-			// handler. new Uri throws if the string is not an absolute URI.
+			// handler. A string that is not an absolute URI is not opened.
 			htmlHandleView.RegisterCallback("dataCallback", (t) =>
 			{
 				// The callback may arrive off the UI thread, so opening the URI is marshalled to
 				// the main thread.
 				Device.BeginInvokeOnMainThread(() =>
 				{
-					Device.OpenUri(new Uri(t));
+					Uri uri;
+					if (Uri.TryCreate(t, UriKind.Absolute, out uri))
+					{
+						Device.OpenUri(uri);
+					}
 				});
 			});
 			htmlHandleView.SetBinding(XFHybridWebView.SourceProperty, new Binding("ContentWebViewSource"));
