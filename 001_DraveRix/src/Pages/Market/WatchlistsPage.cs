@@ -296,13 +296,17 @@ namespace DraveRix.Pages.Market
 
         /// <summary>
         /// Pull-to-refresh reloads only for a logged-in user; otherwise the command returns and the
-        /// spinner is left as it is.
+        /// spinner is cleared.
         /// </summary>
         async Task TaskPullToRefresh()
         {
             if (LoginManager.GetInstance().IsLogin())
             {
                 mvViewModel.LoadWatchlistInfoCommand.Execute(null);
+            }
+            else
+            {
+                mvViewModel.IsRefreshing = false;
             }
         }
 
