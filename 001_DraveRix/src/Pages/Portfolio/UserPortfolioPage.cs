@@ -913,6 +913,10 @@ namespace DraveRix.Pages.Portfolio
         /// </summary>
         private void ControlTradingAccPopupContent()
         {
+            if (mvTradingAccPopupContent == null)
+            {
+                return;
+            }
             if (mvTradingAccPopupContent.IsPopupActive)
             {
                 mvTradingAccPopupContent.DismissPopup();
@@ -1325,7 +1329,10 @@ namespace DraveRix.Pages.Portfolio
             {
                 // Setting SelectedIndex may raise CheckedChanged again, which can reload the
                 // instructions or history list as well as the data loaded below.
-                mvTabRadioGroup.SelectedIndex = mvRadioSelectValue;
+                if (mvTabRadioGroup != null)
+                {
+                    mvTabRadioGroup.SelectedIndex = mvRadioSelectValue;
+                }
                 LoadPageData();
             }
         }
