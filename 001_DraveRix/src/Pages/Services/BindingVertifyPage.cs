@@ -31,6 +31,7 @@ namespace DraveRix.Pages.Services
 
         private XFButton mvAccountOpeningBtn;
         private Label mvReRegisterLabel;
+        private bool mvCountdownRunning;
 
         #endregion
 
@@ -412,7 +413,7 @@ namespace DraveRix.Pages.Services
                 {
                     DependencyService.Get<ICrossPlatformServices>().ToastAlert(ThemeUtils.GetLabel("LabelNotAvalidEmail"));
                 }
-                else
+                else if (!mvCountdownRunning)
                 {
                     // The countdown starts before the request command runs, so the button shows
                     // seconds immediately and does not wait on the request.
@@ -471,6 +472,7 @@ namespace DraveRix.Pages.Services
             // The count starts at 61 because it is decremented before it is shown. The first tick
             // shows 60 and the 60th tick reaches 0, so the button is locked for 60 seconds.
             int lvTotalCountdownSeconds = 61;
+            mvCountdownRunning = true;
             Device.StartTimer(new TimeSpan(0, 0, 1), () =>
             {
                 // If the view model sets TimerStop, the next tick re-enables the button, restores
@@ -479,6 +481,7 @@ namespace DraveRix.Pages.Services
                 {
                     mvViewModel.ObtainCodeIsDisable = false;
                     mvViewModel.ExpirySecondsLabelText = ThemeUtils.GetLabel("LabelGetVerificationCode");
+                    mvCountdownRunning = false;
                     return false;
                 }
                 else
@@ -487,6 +490,7 @@ namespace DraveRix.Pages.Services
                     // enabled again, its label goes back to the request text, and the timer stops.
                     var lvFlag = (--lvTotalCountdownSeconds != 0);
                     mvViewModel.ObtainCodeIsDisable = lvFlag;
+                    mvCountdownRunning = lvFlag;
                     // The remaining seconds are shown followed by the localized seconds unit, for
                     // example "42" plus that unit.
                     mvViewModel.ExpirySecondsLabelText = lvFlag ? lvTotalCountdownSeconds.ToString() + ThemeUtils.GetLabel("LabelSecond") : ThemeUtils.GetLabel("LabelGetVerificationCode");
