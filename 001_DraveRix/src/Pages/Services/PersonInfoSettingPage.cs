@@ -268,18 +268,17 @@ namespace DraveRix.Pages.Services
         #region 扩展方法 判断数据是否发生变化 然后进行保存操作。
         /// <summary>
         /// Compares each snapshot field with the value in its list row and sets IsToSaveModified.
-        /// Each row must exist and each snapshot value must be non-null, because Equals is called
-        /// on the snapshot value and Value is read from the FirstOrDefault result.
+        /// Each row must exist, because Value is read from the FirstOrDefault result.
         /// </summary>
         private void CheckIsModifiedInfo()
         {
             if (mvOldViewData!=null)
             {
-                var lbIsModifiedNickName = !mvOldViewData.NickName.Equals(mvViewModel.OptionItems.FirstOrDefault(s => s.InfoType == PersonalInfoItemMode.PersonalInfoType.NickName).Value);
-                var lbIsModifiedGenderCode = !mvOldViewData.GenderCode.Equals(mvViewModel.OptionItems.FirstOrDefault(s => s.InfoType == PersonalInfoItemMode.PersonalInfoType.Gender).Value);
-                var lbIsModifiedRegionCode = !mvOldViewData.RegionCode.Equals(mvViewModel.OptionItems.FirstOrDefault(s => s.InfoType == PersonalInfoItemMode.PersonalInfoType.Region).Value);
-                var lbIsModifiedBirthDate = !mvOldViewData.BirthDate.Equals(mvViewModel.OptionItems.FirstOrDefault(s => s.InfoType == PersonalInfoItemMode.PersonalInfoType.BirthDate).Value);
-                var lbIsModifiedDesc = !mvOldViewData.Desc.Equals(mvViewModel.OptionItems.FirstOrDefault(s => s.InfoType == PersonalInfoItemMode.PersonalInfoType.Desc).Value);
+                var lbIsModifiedNickName = !object.Equals(mvOldViewData.NickName, mvViewModel.OptionItems.FirstOrDefault(s => s.InfoType == PersonalInfoItemMode.PersonalInfoType.NickName).Value);
+                var lbIsModifiedGenderCode = !object.Equals(mvOldViewData.GenderCode, mvViewModel.OptionItems.FirstOrDefault(s => s.InfoType == PersonalInfoItemMode.PersonalInfoType.Gender).Value);
+                var lbIsModifiedRegionCode = !object.Equals(mvOldViewData.RegionCode, mvViewModel.OptionItems.FirstOrDefault(s => s.InfoType == PersonalInfoItemMode.PersonalInfoType.Region).Value);
+                var lbIsModifiedBirthDate = !object.Equals(mvOldViewData.BirthDate, mvViewModel.OptionItems.FirstOrDefault(s => s.InfoType == PersonalInfoItemMode.PersonalInfoType.BirthDate).Value);
+                var lbIsModifiedDesc = !object.Equals(mvOldViewData.Desc, mvViewModel.OptionItems.FirstOrDefault(s => s.InfoType == PersonalInfoItemMode.PersonalInfoType.Desc).Value);
                 if (lbIsModifiedNickName || lbIsModifiedGenderCode || lbIsModifiedRegionCode || lbIsModifiedBirthDate || lbIsModifiedDesc)
                 {
                     mvViewModel.IsToSaveModified = true;
