@@ -676,6 +676,10 @@ namespace DraveRix.Runtime
                             }
                         }
                     }
+                    if (!isOK)
+                    {
+                        return isOK;
+                    }
                     #endregion
                     #region Check BlackList
                     string tmpBlackList = null;
