@@ -207,7 +207,7 @@ namespace DraveRix.Services
             try
             {
                 client.DefaultRequestHeaders.Host = uri.Authority;
-                response = await client.GetAsync(uri);
+                response = await client.GetAsync(uri, HttpCompletionOption.ResponseHeadersRead);
                 if (response != null && (int)response.StatusCode == 200)
                 {
                     lvFileStream = await response.Content.ReadAsStreamAsync();
