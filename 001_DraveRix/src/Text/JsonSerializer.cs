@@ -13,8 +13,8 @@ namespace DraveRix.Text
     public class JsonSerializer : IJsonSerializer, ITextSerializer
     {
         /// <summary>
-        /// The known-type list is created on first use. Only the string Serialize passes it to the
-        /// serializer; the stream overload and Deserialize do not.
+        /// The known-type list is created on first use. Every Serialize and Deserialize passes it to
+        /// the serializer.
         /// </summary>
         private Lazy<List<Type>> types = new Lazy<List<Type>>();
         
@@ -64,7 +64,7 @@ namespace DraveRix.Text
         /// <param name="stream">串流</param>
         public void Serialize<T>(T obj, Stream stream)
         {
-            new DataContractJsonSerializer(obj.GetType()).WriteObject(stream, obj);
+            new DataContractJsonSerializer(obj.GetType(), types.Value).WriteObject(stream, obj);
         }
 
         /// <summary>
@@ -86,7 +86,7 @@ namespace DraveRix.Text
         /// <returns>物件實體</returns>
         public T Deserialize<T>(Stream stream) where T : class
         {
-            return new DataContractJsonSerializer(typeof(T)).ReadObject(stream) as T;
+            return new DataContractJsonSerializer(typeof(T), types.Value).ReadObject(stream) as T;
         }
 
         /// <summary>
@@ -107,7 +107,7 @@ namespace DraveRix.Text
             // The rewritten text is read as UTF-8 bytes.
             using (var ms = new MemoryStream(Encoding.UTF8.GetBytes(data)))
             {
-                return new DataContractJsonSerializer(type).ReadObject(ms);
+                return new DataContractJsonSerializer(type, types.Value).ReadObject(ms);
             }
         }
 
