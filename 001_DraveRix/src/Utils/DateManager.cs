@@ -23,12 +23,10 @@ namespace DraveRix.Utils
             // is thrown.
             DateTime datetime = new DateTime();
             DateTime.TryParse(dateStr, out datetime);
-            // The 'M' month/day pattern depends on the current culture. For example, "August 08"
-            // becomes "August" after the last two characters are cut.
-            var monthFullName = datetime.GetDateTimeFormats('M')[0].ToString();
-            // Assumes the pattern ends in two day digits. Patterns with another ending will cut
-            // the wrong characters.
-            var name = monthFullName.Remove(monthFullName.Length - 2);
+            // The full month name depends on the current culture, for example "August".
+            var monthFullName = datetime.ToString("MMMM");
+            // The month name is returned as is, with no day part to cut.
+            var name = monthFullName;
             return name;
         }
 
