@@ -12,6 +12,7 @@ namespace DraveRix.Utils
     {
         static HttpClient httpClient;
         static HttpClientHandler handler;
+        static readonly object initLock = new object();
         
         public HttpUtil()
         {
@@ -19,20 +20,28 @@ namespace DraveRix.Utils
         }
 
         /// <summary>
-        /// Every call builds a new handler and client, replacing the static ones. The old ones are
-        /// left undisposed and concurrent calls can swap the client mid-use.
+        /// The first call builds the shared handler and client; later calls reuse them.
         /// </summary>
         static void Init()
         {
-            handler = new HttpClientHandler();
-            // Redirects are not followed. A 3xx response fails EnsureSuccessStatusCode and so
-            // gives default(T).
-            handler.AllowAutoRedirect = false;
-            httpClient = new HttpClient(handler);
-            // Responses over 250 KB (256,000 bytes) throw, which also ends in default(T).
-            httpClient.MaxResponseContentBufferSize = 1024 * 250;
-            httpClient.DefaultRequestHeaders.Add("user-agent",
-                                        "Mozilla/5.0 (compatible; MSIE 10.0; Windows NT 6.2; WOW64; Trident/6.0)");
+            lock (initLock)
+            {
+                if (httpClient != null)
+                {
+                    return;
+                }
+                handler = new HttpClientHandler();
+                // Redirects are not followed. A 3xx response fails EnsureSuccessStatusCode and so
+                // gives default(T).
+                handler.AllowAutoRedirect = false;
+                // Each call starts with no cookies, as with a handler of its own.
+                handler.UseCookies = false;
+                httpClient = new HttpClient(handler);
+                // Responses over 250 KB (256,000 bytes) throw, which also ends in default(T).
+                httpClient.MaxResponseContentBufferSize = 1024 * 250;
+                httpClient.DefaultRequestHeaders.Add("user-agent",
+                                            "Mozilla/5.0 (compatible; MSIE 10.0; Windows NT 6.2; WOW64; Trident/6.0)");
+            }
         }
 
         #region Http
