@@ -98,9 +98,12 @@ namespace DraveRix.Utils.JsonXml
 		{
 			try
 			{
-				XDocument xDocument = XDocument.Load(XmlReader.Create(strFileName));
+				using (XmlReader reader = XmlReader.Create(strFileName))
+				{
+					XDocument xDocument = XDocument.Load(reader);
 
-				return new XMLNode(xDocument.Root);
+					return new XMLNode(xDocument.Root);
+				}
 			}
 			catch (Exception e)
 			{
@@ -137,7 +140,7 @@ namespace DraveRix.Utils.JsonXml
 			XElement lvElement = node.rootElement;
 			rootElement.Add(lvElement);
 
-			return new XMLNode(lvElement);
+			return new XMLNode((XElement)rootElement.LastNode);
 		}
 
 		/// <summary>
