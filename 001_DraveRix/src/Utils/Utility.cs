@@ -89,7 +89,7 @@ namespace DraveRix.Utils
             Byte[] bytes = UTF8Encoding.UTF8.GetBytes(pValue);
             for (Int32 i = 0; i < bytes.Length; i++)
             {
-                temp.Append("%" + Convert.ToString(bytes[i], 16));
+                temp.Append("%" + Convert.ToString(bytes[i], 16).PadLeft(2, '0'));
             }
             return temp.ToString();
         }
