@@ -88,6 +88,7 @@ namespace DraveRix.ViewModels
             set
             {
                 SetProperty(ref _isBusy, value);
+                IsNotBusy = !value;
             }
 
             get
@@ -152,8 +153,7 @@ namespace DraveRix.ViewModels
 
         /// <summary>
         /// Runs a task with the busy flag set. Returns at once if the token is already cancelled. A
-        /// TaskCanceledException is swallowed without clearing the busy flag, so IsBusy stays true
-        /// and CanNavigate stays as lockNavigation left it.
+        /// TaskCanceledException is swallowed, and the busy flag and navigation lock are cleared.
         /// </summary>
         protected async Task RunTask(Task task, bool handleException = true, bool lockNavigation = true, CancellationTokenSource token = null, [CallerMemberName] string caller = "")
         {
@@ -170,13 +170,13 @@ namespace DraveRix.ViewModels
                 // task, so AllowNavigation refuses navigation while the task runs.
                 UpdateIsBusy(true, lockNavigation);
                 await task;
-                // On success this also sets CanNavigate back to true, because lockNavigation
-                // defaults to true here.
-                UpdateIsBusy(false);
+                // On success this also sets CanNavigate back to true.
+                UpdateIsBusy(false, false);
 
             }
             catch (TaskCanceledException)
             {
+                UpdateIsBusy(false, false);
             }
             catch (AggregateException ex)
             {
@@ -208,7 +208,7 @@ namespace DraveRix.ViewModels
                     throw exception;
                 }
 
-                UpdateIsBusy(false);
+                UpdateIsBusy(false, false);
 
             }
 
