@@ -110,6 +110,8 @@ namespace DraveRix.ViewModels.Competition
 				{
 					if (resp.CompetitionsList != null && resp.CompetitionsList.Count > 0)
 					{
+						IsEmpty = false;
+						IsError = false;
 						CompetitionItemModel item = null;
 						foreach (CompetitionsModel com in resp.CompetitionsList)
 						{
