@@ -234,6 +234,11 @@ namespace DraveRix.ViewModels.Competition
 
 		async Task LoadLaddersCommandExecute()
 		{
+			if (IsBusy)
+			{
+				IsRefreshing = false;
+				return;
+			}
 			OptionItems.Clear();
 			IsRefreshing = true;
 			LoadLaddersCommand.ChangeCanExecute();
