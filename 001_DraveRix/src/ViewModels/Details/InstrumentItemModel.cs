@@ -72,7 +72,6 @@ namespace DraveRix.ViewModels.Details
             get => _isFavorite;
             set
             {
-                _isFavorite = value;
                 SetProperty(ref _isFavorite, value);
                 // The image file and the drawable selector are set together, so both always
                 // reflect the same favourite state.
