@@ -486,10 +486,10 @@ namespace DraveRix.ViewModels.Friends
                         }
                         else if (_currOptionItemsCount != 0 && _currOptionItemsCount != _reqCount)
                         {
-                            // Throws if the server returns fewer items than the list already holds
-                            // for this page; the condition above lets that case through when the
-                            // counts differ.
-                            _tmpMessagesList.RemoveRange(0, _currOptionItemsCount);
+                            // If the server returns fewer items than the list already holds for
+                            // this page, all of them are dropped; the condition above lets that
+                            // case through when the counts differ.
+                            _tmpMessagesList.RemoveRange(0, Math.Min(_currOptionItemsCount, _tmpMessagesList.Count));
                             OptionItemsAddData(_messageTabType, _tmpMessagesList);
                             if (_reqCount == 0)
                             {
