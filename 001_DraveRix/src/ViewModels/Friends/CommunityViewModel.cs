@@ -224,6 +224,11 @@ namespace DraveRix.ViewModels.Friends
             if (LoginManager.GetInstance().IsLogin())
             {
 
+                if (IsLatestBusy)
+                {
+                    return;
+                }
+
                 LatestOptionItems.Clear();
 
                 LatestCurrentPageIndex = 1;
@@ -728,7 +733,7 @@ namespace DraveRix.ViewModels.Friends
                                 {
                                     OptionItemsAddData("TableLatest", feedrespmodel.FriendFeedsList);
                                 }
-                                else if (existNotFull == 0 || existNotFull == result)
+                                else if (existNotFull == 0 || existNotFull == result || existNotFull > feedrespmodel.FriendFeedsList.Count)
                                 {
 
                                 }
@@ -775,7 +780,7 @@ namespace DraveRix.ViewModels.Friends
                                 {
                                     OptionItemsAddData("TableFollowing", feedrespmodel.FriendFeedsList);
                                 }
-                                else if (existNotFull == 0 || existNotFull == result)
+                                else if (existNotFull == 0 || existNotFull == result || existNotFull > feedrespmodel.FriendFeedsList.Count)
                                 {
 
                                 }
@@ -818,7 +823,7 @@ namespace DraveRix.ViewModels.Friends
                                 {
                                     OptionItemsAddData("TableTradingInsight", feedrespmodel.FriendFeedsList);
                                 }
-                                else if (existNotFull == 0 || existNotFull == result)
+                                else if (existNotFull == 0 || existNotFull == result || existNotFull > feedrespmodel.FriendFeedsList.Count)
                                 {
 
                                 }
