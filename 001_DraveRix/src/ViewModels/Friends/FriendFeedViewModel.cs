@@ -111,6 +111,7 @@ namespace DraveRix.ViewModels.Friends
         {
             if (LoginManager.GetInstance().IsLogin())
             {
+                if (IsBusy) { return; }
                 // A refresh starts over: the list is emptied and the cursor is reset to "now"
                 // before the request is sent.
                 OptionItems.Clear();
@@ -326,10 +327,10 @@ namespace DraveRix.ViewModels.Friends
                         {
                             OptionItemsAddData(list);
                         }
-                        else if (mod != 0 && mod != diuse)
+                        else if (mod != 0 && mod != diuse && list.Count > mod)
                         {
-                            // RemoveRange needs list.Count >= mod. This holds whenever diuse == 0
-                            // and the list has items, but not when the list is shorter than mod.
+                            // RemoveRange needs list.Count >= mod, so a list no longer than mod
+                            // is not trimmed and nothing is added.
                             list.RemoveRange(0, mod);
                             OptionItemsAddData(list);
                         }
