@@ -87,7 +87,9 @@ namespace DraveRix.ViewModels.Friends
         async Task ExecuteLoadFollowersCommand()
         {
             // A refresh clears the list and restarts from page 1. The footer is blanked until the
-            // response arrives.
+            // response arrives. While a load is in flight the refresh waits for its reply, which
+            // also ends the spinner.
+            if (IsBusy) { IsRefreshing = true; return; }
             FollowersItems.Clear();
             LoadFollowersCommand.ChangeCanExecute();
             CurrentPageIndex = 1;
@@ -149,8 +151,8 @@ namespace DraveRix.ViewModels.Friends
                         }
                         else if (mod != 0 && mod != diuse)
                         {
-                            // Throws if the server returns fewer than mod items.
-                            list.RemoveRange(0, mod);
+                            // Drops at most as many items as the server returned.
+                            list.RemoveRange(0, Math.Min(mod, list.Count));
                             FollowersItemsAddData(list);
                             if (diuse == 0)
                             {
