@@ -354,7 +354,7 @@ namespace DraveRix.ViewModels.Home
                     {
                         OptionItemsAddData(allCommentRespModel.AllCommentList);
                     }
-                    else if (orginCount != 0 && orginCount != newCount)
+                    else if (orginCount != 0 && orginCount < allCommentRespModel.AllCommentList.Count)
                     {
                         var tempList = allCommentRespModel.AllCommentList;
                         // This changes the response's own list in place, not a copy.
