@@ -521,10 +521,11 @@ namespace DraveRix.ViewModels.Home
                         itemModel = new NewsItemModel();
                         itemModel.Source = newsModel.Source;
                         itemModel.Headline = newsModel.Headline;
-                        // Convert.ToDateTime uses the current culture and throws on text it cannot
-                        // parse. That exception would stop the loop before the busy flags below
-                        // are reset.
-                        itemModel.LastUpdateDateTime = Convert.ToDateTime(newsModel.LastUpdate);
+                        // The time is parsed in the current culture. Text it cannot parse leaves
+                        // the default value, so the loop still reaches the busy flags below.
+                        DateTime lastUpdate;
+                        if (DateTime.TryParse(Convert.ToString(newsModel.LastUpdate), out lastUpdate))
+                            itemModel.LastUpdateDateTime = lastUpdate;
                         itemModel.NewsID = newsModel.NewsID;
                         NewsOptionItems.Add(itemModel);
                     }
