@@ -125,6 +125,11 @@ namespace DraveRix.ViewModels.Home
 
         async Task ExecuteLoadCustomersCommand()
         {
+            if (IsBusy)
+            {
+                IsRefreshing = false;
+                return;
+            }
             CustomerItems.Clear();
             IsRefreshing = true;
             LoadCustomersCommand.ChangeCanExecute();
@@ -187,7 +192,7 @@ namespace DraveRix.ViewModels.Home
                             List<ClientAccountDataModel> pClientAccountInfoList = searchRespModel.ClientAccountInfo.ClientAccountInfoList;
                             // Removes in place from the response list, which works only because
                             // that list is not used after this point.
-                            pClientAccountInfoList.RemoveRange(0, odd);
+                            pClientAccountInfoList.RemoveRange(0, Math.Min(odd, pClientAccountInfoList.Count));
                             CustomerItemsAddData(pClientAccountInfoList);
                             if (diff == 0)
                             {
