@@ -152,6 +152,11 @@ namespace DraveRix.ViewModels.Home
                 DependencyService.Get<ICrossPlatformServices>().ToastAlert(ThemeUtils.GetLabel("LabelKeywordsEmptyMsg"));
                 return;
             }
+            if (IsBusy)
+            {
+                IsRefreshing = false;
+                return;
+            }
             // A toolbar load starts over from page 1 with an empty list and scroll position 0.
             InstrumentItems.Clear();
 
