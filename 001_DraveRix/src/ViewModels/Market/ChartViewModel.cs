@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Threading.Tasks;
 using DraveRix.Common;
 using DraveRix.Enums.String;
@@ -322,8 +323,8 @@ namespace DraveRix.ViewModels.Market
                         ChartWebViewIsVisible = true;
                         // The chart script receives the data followed by two sizes: the full chart
                         // height and a third of it. For a height of 300 the arguments end in ",
-                        // 300, 100". The double is formatted with the current culture.
-                        UpdateChartScriptArgs = respModel.ChartData + ", " + ChartHeight + ", " + ChartHeight / 3.0;
+                        // 300, 100". The doubles are formatted with the invariant culture.
+                        UpdateChartScriptArgs = respModel.ChartData + ", " + ChartHeight.ToString(CultureInfo.InvariantCulture) + ", " + (ChartHeight / 3.0).ToString(CultureInfo.InvariantCulture);
                     }
                 }
 
