@@ -1315,10 +1315,11 @@ namespace DraveRix.ViewModels.Market
                             newsItemModel = new NewsItemModel();
                             newsItemModel.Source = mixtureItem.Source;
                             newsItemModel.Headline = mixtureItem.Headline;
-                            // Convert.ToDateTime parses with the current culture and throws on
-                            // text it cannot read. A single bad LastUpdate stops the loop before
-                            // NewsIsBusy is reset.
-                            newsItemModel.LastUpdateDateTime = Convert.ToDateTime(mixtureItem.LastUpdate);
+                            // The update time is parsed with the current culture. Text it cannot
+                            // read gives DateTime.MinValue, and the item is still added.
+                            DateTime lastUpdateDateTime;
+                            DateTime.TryParse(mixtureItem.LastUpdate, out lastUpdateDateTime);
+                            newsItemModel.LastUpdateDateTime = lastUpdateDateTime;
                             newsItemModel.NewsID = mixtureItem.NewsID;
                             this.NewsOptionItems.Add(newsItemModel);
                             ;
