@@ -270,7 +270,8 @@ namespace DraveRix.ViewModels
             HeadlineFontSize = ThemeUtils.FontSizeSLarge() + SpreadDigit;
             SourceAndTimeFontSize = ThemeUtils.FontSizeFixMicro() + SpreadDigit;
             ContentWebViewFontSize = ThemeUtils.FontSizeMedium() + SpreadDigit;
-            CreateContentWebViewSource();
+            if (NewsContent != null)
+                CreateContentWebViewSource();
         }
 
         public NewsDetailViewModel(String pNewsID)
