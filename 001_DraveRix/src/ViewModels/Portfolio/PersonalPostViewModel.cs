@@ -102,7 +102,7 @@ namespace DraveRix.ViewModels.Portfolio
 
         private void LoadUserInfoAction()
         {
-            // One user-info request at a time; the flag is cleared only by a successful response.
+            // One user-info request at a time; the flag is cleared when the response arrives.
             if (this._isUserInfoBusy)
             {
                 return;
@@ -241,9 +241,9 @@ namespace DraveRix.ViewModels.Portfolio
                     UserNickName = result.NickName;
                     UserIconAvatar = result.Avatar;
                     LoadingActVisible = false;
-                    IsUserInfoBusy = false;
-                    LoadUserInfoCommand.ChangeCanExecute ();
                 }
+                IsUserInfoBusy = false;
+                LoadUserInfoCommand.ChangeCanExecute ();
             }
             if (model is CustomerPostsRespModel)
             {
@@ -272,7 +272,7 @@ namespace DraveRix.ViewModels.Portfolio
                             PostsItemsAddData(tempRows);
                         }else if (tPostsItemLen != 0 && tPostsItemLen != tempPostsRowsLen)
                         {
-                            tempRows.RemoveRange(0, tPostsItemLen);
+                            tempRows.RemoveRange(0, Math.Min(tPostsItemLen, tempRows.Count));
                             PostsItemsAddData(tempRows);
                             if (tempPostsRowsLen == 0) { PostsCurrentPageIndex++; }
                         }
@@ -293,6 +293,13 @@ namespace DraveRix.ViewModels.Portfolio
                     }
                     // Busy has just been cleared, so both posts commands are re-queried to become
                     // runnable again.
+                    LoadPostsCommand.ChangeCanExecute ();
+                    LoadMorePosts.ChangeCanExecute ();
+                }
+                else
+                {
+                    IsBusy = false;
+                    IsRefreshing = false;
                     LoadPostsCommand.ChangeCanExecute ();
                     LoadMorePosts.ChangeCanExecute ();
                 }
