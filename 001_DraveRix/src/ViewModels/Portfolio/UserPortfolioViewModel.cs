@@ -638,7 +638,7 @@ namespace DraveRix.ViewModels.Portfolio
             HistorysCurrentPageIndex = 1;
             LoadHistorysCommand.ChangeCanExecute();
             HistorysScrollPosition = 0;
-            HistorysIsRefreshing = true;
+            HistorysIsRefreshing = !string.IsNullOrEmpty(_userID) && !string.IsNullOrEmpty(_subID);
 
             LoadHistorysOrInstructionsAction(ReqOrRespArgType.FILLED_INSTRUCTIONS);
         }
@@ -718,7 +718,7 @@ namespace DraveRix.ViewModels.Portfolio
             InstructionsCurrentPageIndex = 1;
             LoadInstructionsCommand.ChangeCanExecute();
             InstructionsScrollPosition = 0;
-            InstructionsIsRefreshing = true;
+            InstructionsIsRefreshing = !string.IsNullOrEmpty(_userID) && !string.IsNullOrEmpty(_subID);
 
             LoadHistorysOrInstructionsAction(ReqOrRespArgType.TRADING_BS_INSTRUCTIONS);
         }
