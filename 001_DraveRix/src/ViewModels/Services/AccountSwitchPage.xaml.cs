@@ -161,6 +161,8 @@ namespace DraveRix.ViewModels.Services
                 {
                     if (tradingResp.AccountList != null && tradingResp.AccountList.Count > 0)
                     {
+                        IsEmpty = false;
+                        IsError = false;
                         TradingAccountItem itemInfo = null;
                         foreach (var item in tradingResp.AccountList)
                         {
