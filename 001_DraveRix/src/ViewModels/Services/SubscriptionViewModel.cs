@@ -94,6 +94,8 @@ namespace DraveRix.ViewModels.Services
                     if (mPortfolioSubscriptionResp.SubscriptionList != null && mPortfolioSubscriptionResp.SubscriptionList.Count > 0)
                     {
                         PortfolioSubscriptionItem subscriptionItem = null;
+                        IsEmpty = false;
+                        IsError = false;
                         // Items are appended one by one onto the list that was cleared when the
                         // command ran.
                         foreach (PortfolioSubscriptionModel item in mPortfolioSubscriptionResp.SubscriptionList)
