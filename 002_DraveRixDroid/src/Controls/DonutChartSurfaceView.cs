@@ -80,8 +80,8 @@ namespace DraveRix.Droid.Controls
             Paint lvPaint = new Paint();
             lvPaint.AntiAlias = true;
 
-            // This radius is scaled by density a second time and is used only for the donut hole.
-            lvRadius = (float)Math.Floor(lvRadius) * App.AppDensity;
+            // This radius is already in pixels and is used only for the donut hole.
+            lvRadius = (float)Math.Floor(lvRadius);
             float lvStart = 0;
             for (int i = 0; i < lvValues.Length; i++)
             {
