@@ -70,6 +70,7 @@ namespace DraveRix.Droid.Controls
             // Rows hold two quotes each, so the row count rounds up: 5 quotes give 3 rows, 4
             // quotes give 2.
             int mvItemNumber = (pIndexs.Count % 2 == 0) ? (pIndexs.Count / 2) : (pIndexs.Count / 2 + 1);
+            mvLinearLayout.RemoveAllViews();
             for (int i = 0; i < mvItemNumber; i++)
             {
                 //获取资讯数据
@@ -166,7 +167,7 @@ namespace DraveRix.Droid.Controls
                 case MotionEventActions.Up:
                     // Only a press followed by a move counts as a drag; both flags stay set
                     // afterwards, so later taps also pass this check.
-                    if ((modeDown == ACTION_DOWN) && (modeMove == ACTION_MOVE))
+                    if ((modeDown == ACTION_DOWN) && (modeMove == ACTION_MOVE) && (mvAnimation != null))
                     {
                         DetectScrollY();
                         // The pause is taken on the next animation frame, which reports the
