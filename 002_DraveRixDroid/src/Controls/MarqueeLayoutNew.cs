@@ -154,7 +154,7 @@ namespace DraveRix.Droid.Controls
                     break;
                 case MotionEventActions.Up:
                     // Same drag rule as the vertical strip; the flags are never cleared.
-                    if ((modeDown == ACTION_DOWN) && (modeMove == ACTION_MOVE))
+                    if ((modeDown == ACTION_DOWN) && (modeMove == ACTION_MOVE) && mvAnimation != null)
                     {
                         DetectScrollX();
                         mvAnimation.setAnimationPauseListener(this);
@@ -168,7 +168,7 @@ namespace DraveRix.Droid.Controls
         public void afterAnimationPause(long pElapsedAtPause)
         {
             mvElapsed = pElapsedAtPause;
-            if (mvElapsed > mvDURATION_TIME)
+            if (mvDURATION_TIME > 0 && mvElapsed > mvDURATION_TIME)
             {
                 mvElapsed = mvElapsed % mvDURATION_TIME;
             }
