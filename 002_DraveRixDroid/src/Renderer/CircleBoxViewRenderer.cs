@@ -50,7 +50,7 @@ namespace DraveRix.Droid.Renderer
         protected override void OnSizeChanged(int w, int h, int oldw, int oldh)
         {
             base.OnSizeChanged(w, h, oldw, oldh);
-            if (w != oldw && h != oldh)
+            if (w != oldw || h != oldh)
             {
                 this._bounds = new RectF(0, 0, w, h);
 
