@@ -53,6 +53,7 @@ namespace DraveRix.Droid.Renderer
             if (e.OldElement != null && this.Element != null && this.mvWheelHorizontalControl != null)
             {
                 mvWheelHorizontalControl.OnValueChangedEvent -= OnValueChangedEvent;
+                mvWheelHorizontalControl.OnValueChangedEvent += OnValueChangedEvent;
             }
 
             if (e.NewElement != null)
