@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Net;
+using System.Threading.Tasks;
 using Android.Content;
 using Android.Graphics;
 using DraveRix.Droid.Renderer;
@@ -59,8 +60,8 @@ namespace DraveRix.Droid.Renderer
                 // A dynamic URL takes precedence over DrawableSelector.
                 if (!string.IsNullOrEmpty(e.NewElement.DynamicBackgroundUrl))
                 {
-                    // The download finishes before this call returns.
-                    mvImageView.SetImageBitmap(GetImageBitmapFromUrl(Element.DynamicBackgroundUrl));
+                    // The download runs in the background and the bitmap is set when it arrives.
+                    LoadBitmapFromUrl(Element.DynamicBackgroundUrl);
                 }
                 else if (!string.IsNullOrEmpty(e.NewElement.DrawableSelector))
                 {
@@ -94,7 +95,7 @@ namespace DraveRix.Droid.Renderer
                 }
                 else
                 {
-                    mvImageView.SetImageBitmap(GetImageBitmapFromUrl(Element.DynamicBackgroundUrl));
+                    LoadBitmapFromUrl(Element.DynamicBackgroundUrl);
                 }
             }
             if (e.PropertyName == ImageButton.DrawableSelectorProperty.PropertyName)
@@ -131,6 +132,19 @@ namespace DraveRix.Droid.Renderer
 
         }
 
+        private void LoadBitmapFromUrl(string url)
+        {
+            Task.Run(() =>
+            {
+                var bitmap = GetImageBitmapFromUrl(url);
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    if (Element != null && Element.DynamicBackgroundUrl == url)
+                        mvImageView.SetImageBitmap(bitmap);
+                });
+            });
+        }
+
         /// <summary>
         /// Returns null when the download gives no bytes or they cannot be decoded. Rounding is
         /// applied only to a decoded bitmap while the flag is on.
@@ -141,7 +155,15 @@ namespace DraveRix.Droid.Renderer
 
             using (WebClient client = new WebClient())
             {
-                var imgBytes = client.DownloadData(url);
+                byte[] imgBytes;
+                try
+                {
+                    imgBytes = client.DownloadData(url);
+                }
+                catch (WebException)
+                {
+                    return null;
+                }
 
                 if (imgBytes != null && imgBytes.Length > 0)
                 {
