@@ -114,7 +114,17 @@ namespace DraveRix.Droid.Renderer
 
         public static implicit operator Java.Lang.Object(MessageArgs<T> v)
         {
-            return (Java.Lang.Object)v;
+            return new JavaHolder(v);
+        }
+
+        private class JavaHolder : Java.Lang.Object
+        {
+            public JavaHolder(object instance)
+            {
+                Instance = instance;
+            }
+
+            public object Instance { get; private set; }
         }
     }
 }
