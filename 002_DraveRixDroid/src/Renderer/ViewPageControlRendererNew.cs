@@ -78,13 +78,15 @@ namespace DraveRix.Droid.Renderer
 
 				// Pages are built on attach, not here, because CreatePage sizes each page from
 				// Element.Width and Element.Height, which are only laid out by then. Each attach
-				// runs CreatePage again and appends another full set of pages.
+				// rebuilds the full set of pages.
+				viewPager.ViewAttachedToWindow -= OnAttachedToWindow;
 				viewPager.ViewAttachedToWindow += OnAttachedToWindow;
 			}
 		}
 
 		private void OnAttachedToWindow(object sender, Android.Views.View.ViewAttachedToWindowEventArgs e)
 		{
+			viewPager.RemoveAllViews();
 			CreatePage();
 			// Position must already be in range for the pages just added; DisplayedChild is set
 			// straight from it without clamping.
@@ -151,9 +153,18 @@ namespace DraveRix.Droid.Renderer
 		{
 			if (Element != null && viewPager!=null)
 			{
-				// Only the currently shown page is cleared; item and position are not read.
-				ViewGroup group = (ViewGroup)viewPager.CurrentView;
-				group.RemoveAllViews();
+				// Builds a page for item the same way CreatePage does and adds it at position.
+				Xamarin.Forms.View itemContent = null;
+				var itemTemplate = Element.ItemTemplate as DataTemplateSelector;
+				if (itemTemplate != null)
+					itemContent = (Xamarin.Forms.View)itemTemplate.SelectTemplate(item, Element).CreateContent();
+				else if (Element.ItemTemplate != null)
+					itemContent = (Xamarin.Forms.View)Element.ItemTemplate.CreateContent();
+				itemContent.BindingContext = item;
+				ViewGroup group = FormsToNativeDroid.ConvertFormsToNative(itemContent, new Rect(0d, 0d, Element.Width, Element.Height));
+				group.LayoutParameters = new Android.Views.ViewGroup.LayoutParams(-2, -2);
+				viewPager.AddView(group, position);
+				viewPager.Invalidate();
 			}
 		}
 

@@ -39,6 +39,13 @@ namespace Android.Views
             AddView(pChild, pChild.LayoutParameters ?? GenerateDefaultLayoutParams());
         }
 
+        public void AddView(View pChild, int pIndex)
+        {
+            AddView(pChild);
+            mvChildren.Remove(pChild);
+            mvChildren.Insert(pIndex < 0 ? mvChildren.Count : pIndex, pChild);
+        }
+
         public virtual void AddView(View pChild, LayoutParams pParams)
         {
             if (pChild.Parent != null)
