@@ -71,9 +71,9 @@ namespace DraveRix.Droid.Renderer
 		{
 			if (mvPerLineHeight < 0)
 			{
-				// The first measured height is kept as the one-line height; it must be taken
-				// before HeightRequest is changed by this method.
-				mvPerLineHeight = mvSourceView.Height;
+				// The first measured height, divided by its laid-out line count, is kept as the
+				// one-line height; it must be taken before HeightRequest is changed by this method.
+				mvPerLineHeight = mvSourceView.Height / System.Math.Max(1, mvTargetView.LineCount);
 			}
 
 			int lines = mvSourceView.Lines;
@@ -88,7 +88,7 @@ namespace DraveRix.Droid.Renderer
 				// Line estimate is text width over view width, rounded up: 530 px of text in a 200
 				// px view gives ceil(2.65) = 3 lines, so HeightRequest becomes three single-line
 				// heights.
-				double txtAdaptTotalWidth = System.Math.Ceiling((paint.MeasureText(mvSourceView.Text) / ViewWidth));
+				double txtAdaptTotalWidth = System.Math.Ceiling((paint.MeasureText(mvSourceView.Text ?? string.Empty) / ViewWidth));
 				mvSourceView.HeightRequest = (mvPerLineHeight * txtAdaptTotalWidth);
 
 				mvLineSum = (int)txtAdaptTotalWidth;

@@ -156,6 +156,8 @@ namespace Android.Widget
             SelectionEnd = pEnd;
         }
 
+        public int LineCount => mvSingleLine ? 1 : new TextLayout(mvText, mvPaint, Width - PaddingLeft - PaddingRight).LineCount;
+
         /// <summary>
         /// As wide as the longest line (within the spec), as tall as its lines.
         /// </summary>
