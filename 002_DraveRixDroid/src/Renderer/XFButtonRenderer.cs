@@ -222,6 +222,11 @@ namespace DraveRix.Droid.Renderer
 					// would not be drawn.
 					TargetButton.SetCompoundDrawables(leftDrawable, null, rightDrawable, null);
 
+					if (SourceButton.WidthRequest < 0)
+					{
+						padding = 0;
+					}
+
 					TargetButton.SetPadding(padding, 0, padding, 0);
 				}
 			}
