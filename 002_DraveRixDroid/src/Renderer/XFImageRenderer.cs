@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Net;
+using System.Threading.Tasks;
 using Android.Content;
 using Android.Graphics;
 using DraveRix.Controls;
@@ -40,7 +41,7 @@ namespace DraveRix.Droid.Renderer
                         if (!string.IsNullOrEmpty(newImage.DynamicImageUrl))
                         {
                             mvImageView.SetImageBitmap(null);//Clear original image.
-                            mvImageView.SetImageBitmap(GetImageBitmapFromUrl(newImage.DynamicImageUrl));
+                            LoadImageFromUrl(newImage.DynamicImageUrl);
                         }
                     }
                 }
@@ -63,9 +64,26 @@ namespace DraveRix.Droid.Renderer
                     if (!string.IsNullOrEmpty(newImage.DynamicImageUrl))
                     {
                         mvImageView.SetImageBitmap(null);//Clear original image.
-                        mvImageView.SetImageBitmap(GetImageBitmapFromUrl(newImage.DynamicImageUrl));
+                        LoadImageFromUrl(newImage.DynamicImageUrl);
                     }
                 }
+            }
+        }
+
+        private async void LoadImageFromUrl(string url)
+        {
+            Bitmap bitmap;
+            try
+            {
+                bitmap = await Task.Run(() => GetImageBitmapFromUrl(url));
+            }
+            catch (WebException)
+            {
+                return;
+            }
+            if (newImage != null && newImage.DynamicImageUrl == url && mvImageView != null)
+            {
+                mvImageView.SetImageBitmap(bitmap);
             }
         }
 
