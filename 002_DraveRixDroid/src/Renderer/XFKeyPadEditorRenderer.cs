@@ -54,11 +54,12 @@ namespace DraveRix.Droid.Renderer
 		{
 			base.OnElementChanged (e);
 
-            // Only the focus handler is detached here. The keypad view events and the keypad added
-            // to the container stay attached to this renderer.
+            // The focus handler, the keypad view events and the keypad added to the container are
+            // detached here.
             if (e.OldElement != null && Control != null)
             {
                 mvEditTextControl.FocusChange -= ControlOnFocusChange;
+                ReleaseKeyboardView();
             }
             
             if ((e.NewElement != null) && (Control != null))
@@ -167,6 +168,22 @@ namespace DraveRix.Droid.Renderer
         private void OnUpdateWheelDatasEvent(object sender,EventArgs e)
         {
             mvSourceView.UpdateWheelDataSourceAction?.Invoke();
+        }
+        private void ReleaseKeyboardView()
+        {
+            if (mvKeyboardView == null) return;
+            mvKeyboardView.KeyPressEvent -= OnKeyPressEvent;
+            mvKeyboardView.EditTextChangEvent -= OnEditTextChangEvent;
+            mvKeyboardView.UpdateWheelDatasEvent -= OnUpdateWheelDatasEvent;
+            (mvKeyboardView.Parent as ViewGroup)?.RemoveView(mvKeyboardView);
+        }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                ReleaseKeyboardView();
+            }
+            base.Dispose(disposing);
         }
         /// <summary>
         /// This handles every key from the custom keypad. mvIsKeyPressInput is set first, so that

@@ -127,7 +127,7 @@ namespace Android.Views
 
         public int ScrollY { get; private set; }
 
-        internal ViewGroup Parent { get; set; }
+        public ViewGroup Parent { get; internal set; }
 
         internal bool IsAttachedToWindow { get; private set; }
 

@@ -61,7 +61,7 @@ namespace Android.Views
             }
         }
 
-        internal void RemoveView(View pChild)
+        public void RemoveView(View pChild)
         {
             if (mvChildren.Remove(pChild))
             {
