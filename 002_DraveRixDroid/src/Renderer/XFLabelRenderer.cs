@@ -114,6 +114,10 @@ namespace DraveRix.Droid.Renderer
             if (e.PropertyName == XFLabel.ResizeFontProperty.PropertyName)
             {
                 mvTargetView.SetSingleLine(mvSourceView.ResizeFont);
+                if (mvSourceView.ResizeFont && mvPaint == null)
+                {
+                    InitTextSize();
+                }
             }
             if (e.PropertyName == XFLabel.LinesProperty.PropertyName)
             {
