@@ -80,7 +80,7 @@ namespace DraveRix.Droid.Renderer
                         // pressed look is cleared and the event consumed, so no item click fires.
                         if (this.targetView.PointToPosition((int)e.GetX(), (int)e.GetY()) == mPosition)
                         {
-                            base.DispatchTouchEvent(e);
+                            return base.DispatchTouchEvent(e);
 
                         }
                         else
@@ -89,7 +89,6 @@ namespace DraveRix.Droid.Renderer
                             this.Invalidate();
                             return true;
                         }
-                        break;
 
                     // Consuming moves keeps the list from scrolling.
                     case MotionEventActions.Move:
