@@ -97,14 +97,14 @@ namespace DraveRix.Droid.Renderer
 
         private void OnRefreshWebView()
         {
-            // HTML reloads through LoadData as UTF-8, and URL sources through LoadUrl. Any other
+            // HTML reloads through LoadDataWithBaseURL as UTF-8, and URL sources through LoadUrl. Any other
             // source does nothing.
             var htmlSource = Element.Source as HtmlWebViewSource;
             if (htmlSource != null)
             {
                 if (Control != null)
                 {
-                    Control.LoadData(htmlSource.Html, "text/html; charset=UTF-8", null);
+                    Control.LoadDataWithBaseURL(null, htmlSource.Html, "text/html", "UTF-8", null);
                 }
                 return;
             }

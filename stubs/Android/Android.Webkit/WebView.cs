@@ -44,6 +44,11 @@ namespace Android.Webkit
             Loaded();
         }
 
+        public void LoadDataWithBaseURL(string pBaseUrl, string pData, string pMimeType, string pEncoding, string pHistoryUrl)
+        {
+            LoadData(pData, pMimeType, pEncoding);
+        }
+
         private void Loaded()
         {
             WebChromeClient lvClient = mvChromeClient;
