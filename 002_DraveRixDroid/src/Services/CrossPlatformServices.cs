@@ -173,6 +173,7 @@ namespace DraveRix.Droid.Services
                                                 //申请WRITE_EXTERNAL_STORAGE权限
                                                 CurrentActivity.RequestPermissions(new String[] {Android.Manifest.Permission.ReadExternalStorage,
                                                                                             Android.Manifest.Permission.WriteExternalStorage}, 222);
+                                                return;
                                             }
                                         }
                                         //下載
