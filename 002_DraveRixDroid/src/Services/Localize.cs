@@ -11,9 +11,28 @@ namespace DraveRix.Droid.Services
         {
             var androidLocale = Java.Util.Locale.Default;
             var netLanguage = androidLocale.ToString().Replace("_", "-");// on Android the locale uses an underscore - but that doesn't work in .NET!
-            var ci = new CultureInfo(netLanguage);
+            var ci = ToCultureInfo(androidLocale, netLanguage);
             Thread.CurrentThread.CurrentCulture = ci;
             Thread.CurrentThread.CurrentUICulture = ci;
+        }
+
+        private static CultureInfo ToCultureInfo(Java.Util.Locale locale, string netLanguage)
+        {
+            try
+            {
+                return new CultureInfo(netLanguage);
+            }
+            catch (CultureNotFoundException)
+            {
+                try
+                {
+                    return new CultureInfo(locale.Language);
+                }
+                catch (CultureNotFoundException)
+                {
+                    return CultureInfo.InvariantCulture;
+                }
+            }
         }
 
         public string GetCurrent()
