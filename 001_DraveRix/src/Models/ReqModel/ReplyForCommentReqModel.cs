@@ -34,8 +34,8 @@ namespace DraveRix.Models.ReqModel
         public override string ToString()
         {
             // Only title and body are sent; Cid is not part of the query. A null title becomes an
-            // empty value.
-            return "title=" + CommentTitle + "&body=" + CommentBody;
+            // empty value. The body is escaped, so an "&" in the text stays in it.
+            return "title=" + CommentTitle + "&body=" + Utils.Utility.UrlEncode(CommentBody);
         }
     }
 }

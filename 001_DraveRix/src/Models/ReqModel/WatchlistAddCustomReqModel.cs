@@ -17,7 +17,7 @@ namespace DraveRix.Models.ReqModel
         {
             // This string starts with '&' and sends the language by its Name, unlike the delete
             // request.
-            return "&language=" + Language.Name + "&template=" + Template + "&title=" + Title + "&token=" + Token + "&id=" + UserID;
+            return "&language=" + Language.Name + "&template=" + Template + "&title=" + System.Uri.EscapeDataString(Title ?? "") + "&token=" + Token + "&id=" + UserID;
         }
     }
 }
