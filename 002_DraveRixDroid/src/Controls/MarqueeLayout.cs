@@ -188,7 +188,7 @@ namespace DraveRix.Droid.Controls
         public void afterAnimationPause(long pElapsedAtPause)
         {
             mvElapsed = pElapsedAtPause;
-            if (mvElapsed > mvDURATION_TIME)
+            if (mvDURATION_TIME > 0 && mvElapsed > mvDURATION_TIME)
             {
                 mvElapsed = mvElapsed % mvDURATION_TIME;
             }

@@ -42,7 +42,7 @@ namespace DraveRix.Droid.Services
 
             var netLocale = androidLocale.ToString().Replace("_", "-");
 
-            var ni = new CultureInfo(netLocale);
+            var ni = ToCultureInfo(androidLocale, netLocale);
             Thread.CurrentThread.CurrentCulture = ni;
             Thread.CurrentThread.CurrentUICulture = ni;
             Console.WriteLine("android:" + androidLocale.ToString());
