@@ -181,6 +181,11 @@ namespace DraveRix.ViewModels.Friends
         /// </summary>
         async System.Threading.Tasks.Task ExecuteLoadCommentsCommand()
         {
+            if (IsCommentsBusy)
+            {
+                IsCommentsRefreshing = false;
+                return;
+            }
             // Start Clear data. Prevent empty data to be loaded.  
             CommentOptionItems.Clear();
             // Hides any empty notice left from an earlier load while the new one runs.
@@ -274,6 +279,11 @@ namespace DraveRix.ViewModels.Friends
         /// </summary>
         async System.Threading.Tasks.Task ExecuteLoadLikesCommand()
         {
+            if (IsLikesBusy)
+            {
+                IsLikesRefreshing = false;
+                return;
+            }
             // Start Clear data. Prevent empty data to be loaded.  
             LikeOptionItems.Clear();
             IsEmpty = false;

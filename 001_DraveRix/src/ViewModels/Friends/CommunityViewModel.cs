@@ -398,6 +398,11 @@ namespace DraveRix.ViewModels.Friends
             if (LoginManager.GetInstance().IsLogin())
             {
 
+                if (IsFollowingBusy)
+                {
+                    return;
+                }
+
                 FollowingOptionItems.Clear();
 
                 FollowingCurrentPageIndex = 1;
@@ -561,6 +566,11 @@ namespace DraveRix.ViewModels.Friends
         {
             if (LoginManager.GetInstance().IsLogin())
             {
+
+                if (IsTradingInsightBusy)
+                {
+                    return;
+                }
 
                 TradingInsightOptionItems.Clear();
 

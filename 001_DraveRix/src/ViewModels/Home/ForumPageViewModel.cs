@@ -130,6 +130,11 @@ namespace DraveRix.ViewModels.Home
         /// <summary>
         async Task ExecuteLoadForumCommand()
         {
+            if (IsBusy)
+            {
+                IsRefreshing = false;
+                return;
+            }
             // Every reload starts from an empty list at page 1; the post is always added first so
             // that comment counts can be worked out as OptionItems.Count - 1.
             OptionItems.Clear();

@@ -198,6 +198,11 @@ namespace DraveRix.ViewModels.Home
         /// </summary>
         async Task ExecuteLoadNewsCommand()
         {
+            if (IsBusy)
+            {
+                NewsIsRefreshing = false;
+                return;
+            }
             NewsOptionItems.Clear();
             NewsIsRefreshing = true;
             _IsNoMoreNews = false;
