@@ -688,11 +688,14 @@ namespace DraveRix.Pages.Portfolio
 
 		private async Task TaskPullToRefresh()
 		{
-			// A pull is ignored unless the status is 0. The spinner flag is then left to whatever
-			// the binding already holds.
+			// A pull is ignored unless the status is 0. The spinner flag is then cleared.
 			if((int)LoginManager.GetInstance().ClientStatus == 0)
 			{
 				LoadPageData();
+			}
+			else
+			{
+				mvViewModel.RefreshLayoutIsRefreshing = false;
 			}
 		}
 
@@ -1111,7 +1114,10 @@ namespace DraveRix.Pages.Portfolio
 			{
 				// This restores the tab picked before the page was left. On first appearance the
 				// stored value is 0, the Portfolio tab.
-				mvTabRadioGroup.SelectedIndex = mvRadioSelectValue;
+				if(mvTabRadioGroup != null)
+				{
+					mvTabRadioGroup.SelectedIndex = mvRadioSelectValue;
+				}
 				LoadPageData();
 			}
 		}

@@ -851,7 +851,7 @@ namespace DraveRix.Pages.Portfolio
             // spinner to stop.
             mvPullToRefreshLayout.SetBinding(PullToRefreshLayout.IsRefreshingProperty, "RefreshLayoutIsRefreshing");
             // Pull to refresh loads data only when logged in and when a user ID is set; otherwise
-            // the gesture does nothing.
+            // the gesture only clears the spinner.
             mvPullToRefreshLayout.RefreshCommand = new Command(async () => { await TaskPullToRefresh(); });
         }
 
@@ -1308,8 +1308,10 @@ namespace DraveRix.Pages.Portfolio
             if (LoginManager.GetInstance().IsLogin()) {
                 if (!string.IsNullOrWhiteSpace(mvViewModel.UserID)) {
                     LoadPageData();
+                    return;
                 }
             }
+            mvViewModel.RefreshLayoutIsRefreshing = false;
         }
 
         public override void OnNotifiabled(INotifyMessage<bool> pMessage) {

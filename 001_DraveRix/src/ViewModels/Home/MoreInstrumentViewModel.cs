@@ -204,6 +204,8 @@ namespace DraveRix.ViewModels.Home
                 {
                     if (respModel.InstrumentInfo != null && respModel.InstrumentInfo.InstrumentInfoList.Count > 0)
                     {
+                        IsEmpty = false;
+                        IsError = false;
                         // Taken before appending, so ScrollPosition lands on the first newly added
                         // row rather than the top of the list.
                         int position = InstrumentItems.Count;
@@ -236,7 +238,7 @@ namespace DraveRix.ViewModels.Home
                             // This edits the list held by the response model in place. The first
                             // currentDataSize entries are taken to be the ones appended by the
                             // earlier short fetch of this page.
-                            models.RemoveRange(0, currentDataSize); //去掉已经有的重复数据  
+                            models.RemoveRange(0, Math.Min(currentDataSize, models.Count)); //去掉已经有的重复数据  
                             InstrumentItemsAddData(models);
                             // A full page after stripping means this page is now fully shown, so
                             // the next request moves on to the following page.

@@ -749,11 +749,16 @@ namespace DraveRix.ViewModels.Portfolio
 		/// </summary>
 		private async Task ExecuteLoadHistorysCommand()
 		{
+			if (HistorysIsBusy)
+			{
+				HistorysIsRefreshing = false;
+				return;
+			}
 			HistorysItems.Clear();
 			HistorysCurrentPageIndex = 1;
 			LoadHistorysCommand.ChangeCanExecute();
 			HistorysScrollPosition = 0;
-			HistorysIsRefreshing = true;
+			HistorysIsRefreshing = !string.IsNullOrWhiteSpace(_userID) && !string.IsNullOrWhiteSpace(_subID);
 			LoadHistorysOrInstructionsAction(ReqOrRespArgType.FILLED_INSTRUCTIONS);
 		}
 
@@ -846,11 +851,16 @@ namespace DraveRix.ViewModels.Portfolio
 
 		private async Task ExecuteLoadInstructionsCommand()
 		{
+			if (InstructionsIsBusy)
+			{
+				InstructionsIsRefreshing = false;
+				return;
+			}
 			InstructionsItems.Clear();
 			InstructionsCurrentPageIndex = 1;
 			LoadInstructionsCommand.ChangeCanExecute();
 			InstructionsScrollPosition = 0;
-			InstructionsIsRefreshing = true;
+			InstructionsIsRefreshing = !string.IsNullOrWhiteSpace(_userID) && !string.IsNullOrWhiteSpace(_subID);
 			LoadHistorysOrInstructionsAction(ReqOrRespArgType.TRADING_BS_INSTRUCTIONS);
 		}
 
@@ -1104,7 +1114,7 @@ namespace DraveRix.ViewModels.Portfolio
 						}
 						else if (tHisOrInsBeginCount != 0 && tHisOrInsBeginCount != tCurSize)
 						{ //cache not full data, response contain duplicate data
-							tMessagesList.RemoveRange(0, tHisOrInsBeginCount);
+							tMessagesList.RemoveRange(0, Math.Min(tHisOrInsBeginCount, tMessagesList.Count));
 							HisOrInsOptionItemsAddData(tMessageTabType, tMessagesList);
 							// Advance the page only once the current page is complete, so the next
 							// request moves on instead of refetching it.

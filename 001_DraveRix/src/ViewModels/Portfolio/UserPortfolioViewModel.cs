@@ -634,6 +634,11 @@ namespace DraveRix.ViewModels.Portfolio
         /// </summary>
         async Task ExecuteLoadHistorysCommand()
         {
+            if (HistorysIsBusy)
+            {
+                HistorysIsRefreshing = false;
+                return;
+            }
             HistorysItems.Clear();
             HistorysCurrentPageIndex = 1;
             LoadHistorysCommand.ChangeCanExecute();
@@ -714,6 +719,11 @@ namespace DraveRix.ViewModels.Portfolio
         /// </summary>
         async Task ExecuteLoadInstructionsCommand()
         {
+            if (InstructionsIsBusy)
+            {
+                InstructionsIsRefreshing = false;
+                return;
+            }
             InstructionsItems.Clear();
             InstructionsCurrentPageIndex = 1;
             LoadInstructionsCommand.ChangeCanExecute();
@@ -1074,7 +1084,7 @@ namespace DraveRix.ViewModels.Portfolio
                         else if (cachedPageOptionDataCount != 0 && cachedPageOptionDataCount != theTradingRecordsCount)
                         {
                             //如果新接收到的响应数据中交易记录数量不满上次缓存的最后一页时
-                            messagesList.RemoveRange(0, cachedPageOptionDataCount);
+                            messagesList.RemoveRange(0, Math.Min(cachedPageOptionDataCount, messagesList.Count));
                             HisOrInsOptionItemsAddData(messageTabType, messagesList);
                             // The page is now complete, so the next request moves on to the
                             // following page.

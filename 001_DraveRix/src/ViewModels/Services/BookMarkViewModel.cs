@@ -197,6 +197,8 @@ namespace DraveRix.ViewModels.Services
 					var bookMarks = resp.BookMarksList;
 
 					if (bookMarks != null && bookMarks.Count > 0) {
+						IsEmpty = false;
+						IsError = false;
 						// The list is cleared again here because a second load may have added
 						// items after the first clear.
 						OptionItems.Clear ();

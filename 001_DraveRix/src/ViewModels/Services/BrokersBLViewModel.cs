@@ -77,6 +77,8 @@ namespace DraveRix.ViewModels.Services
 
 					if (resp.BrokerList != null && resp.BrokerList.Count > 0) {
 
+						IsEmpty = false;
+						IsError = false;
 						BrokerItem  brokeritem = null;
 
 						foreach (var brokerModel in resp.BrokerList) {
