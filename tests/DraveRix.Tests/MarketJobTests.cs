@@ -207,6 +207,21 @@ namespace DraveRix.Tests
         }
 
         [Fact]
+        public void J23_AWatchlistTitleWithAnAmpersandIsSavedWhole()
+        {
+            var lvPhone = Phone.Start();
+            var lvUser = NewUser("Market");
+            LogIn(lvPhone, lvUser.Email);
+            OpenWatchlists(lvPhone);
+
+            lvPhone.Tap("create_watchlist_bg.png");
+            lvPhone.Type("(Watchlist name)", "Banks & Insurers");
+            lvPhone.Tap("Create");
+
+            Assert.Empty(Items(lvUser, "Banks & Insurers"));
+        }
+
+        [Fact]
         public void J23_AWatchlistTitleThatIsBlankTooLongOrTakenIsRefused()
         {
             var lvPhone = Phone.Start();

@@ -406,6 +406,26 @@ namespace DraveRix.Tests
         }
 
         [Fact]
+        public void J48_ANicknameAndBioWithAmpersandsAndPlusSignsAreSavedWhole()
+        {
+            var lvPhone = Phone.Start();
+            var lvUser = NewUser("Amp");
+            LogIn(lvPhone, lvUser.Email);
+            lvPhone.Tap("tap: Amp");
+
+            lvPhone.Tap("row: Display Name");
+            lvPhone.Type("entry", "Tom & Jerry");
+            lvPhone.Do("back");
+            lvPhone.Tap("row: Description");
+            lvPhone.Type("editor", "Growth+value & dividends");
+            lvPhone.Do("back");
+            lvPhone.Tap("tap: Save");
+
+            Assert.Equal("Tom & Jerry", lvUser.Nick);
+            Assert.Equal("Growth+value & dividends", lvUser.Desc);
+        }
+
+        [Fact]
         public void LeavingTheProfileKeepsTheServerUnchangedUnlessSavedAndABackedOutPickChangesNothing()
         {
             var lvPhone = Phone.Start();
