@@ -20,10 +20,10 @@ namespace DraveRix.Tests
         #region Jobs
 
         [Fact]
-        public void J1_LogInOpensTheAccountAndTheAutoLoginBoxStoresIt()
+        public void LogInOpensTheAccountAndTheAutoLoginBoxStoresIt()
         {
             var lvPhone = Phone.Start();
-            string lvEmail = NewUser("J7").Email;
+            string lvEmail = NewUser("Account").Email;
 
             LogIn(lvPhone, lvEmail);
 
@@ -35,10 +35,10 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J2_AtTheNextStartTheStoredAccountLogsInByItself()
+        public void AtTheNextStartTheStoredAccountLogsInByItself()
         {
             var lvPhone = Phone.Start();
-            string lvEmail = NewUser("J7").Email;
+            string lvEmail = NewUser("Account").Email;
             LogIn(lvPhone, lvEmail);
             int lvSessions = SessionsOf(lvEmail).Count;
 
@@ -52,7 +52,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J3_BrowseFirstLeavesTheLoginPageAsAGuest()
+        public void BrowseFirstLeavesTheLoginPageAsAGuest()
         {
             var lvPhone = Phone.Start();
             lvPhone.Tap("default_icon");
@@ -66,7 +66,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J4_RegisterMakesTheAccountAndLogsIn()
+        public void RegisterMakesTheAccountAndLogsIn()
         {
             string lvEmail = "j7reg" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@draverix.test";
             var lvPhone = OpenRegister();
@@ -88,7 +88,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J5_TheSignUpTermsOpenTheirPagesInTheWebView()
+        public void TheSignUpTermsOpenTheirPagesInTheWebView()
         {
             var lvPhone = OpenRegister();
 
@@ -103,10 +103,10 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J6_AMailedCodeResetsAForgottenPassword()
+        public void AMailedCodeResetsAForgottenPassword()
         {
             var lvPhone = OpenForgotPassword();
-            string lvEmail = NewUser("J7").Email;
+            string lvEmail = NewUser("Account").Email;
 
             lvPhone.Type("(Email)", lvEmail);
             lvPhone.Tap("\"Confirm\"");
@@ -125,10 +125,10 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J7_LogOutEndsTheSessionOnBothSidesAndForgetsTheAutoLogin()
+        public void LogOutEndsTheSessionOnBothSidesAndForgetsTheAutoLogin()
         {
             var lvPhone = Phone.Start();
-            string lvEmail = NewUser("J7").Email;
+            string lvEmail = NewUser("Account").Email;
             LogIn(lvPhone, lvEmail);
 
             lvPhone.Tap("Log Out");
@@ -142,7 +142,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J8_ChangePasswordSendsTheNewPassword()
+        public void ChangePasswordSendsTheNewPassword()
         {
             var lvPhone = OpenFromMore("Change Password", out string lvEmail);
 
@@ -160,7 +160,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J9_AMailedCodeVerifiesTheEmailAddress()
+        public void AMailedCodeVerifiesTheEmailAddress()
         {
             var lvPhone = OpenFromMore("Verify Email", out string lvEmail);
             Assert.Contains(lvEmail, lvPhone.Screen);
@@ -177,10 +177,10 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J10_TheLoginBulletinShowsAndIsMarkedRead()
+        public void TheLoginBulletinShowsAndIsMarkedRead()
         {
             var lvPhone = Phone.Start();
-            string lvEmail = NewUser("J7").Email;
+            string lvEmail = NewUser("Account").Email;
 
             Assert.Contains("(alert) Welcome to DraveRix: Practise trading", LogIn(lvPhone, lvEmail));
 
@@ -191,7 +191,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J11_ALoginOnlyPageOrAnEndedSessionLeadsToTheLoginPage()
+        public void ALoginOnlyPageOrAnEndedSessionLeadsToTheLoginPage()
         {
             var lvPhone = Phone.Start();
             lvPhone.Do("tab 5");
@@ -223,7 +223,7 @@ namespace DraveRix.Tests
         public void LogInRefusesBadInputAndUnknownUsersAndWithoutTheAutoLoginBoxStoresNoAccount()
         {
             var lvPhone = Phone.Start();
-            string lvEmail = NewUser("J7").Email;
+            string lvEmail = NewUser("Account").Email;
             lvPhone.Tap("default_icon");
             lvPhone.Tap("Log In");
             lvPhone.Do("toggle " + lvPhone.Find("checkbox"));
@@ -251,7 +251,7 @@ namespace DraveRix.Tests
         public void RegisterRefusesAMissingOrInvalidEmailDifferingPasswordsAndATakenEmail()
         {
             var lvPhone = OpenRegister();
-            string lvTaken = NewUser("J7").Email;
+            string lvTaken = NewUser("Account").Email;
 
             lvPhone.Tap("\"Confirm\"");
             Assert.Contains("(alert) Error: Please enter your email address.", lvPhone.Screen);
@@ -276,7 +276,7 @@ namespace DraveRix.Tests
         public void ResetRefusesAnUnknownEmailDifferingPasswordsAndAWrongCode()
         {
             var lvPhone = OpenForgotPassword();
-            string lvEmail = NewUser("J7").Email;
+            string lvEmail = NewUser("Account").Email;
 
             lvPhone.Type("(Email)", "nobody7@draverix.test");
             Assert.Contains("(toast) No account uses this e-mail address.", lvPhone.Tap("\"Confirm\""));
@@ -354,7 +354,7 @@ namespace DraveRix.Tests
         private static Phone OpenFromMore(string pRow, out string pEmail)
         {
             var lvPhone = Phone.Start();
-            pEmail = NewUser("J7").Email;
+            pEmail = NewUser("Account").Email;
             LogIn(lvPhone, pEmail);
             lvPhone.Do("tab 5");
             lvPhone.Tap(pRow);

@@ -85,7 +85,7 @@ namespace DraveRix.Tests
         #endregion
 
         [Fact]
-        public void J51_TheCommunityFeedsShowLatestFollowingAndTradesWithLivePricesAndLoadOlderItems()
+        public void TheCommunityFeedsShowLatestFollowingAndTradesWithLivePricesAndLoadOlderItems()
         {
             var lvPhone = Phone.Start();
             var lvAuthor = NewUser("Author");
@@ -116,7 +116,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J52_TheFriendFeedListsFollowedAndOwnItemsAndLoadsOlderOnes()
+        public void TheFriendFeedListsFollowedAndOwnItemsAndLoadsOlderOnes()
         {
             var lvPhone = Phone.Start();
             var lvAuthor = NewUser("Friend");
@@ -140,7 +140,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J53_AHeartLikesAndUnlikesAPostOrATradeInstructionAndTheCountFollows()
+        public void AHeartLikesAndUnlikesAPostOrATradeInstructionAndTheCountFollows()
         {
             var lvPhone = Phone.Start();
             var lvAuthor = NewUser("Hearted");
@@ -174,7 +174,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J54_APostIsBookmarkedAndUnbookmarked()
+        public void APostIsBookmarkedAndUnbookmarked()
         {
             var lvPhone = Phone.Start();
             var lvAuthor = NewUser("Marked");
@@ -202,7 +202,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J55_APostIsReportedWithOneOfTheServersReasons()
+        public void APostIsReportedWithOneOfTheServersReasons()
         {
             var lvPhone = Phone.Start();
             var lvAuthor = NewUser("Spammer");
@@ -225,7 +225,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J56_APostIsReadWithItsCommentsAndCommented()
+        public void APostIsReadWithItsCommentsAndCommented()
         {
             var lvPhone = Phone.Start();
             var lvAuthor = NewUser("Opinion");
@@ -255,7 +255,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J57_APostWithAPhotoShowsInTheFeedWithItsPicture()
+        public void APostWithAPhotoShowsInTheFeedWithItsPicture()
         {
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Poster");
@@ -282,7 +282,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J58_ACommentWrittenFromABookmarkCountsOnTheBookmark()
+        public void ACommentWrittenFromABookmarkCountsOnTheBookmark()
         {
             var lvPhone = Phone.Start();
             var lvAuthor = NewUser("Bookish");
@@ -302,7 +302,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J59_APostImageOpensZoomedAndATapClosesIt()
+        public void APostImageOpensZoomedAndATapClosesIt()
         {
             var lvPhone = Phone.Start();
             var lvAuthor = NewUser("Painter");
@@ -325,7 +325,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J60_MyMessagesListCommentsLikesAndBulletinsAndLoadMore()
+        public void MyMessagesListCommentsLikesAndBulletinsAndLoadMore()
         {
             var lvPhone = Phone.Start();
             var lvFan = NewUser("Fan");
@@ -356,7 +356,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J61_ABulletinOpensWithItsTitleTimeAndBody()
+        public void ABulletinOpensWithItsTitleTimeAndBody()
         {
             var lvPhone = Phone.Start();
             LogIn(lvPhone, NewUser("Bulletin").Email);
@@ -372,7 +372,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J62_BookmarksAreListedLikedAndRemoved()
+        public void BookmarksAreListedLikedAndRemoved()
         {
             var lvPhone = Phone.Start();
             var lvAuthor = NewUser("Keeper");

@@ -95,7 +95,7 @@ namespace DraveRix.Tests
         {
             lock (Store.Gate)
             {
-                string lvToken = "J13-BIND-" + Store.NewId();
+                string lvToken = "BIND-" + Store.NewId();
                 Store.Data.BindTokens.Add(new BindToken { Token = lvToken, BrokerId = "1", ClientId = "R" + lvToken, DisplayName = "Cash Account", UsedBy = pUsedBy?.Id });
                 return lvToken;
             }
@@ -106,7 +106,7 @@ namespace DraveRix.Tests
         #region Competitions
 
         [Fact]
-        public void J64_TheCompetitionsTabListsTheServersCompetitions()
+        public void TheCompetitionsTabListsTheServersCompetitions()
         {
             var lvPhone = Phone.Start();
 
@@ -117,10 +117,10 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J65_TheLadderRanksByPeriodWithTheUsersOwnRowFirst()
+        public void TheLadderRanksByPeriodWithTheUsersOwnRowFirst()
         {
             var lvPhone = Phone.Start();
-            var lvUser = NewUser("J13 Tester");
+            var lvUser = NewUser("Broker Tester");
             JoinOnServer(lvUser, 1000000);
             LogIn(lvPhone, lvUser.Email);
 
@@ -134,10 +134,10 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J66_TheRulesShowAndJoiningAfterLoggingInOpensTheCompetitionAccount()
+        public void TheRulesShowAndJoiningAfterLoggingInOpensTheCompetitionAccount()
         {
             var lvPhone = Phone.Start();
-            var lvUser = NewUser("J13 Tester");
+            var lvUser = NewUser("Broker Tester");
 
             lvPhone.Do("tab 3");
             lvPhone.Tap("In Progress");
@@ -163,7 +163,7 @@ namespace DraveRix.Tests
         public void JoiningACompetitionAlreadyJoinedElsewhereShowsTheServersRefusal()
         {
             var lvPhone = Phone.Start();
-            var lvUser = NewUser("J13 Tester");
+            var lvUser = NewUser("Broker Tester");
             LogIn(lvPhone, lvUser.Email);
             lvPhone.Do("tab 3");
             lvPhone.Tap("In Progress");
@@ -181,10 +181,10 @@ namespace DraveRix.Tests
         #region Brokers and funding
 
         [Fact]
-        public void J68_OpeningAnAccountSendsAnUnverifiedUserToVerifyTheirEmail()
+        public void OpeningAnAccountSendsAnUnverifiedUserToVerifyTheirEmail()
         {
             var lvPhone = Phone.Start();
-            var lvUser = NewUser("J13 Tester");
+            var lvUser = NewUser("Broker Tester");
             LogIn(lvPhone, lvUser.Email);
 
             lvPhone.Do("tab 5");
@@ -196,10 +196,10 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J69_AccountOpeningShowsTheBrokersFormWithTheSession()
+        public void AccountOpeningShowsTheBrokersFormWithTheSession()
         {
             var lvPhone = Phone.Start();
-            var lvUser = NewUser("J13 Tester");
+            var lvUser = NewUser("Broker Tester");
             lvUser.EmailVerified = "Y";
             LogIn(lvPhone, lvUser.Email);
 
@@ -212,7 +212,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J70_J71_TheServiceCentreShowsTheAccountAndLeadsToTheDepositGuide()
+        public void TheServiceCentreShowsTheAccountAndLeadsToTheDepositGuide()
         {
             var lvPhone = Phone.Start();
             // The seeded user whose account at the broker is open.
@@ -226,16 +226,16 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J72_ADepositNotificationShowsTheBankDetailsAndIsRecorded()
+        public void ADepositNotificationShowsTheBankDetailsAndIsRecorded()
         {
             var lvPhone = Phone.Start();
-            var lvUser = Linked(NewUser("J13 Tester"));
+            var lvUser = Linked(NewUser("Broker Tester"));
             LogIn(lvPhone, lvUser.Email);
             OpenServiceCentre(lvPhone);
 
             lvPhone.Tap("\"Deposit\"");
             Assert.Contains("Bank Account Number | " + Store.Data.Brokers[0].Bank["account"], lvPhone.Screen);
-            Assert.Contains("Remittance Remarks | R" + lvUser.Id + " J13 Tester", lvPhone.Screen);
+            Assert.Contains("Remittance Remarks | R" + lvUser.Id + " Broker Tester", lvPhone.Screen);
             lvPhone.Type("(Minimum", "12000");
             lvPhone.Type("editor", "first deposit");
             lvPhone.Tap("Notify");
@@ -250,7 +250,7 @@ namespace DraveRix.Tests
         public void TheDepositAmountIsCheckedByThePageAndByTheServer()
         {
             var lvPhone = Phone.Start();
-            var lvUser = Linked(NewUser("J13 Tester"));
+            var lvUser = Linked(NewUser("Broker Tester"));
             LogIn(lvPhone, lvUser.Email);
             OpenServiceCentre(lvPhone);
             lvPhone.Tap("\"Deposit\"");
@@ -270,15 +270,15 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J73_AWithdrawalToAnOverseasBankIsRecorded()
+        public void AWithdrawalToAnOverseasBankIsRecorded()
         {
             var lvPhone = Phone.Start();
-            var lvUser = Linked(NewUser("J13 Tester"));
+            var lvUser = Linked(NewUser("Broker Tester"));
             LogIn(lvPhone, lvUser.Email);
             OpenServiceCentre(lvPhone);
 
             lvPhone.Tap("Withdrawal");
-            Assert.Contains("Remarks | R" + lvUser.Id + " J13 Tester", lvPhone.Screen);
+            Assert.Contains("Remarks | R" + lvUser.Id + " Broker Tester", lvPhone.Screen);
             lvPhone.Tap("Currency");
             lvPhone.Tap("row: HKD");
             lvPhone.Tap("Overseas Bank");
@@ -297,7 +297,7 @@ namespace DraveRix.Tests
         public void TheWithdrawalPageChecksEachFieldInTurn()
         {
             var lvPhone = Phone.Start();
-            var lvUser = Linked(NewUser("J13 Tester"));
+            var lvUser = Linked(NewUser("Broker Tester"));
             LogIn(lvPhone, lvUser.Email);
             OpenServiceCentre(lvPhone);
             lvPhone.Tap("Withdrawal");
@@ -326,10 +326,10 @@ namespace DraveRix.Tests
         #region Linking a broker account by QR code
 
         [Fact]
-        public void J74_ScanningTheBrokersQrCodeLinksTheAccount()
+        public void ScanningTheBrokersQrCodeLinksTheAccount()
         {
             var lvPhone = Phone.Start();
-            var lvUser = NewUser("J13 Tester");
+            var lvUser = NewUser("Broker Tester");
             string lvToken = NewBindToken();
             LogIn(lvPhone, lvUser.Email);
 
@@ -354,8 +354,8 @@ namespace DraveRix.Tests
         public void CodesTheServerRefusesAreReportedAndScanningGoesOn()
         {
             var lvPhone = Phone.Start();
-            var lvUser = NewUser("J13 Tester");
-            string lvUsedToken = NewBindToken(NewUser("J13 Tester"));
+            var lvUser = NewUser("Broker Tester");
+            string lvUsedToken = NewBindToken(NewUser("Broker Tester"));
             LogIn(lvPhone, lvUser.Email);
             OpenBrokersPage(lvPhone);
             lvPhone.Tap("DraveRix Securities | Not Linked");

@@ -12,7 +12,7 @@ using static DraveRix.Tests.Phone;
 namespace DraveRix.Tests
 {
     /// <summary>
-    /// The home tab: account figures, news, the index ticker and the banners (jobs J12 to J16).
+    /// The home tab: account figures, news, the index ticker and the banners.
     /// </summary>
     public class HomeJobTests
     {

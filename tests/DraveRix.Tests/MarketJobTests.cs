@@ -58,7 +58,7 @@ namespace DraveRix.Tests
         #endregion
 
         [Fact]
-        public void J17_SearchFindsStocksAndInvestorsAndOpensTheQuoteOrTheInvestor()
+        public void SearchFindsStocksAndInvestorsAndOpensTheQuoteOrTheInvestor()
         {
             var lvPhone = Phone.Start();
             LogIn(lvPhone, NewUser("Market").Email);
@@ -79,7 +79,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J18_MoreStockResultsComeAPageAtATime()
+        public void MoreStockResultsComeAPageAtATime()
         {
             var lvPhone = Phone.Start();
             string lvKey = "PAGESTOCK" + Store.NewId();
@@ -116,7 +116,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J19_MoreInvestorResultsComeAPageAtATime()
+        public void MoreInvestorResultsComeAPageAtATime()
         {
             var lvPhone = Phone.Start();
             string lvKey = "Pager" + Store.NewId();
@@ -145,7 +145,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J20_TheWatchlistTabShowsTheCurrentListWithServerPrices()
+        public void TheWatchlistTabShowsTheCurrentListWithServerPrices()
         {
             var lvPhone = Phone.Start();
             LogIn(lvPhone, NewUser("Market", "00941:HKEX", "00005:HKEX").Email);
@@ -159,7 +159,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J21_RemovingAStockFromTheCurrentWatchlistSavesIt()
+        public void RemovingAStockFromTheCurrentWatchlistSavesIt()
         {
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Market", "00700:HKEX", "00005:HKEX");
@@ -177,7 +177,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J22_ChoosingAWatchlistShowsIt()
+        public void ChoosingAWatchlistShowsIt()
         {
             var lvPhone = Phone.Start();
             LogIn(lvPhone, NewUser("Market", "00700:HKEX").Email);
@@ -191,7 +191,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J23_CreatingAWatchlistAddsItOnTheServer()
+        public void CreatingAWatchlistAddsItOnTheServer()
         {
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Market");
@@ -207,7 +207,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J23_AWatchlistTitleWithAnAmpersandIsSavedWhole()
+        public void AWatchlistTitleWithAnAmpersandIsSavedWhole()
         {
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Market");
@@ -222,7 +222,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J23_AWatchlistTitleThatIsBlankTooLongOrTakenIsRefused()
+        public void AWatchlistTitleThatIsBlankTooLongOrTakenIsRefused()
         {
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Market");
@@ -240,7 +240,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J24_RenamingAWatchlistChangesItsTitleOnTheServer()
+        public void RenamingAWatchlistChangesItsTitleOnTheServer()
         {
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Market");
@@ -256,7 +256,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J25_DeletingAWatchlistRemovesItOnTheServer()
+        public void DeletingAWatchlistRemovesItOnTheServer()
         {
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Market");
@@ -274,7 +274,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J26_AStockIsAddedToAndRemovedFromSeveralWatchlistsAtOnce()
+        public void AStockIsAddedToAndRemovedFromSeveralWatchlistsAtOnce()
         {
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Market");
@@ -305,7 +305,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J26_StarringAStockWhileLoggedOutAsksForALogin()
+        public void StarringAStockWhileLoggedOutAsksForALogin()
         {
             var lvPhone = Search(Phone.Start(), "HSBC");
 
@@ -315,7 +315,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J27_TheQuotePageShowsTheTypedStockAndHandsTheChartItsData()
+        public void TheQuotePageShowsTheTypedStockAndHandsTheChartItsData()
         {
             var lvPhone = Phone.Start();
             lvPhone.Do("tab 2");
@@ -337,7 +337,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J27_AnUnknownStockCodeIsReportedOnTheQuotePage()
+        public void AnUnknownStockCodeIsReportedOnTheQuotePage()
         {
             var lvPhone = Phone.Start();
             lvPhone.Do("tab 2");
@@ -352,7 +352,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J28_TheQuotePageFavouritesKeepStarredStocks()
+        public void TheQuotePageFavouritesKeepStarredStocks()
         {
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Market", "00700:HKEX");
@@ -376,7 +376,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J29_TheChartPageLoadsEachPeriodInLandscape()
+        public void TheChartPageLoadsEachPeriodInLandscape()
         {
             var lvPhone = Phone.Start();
             lvPhone.Do("tab 2");
@@ -397,7 +397,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J17_ASearchWithoutAKeywordOrWithoutAMatchFindsNothing()
+        public void ASearchWithoutAKeywordOrWithoutAMatchFindsNothing()
         {
             var lvPhone = Search(Phone.Start(), "");
             Assert.Contains("(toast) Please enter a keyword.", lvPhone.Screen);

@@ -69,7 +69,7 @@ namespace DraveRix.Tests
         #endregion
 
         [Fact]
-        public void J37_MyPortfolioShowsAllocationPositionsInstructionsAndFillsAndLinksToMyPeople()
+        public void MyPortfolioShowsAllocationPositionsInstructionsAndFillsAndLinksToMyPeople()
         {
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Holder");
@@ -111,7 +111,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J38_AnInvestorsPageShowsTheirProfileAndTheChosenPortfolio()
+        public void AnInvestorsPageShowsTheirProfileAndTheChosenPortfolio()
         {
             var lvPhone = Phone.Start();
             OpenLadder(lvPhone, NewUser("Viewer"));
@@ -128,7 +128,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J39_PickingAnotherOfTheInvestorsAccountsShowsItsPortfolio()
+        public void PickingAnotherOfTheInvestorsAccountsShowsItsPortfolio()
         {
             var lvPhone = Phone.Start();
             OpenLadder(lvPhone, NewUser("Viewer"));
@@ -146,7 +146,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J40_FollowingAndUnfollowingAnInvestorMovesTheirFanCount()
+        public void FollowingAndUnfollowingAnInvestorMovesTheirFanCount()
         {
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Follower");
@@ -166,7 +166,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J41_SubscribingFromALadderRowAndUnsubscribingOnThePageReachesBoth()
+        public void SubscribingFromALadderRowAndUnsubscribingOnThePageReachesBoth()
         {
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Subscriber");
@@ -189,7 +189,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J42_MySubscriptionsListThePortfoliosIFollowAndOpenThem()
+        public void MySubscriptionsListThePortfoliosIFollowAndOpenThem()
         {
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Reader");
@@ -209,7 +209,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J43_TheInvestorsAvatarOpensTheirPersonalInformation()
+        public void TheInvestorsAvatarOpensTheirPersonalInformation()
         {
             var lvPhone = Phone.Start();
             OpenLadder(lvPhone, NewUser("Viewer"));
@@ -222,7 +222,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J44_AMembersPostsAreListedAndCanBeLikedAndUnliked()
+        public void AMembersPostsAreListedAndCanBeLikedAndUnliked()
         {
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Liker");
@@ -243,7 +243,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J45_MyFollowersAreListedAndOpenTheirPage()
+        public void MyFollowersAreListedAndOpenTheirPage()
         {
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Idol");
@@ -263,7 +263,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J46_WhoIFollowIsListedAndOpensTheirPage()
+        public void WhoIFollowIsListedAndOpensTheirPage()
         {
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Fan");
@@ -282,7 +282,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J47_TheServiceCentreShowsMyProfileHeaderAndItsMenuRows()
+        public void TheServiceCentreShowsMyProfileHeaderAndItsMenuRows()
         {
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Centre");
@@ -305,7 +305,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J48_EditedNicknameGenderRegionBirthdayAndBioAreSavedToTheServer()
+        public void EditedNicknameGenderRegionBirthdayAndBioAreSavedToTheServer()
         {
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Editor");
@@ -335,7 +335,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J49_AnAvatarFromTheGalleryOrTheCameraIsSavedWithTheProfile()
+        public void AnAvatarFromTheGalleryOrTheCameraIsSavedWithTheProfile()
         {
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Face");
@@ -374,7 +374,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J50_SwitchingToMyRealAccountMovesOrdersAndPortfolioToIt()
+        public void SwitchingToMyRealAccountMovesOrdersAndPortfolioToIt()
         {
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Switcher");
@@ -406,7 +406,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J48_ANicknameAndBioWithAmpersandsAndPlusSignsAreSavedWhole()
+        public void ANicknameAndBioWithAmpersandsAndPlusSignsAreSavedWhole()
         {
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Amp");

@@ -27,7 +27,7 @@ namespace DraveRix.Tests
         [Fact]
         public void ChangingTheLanguageTellsTheServerRenamesEveryScreenAndIsKeptForTheNextStart()
         {
-            var lvUser = NewUser("J14");
+            var lvUser = NewUser("Settings");
             var lvPhone = Phone.Start();
             LogIn(lvPhone, lvUser.Email);
 
@@ -162,7 +162,7 @@ namespace DraveRix.Tests
         [Fact]
         public void APushTokenReachesTheServerOnceLoggedInAndAMessageNotifiesAndOpensTheApp()
         {
-            var lvUser = NewUser("J14");
+            var lvUser = NewUser("Settings");
             string lvToken = "tok-" + Guid.NewGuid().ToString("N");
             var lvPhone = Phone.Start();
 

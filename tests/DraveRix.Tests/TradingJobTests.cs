@@ -74,7 +74,7 @@ namespace DraveRix.Tests
         #endregion
 
         [Fact]
-        public void J30_AnOrderEnteredFromAQuoteIsCheckedOnThePageAndGoesToTheConfirmPage()
+        public void AnOrderEnteredFromAQuoteIsCheckedOnThePageAndGoesToTheConfirmPage()
         {
             var lvPhone = Phone.Start();
             LogIn(lvPhone, NewUser("Entry", "00700:HKEX").Email);
@@ -112,7 +112,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J31_ConfirmingPlacesTheOrderOnTheServerAndShowsTheOrdersTabAfterItsRefusals()
+        public void ConfirmingPlacesTheOrderOnTheServerAndShowsTheOrdersTabAfterItsRefusals()
         {
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Placer", "00700:HKEX");
@@ -154,7 +154,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J32_TheOrderListShowsTheServersOrdersAndTheFilterNarrowsIt()
+        public void TheOrderListShowsTheServersOrdersAndTheFilterNarrowsIt()
         {
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Lister");
@@ -181,7 +181,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J33_AQueuedOrderIsCancelledAfterConfirmingAndListedAsCancelled()
+        public void AQueuedOrderIsCancelledAfterConfirmingAndListedAsCancelled()
         {
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Canceller");
@@ -201,7 +201,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J34_AQueuedOrdersPriceIsModifiedAndTheListShowsTheNewPriceAfterItsRefusals()
+        public void AQueuedOrdersPriceIsModifiedAndTheListShowsTheNewPriceAfterItsRefusals()
         {
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Modifier");
@@ -235,7 +235,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J35_AHeldPositionOpensTheOrderPageFilledInFromMyPortfolioOrAnInvestors()
+        public void AHeldPositionOpensTheOrderPageFilledInFromMyPortfolioOrAnInvestors()
         {
             var lvPhone = Phone.Start();
             var lvInvestor = NewUser("Investor");
@@ -280,7 +280,7 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void J36_ACommunityTradeIsCopiedIntoAFilledInOrderPage()
+        public void ACommunityTradeIsCopiedIntoAFilledInOrderPage()
         {
             var lvPhone = Phone.Start();
             var lvTrader = NewUser("Trader");
