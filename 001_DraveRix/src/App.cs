@@ -247,13 +247,13 @@ namespace DraveRix
                 mvCompanyProperties.Add("Languages", lvSupportLang);
 
                 // Page function
-                XMLNodeList lvuLoopNodeList = lvConfigMsg.GetChildNode("LoopFunction").GetNodeList("Function");
+                XMLNodeList lvLoopNodeList = lvConfigMsg.GetChildNode("LoopFunction").GetNodeList("Function");
                 PageModel lvPageModel = null;
                 List<PageModel> lvNewPageArray = new List<PageModel>();
                 TabFunctions = new List<PageModel>();
                 // Functions whose EnableFunction is false are never stored, so GetPageInfo cannot
                 // find them.
-                foreach (XMLNode node in lvuLoopNodeList.Nodes())
+                foreach (XMLNode node in lvLoopNodeList.Nodes())
                 {
                     bool isMenu = Utility.IsBoolean(node.GetAttribute("EnableFunction"));
                     if (isMenu)
@@ -279,10 +279,10 @@ namespace DraveRix
                 mvCompanyProperties.Add("LoopFunction", lvNewPageArray);
 
                 // Servlet
-                XMLNodeList lvuServletNodeList = lvConfigMsg.GetChildNode("ServletMapping").GetNodeList("Servlet");
+                XMLNodeList lvServletNodeList = lvConfigMsg.GetChildNode("ServletMapping").GetNodeList("Servlet");
                 Dictionary<String, String> lvDicServletMapping = new Dictionary<string, string>();
 
-                foreach (XMLNode node in lvuServletNodeList.Nodes())
+                foreach (XMLNode node in lvServletNodeList.Nodes())
                 {
                     bool isEnable = Utility.IsBoolean(node.GetAttribute("Enable"));
 

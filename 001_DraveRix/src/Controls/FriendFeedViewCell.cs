@@ -167,13 +167,13 @@ namespace DraveRix.Controls
             };
 
             // 第三层的组件，比如跟单，评论栏位
-            double heightRequest4WLC = 32;
+            double likeCommentRowHeight = 32;
             // This grid holds the likes block in column 0 and the comments block in column 1.
             // Adding children by column creates equal star-sized columns, so each block gets half
             // the width and centres its icon and count inside that half.
             Grid LCGrid = new Grid
             {
-                HeightRequest = heightRequest4WLC,
+                HeightRequest = likeCommentRowHeight,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.Start,
                 RowSpacing = 0,
@@ -184,7 +184,7 @@ namespace DraveRix.Controls
             mvDLikeImg = new XFImage
             {
                 IsClickable = true,
-                HeightRequest = heightRequest4WLC,
+                HeightRequest = likeCommentRowHeight,
                 Aspect = Aspect.AspectFit,
                 HorizontalOptions = LayoutOptions.End,
                 VerticalOptions = LayoutOptions.Center
@@ -210,7 +210,7 @@ namespace DraveRix.Controls
             mvCommentsImg = new XFImage
             {
                 IsClickable = true,
-                HeightRequest = heightRequest4WLC,
+                HeightRequest = likeCommentRowHeight,
                 Aspect = Aspect.AspectFit,
                 HorizontalOptions = LayoutOptions.End,
                 VerticalOptions = LayoutOptions.CenterAndExpand,
@@ -234,7 +234,7 @@ namespace DraveRix.Controls
                 Orientation = StackOrientation.Horizontal,
                 HorizontalOptions = LayoutOptions.CenterAndExpand,
                 VerticalOptions = LayoutOptions.Start,
-                HeightRequest = heightRequest4WLC,
+                HeightRequest = likeCommentRowHeight,
                 Padding = 0,
                 Spacing = 3,
                 Children =
@@ -248,7 +248,7 @@ namespace DraveRix.Controls
                 Orientation = StackOrientation.Horizontal,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.Start,
-                HeightRequest = heightRequest4WLC,
+                HeightRequest = likeCommentRowHeight,
                 Padding = 0,
                 Spacing = 0,
                 Children =
@@ -260,7 +260,7 @@ namespace DraveRix.Controls
             StackLayout commentSubLayout = new StackLayout
             {
                 Orientation = StackOrientation.Horizontal,
-                HeightRequest = heightRequest4WLC,
+                HeightRequest = likeCommentRowHeight,
                 HorizontalOptions = LayoutOptions.CenterAndExpand,
                 VerticalOptions = LayoutOptions.Start,
                 Padding = 0,
@@ -276,7 +276,7 @@ namespace DraveRix.Controls
                 Orientation = StackOrientation.Horizontal,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.Start,
-                HeightRequest = heightRequest4WLC,
+                HeightRequest = likeCommentRowHeight,
                 Padding = 0,
                 Spacing = 0,
                 Children =
@@ -308,30 +308,30 @@ namespace DraveRix.Controls
             View = mv_contentLayout;
 
             //设置事件
-            var tgr_tapped = new TapGestureRecognizer();
+            var cellTapRecognizer = new TapGestureRecognizer();
             // One recognizer instance is shared by every tappable view below. The handler tells
             // the views apart only by sender, so any view added here also needs a matching branch
             // in OnTappedEvent.
-            tgr_tapped.Tapped += OnTappedEvent;
-            mvUserIcon.GestureRecognizers.Add(tgr_tapped);
-            mvNameLabel.GestureRecognizers.Add(tgr_tapped);
-            mvDateTimeLabel.GestureRecognizers.Add(tgr_tapped);
-            mvNameAndDateLayout.GestureRecognizers.Add(tgr_tapped);
+            cellTapRecognizer.Tapped += OnTappedEvent;
+            mvUserIcon.GestureRecognizers.Add(cellTapRecognizer);
+            mvNameLabel.GestureRecognizers.Add(cellTapRecognizer);
+            mvDateTimeLabel.GestureRecognizers.Add(cellTapRecognizer);
+            mvNameAndDateLayout.GestureRecognizers.Add(cellTapRecognizer);
             // The ImageButton reports taps through its own OnTapEvent, not a gesture recognizer.
             // The handler matches it by sender.
             mvFavoriteAndReportBtn.OnTapEvent += OnTappedEvent;
-            mvPicImg.GestureRecognizers.Add(tgr_tapped);
-            mvDescriptAndPicLayout.GestureRecognizers.Add(tgr_tapped);
-            mvDescriptLabel.GestureRecognizers.Add(tgr_tapped);
-            mvDLikeImg.GestureRecognizers.Add(tgr_tapped);
-            mvDLikeCounts.GestureRecognizers.Add(tgr_tapped);
-            mvDLikeLayout.GestureRecognizers.Add(tgr_tapped);
-            mvCommentsImg.GestureRecognizers.Add(tgr_tapped);
-            mvCommentsCounts.GestureRecognizers.Add(tgr_tapped);
-            mvCommentLayout.GestureRecognizers.Add(tgr_tapped);
+            mvPicImg.GestureRecognizers.Add(cellTapRecognizer);
+            mvDescriptAndPicLayout.GestureRecognizers.Add(cellTapRecognizer);
+            mvDescriptLabel.GestureRecognizers.Add(cellTapRecognizer);
+            mvDLikeImg.GestureRecognizers.Add(cellTapRecognizer);
+            mvDLikeCounts.GestureRecognizers.Add(cellTapRecognizer);
+            mvDLikeLayout.GestureRecognizers.Add(cellTapRecognizer);
+            mvCommentsImg.GestureRecognizers.Add(cellTapRecognizer);
+            mvCommentsCounts.GestureRecognizers.Add(cellTapRecognizer);
+            mvCommentLayout.GestureRecognizers.Add(cellTapRecognizer);
             // Cell-wide recognizer. A tap reported with the cell view as sender is classified as a
             // comments tap.
-            View.GestureRecognizers.Add(tgr_tapped);
+            View.GestureRecognizers.Add(cellTapRecognizer);
         }
 
         /// <summary>

@@ -59,10 +59,10 @@ namespace DraveRix.Controls
 			double mvBrokerIconWidth = 20;
             // Name column = content width minus rank area minus follow-button slot; e.g. 324 -
             // 64.8 - 66 = 193.2 on non-iOS.
-            double mvGPTNOTCellWidth = mvContentWidth - mvRankCellWidth - mvUserIconSizeWidth;
+            double mvNameColumnWidth = mvContentWidth - mvRankCellWidth - mvUserIconSizeWidth;
             // Leaves room for the broker badge and its margin on both sides; e.g. 193.2 - 20 - 10
             // = 163.2.
-            double mvNickNameWidth = mvGPTNOTCellWidth - mvBrokerIconWidth - (mvBrokerMargin * 2);
+            double mvNickNameWidth = mvNameColumnWidth - mvBrokerIconWidth - (mvBrokerMargin * 2);
             double mvUserIconSize = ThemeUtils.MenuIconSizeN;
 
         	// Starts hidden; the row's binding decides whether the text rank or the rank icon is
@@ -158,7 +158,7 @@ namespace DraveRix.Controls
             mvBrokerIcon.SetBinding(XFCachedImage.IsVisibleProperty, "BrokerIsVisible");
             mvBrokerIcon.SetBinding(XFCachedImage.SourceProperty, "BrokerUrl");
 
-            var mvSubDisplayName = new Label
+            var mvNickNameLabel = new Label
             {
                 HeightRequest = mvInfoTextHeight * 0.6,
                 WidthRequest = mvNickNameWidth,
@@ -170,13 +170,13 @@ namespace DraveRix.Controls
                 VerticalTextAlignment = TextAlignment.End,
                 LineBreakMode = LineBreakMode.TailTruncation
             };
-            mvSubDisplayName.SetBinding(Label.TextProperty, "NickName");
+            mvNickNameLabel.SetBinding(Label.TextProperty, "NickName");
 
-            // Height is half the info strip, and mvStockLabel takes the other half; with spacing 5
+            // Height is half the info strip, and mvSubDisplayNameLabel takes the other half; with spacing 5
             // the two together ask for 52 against the 47 of mvNickCell.
             var mvNickNameCell = new StackLayout
             {
-            	WidthRequest = mvGPTNOTCellWidth,
+            	WidthRequest = mvNameColumnWidth,
             	HeightRequest = mvInfoTextHeight * 0.5,
                 Padding = new Thickness(0, 3, 0, 0),
                 Orientation = StackOrientation.Horizontal,
@@ -185,15 +185,15 @@ namespace DraveRix.Controls
                 Spacing = 0,
                 Children = {
                     mvBrokerIcon,
-                    mvSubDisplayName
+                    mvNickNameLabel
                 }
             };
 
-            // Despite the field name, this label binds SubDisplayName, and mvSubDisplayName binds
+            // This label binds SubDisplayName, and mvNickNameLabel binds
             // NickName.
-            var mvStockLabel = new Label
+            var mvSubDisplayNameLabel = new Label
             {
-            	WidthRequest = mvGPTNOTCellWidth,
+            	WidthRequest = mvNameColumnWidth,
                 HeightRequest = (mvInfoTextHeight * 0.5),
                 VerticalOptions = LayoutOptions.Start,
                 HorizontalOptions = LayoutOptions.StartAndExpand,
@@ -202,11 +202,11 @@ namespace DraveRix.Controls
                 TextColor = ThemeUtils.GetColorByRscId("sys_value_font_color"),
                 VerticalTextAlignment = TextAlignment.Start
             };
-            mvStockLabel.SetBinding(Label.TextProperty, "SubDisplayName");
+            mvSubDisplayNameLabel.SetBinding(Label.TextProperty, "SubDisplayName");
 
             var mvNickCell = new StackLayout
             {
-            	WidthRequest = mvGPTNOTCellWidth,
+            	WidthRequest = mvNameColumnWidth,
             	HeightRequest = mvInfoTextHeight,
                 Padding = new Thickness(0),
                 Orientation = StackOrientation.Vertical,
@@ -215,11 +215,11 @@ namespace DraveRix.Controls
                 Spacing = 5,
                 Children = {
             		mvNickNameCell,
-                    mvStockLabel
+                    mvSubDisplayNameLabel
                 }
             };
 
-            // Width matches the slot subtracted in mvGPTNOTCellWidth; changing one without the
+            // Width matches the slot subtracted in mvNameColumnWidth; changing one without the
             // other shifts the name column.
             mvFollowingBtn = new XFButton
             {

@@ -26,7 +26,7 @@ namespace DraveRix.Controls
         /// </summary>
         bool isNotFirstTime = false;
 
-        List<MarqueeViewModel> mqvmodels;
+        List<MarqueeViewModel> mvMarqueeRows;
 
         double mqvWidth;
 
@@ -70,7 +70,7 @@ namespace DraveRix.Controls
                 HeightRequest = mqHeight,
                 RowHeight = Convert.ToInt32(mqHeight),
                 SeparatorColor = Color.FromRgba(0, 0, 0, 1),
-                ItemsSource = mqvmodels,
+                ItemsSource = mvMarqueeRows,
                 ItemTemplate = new DataTemplate(() =>
                 {
                     return new MarqueeViewCell(mqWidth, mqHeight);
@@ -98,8 +98,8 @@ namespace DraveRix.Controls
                 return;
             }
 
-            mqvmodels = new List<MarqueeViewModel>();
-            MarqueeViewModel mqVieM = null;
+            mvMarqueeRows = new List<MarqueeViewModel>();
+            MarqueeViewModel lvRow = null;
             int remainder = pIndexs.Count % 2;
 
             for (int i = 0; i < pIndexs.Count; i++)
@@ -109,30 +109,30 @@ namespace DraveRix.Controls
                 int remainderTemp = (i + 1) % 2;
                 if(0 == remainderTemp)
                 {
-                    mqVieM.RightDesp = pIndexs[i].Desp;
-                    mqVieM.RightChange = pIndexs[i].Change;
-                    mqVieM.RightPctChange = pIndexs[i].PctChange;
-                    mqVieM.RightLast = pIndexs[i].Last;
-                    mqvmodels.Add(mqVieM);
+                    lvRow.RightDesp = pIndexs[i].Desp;
+                    lvRow.RightChange = pIndexs[i].Change;
+                    lvRow.RightPctChange = pIndexs[i].PctChange;
+                    lvRow.RightLast = pIndexs[i].Last;
+                    mvMarqueeRows.Add(lvRow);
                 }
                 else
                 {
-                    mqVieM = new MarqueeViewModel();
-                    mqVieM.LeftDesp = pIndexs[i].Desp;
-                    mqVieM.LeftChange = pIndexs[i].Change;
-                    mqVieM.LeftPctChange = pIndexs[i].PctChange;
-                    mqVieM.LeftLast = pIndexs[i].Last;
+                    lvRow = new MarqueeViewModel();
+                    lvRow.LeftDesp = pIndexs[i].Desp;
+                    lvRow.LeftChange = pIndexs[i].Change;
+                    lvRow.LeftPctChange = pIndexs[i].PctChange;
+                    lvRow.LeftLast = pIndexs[i].Last;
 
                     // With an odd count the last index has no partner, so its row is added with
                     // only the left side. Five indices give three rows, the third left-only.
                     if(1 == remainder && ((pIndexs.Count - 1) == i))
                     {
-                        mqvmodels.Add(mqVieM);
+                        mvMarqueeRows.Add(lvRow);
                     }
                 }
             }
 
-            marqueeListView.ItemsSource = mqvmodels;
+            marqueeListView.ItemsSource = mvMarqueeRows;
         }
 
         void MarketIndexTimerAction()
@@ -141,9 +141,9 @@ namespace DraveRix.Controls
             // a new one is started only from the rebuild branch.
             Device.StartTimer(TimeSpan.FromSeconds(animationDuration), () =>
             {
-                if (mqvmodels != null && mqvmodels.Count > 0)
+                if (mvMarqueeRows != null && mvMarqueeRows.Count > 0)
                 {
-                    if (listCountNum >= mqvmodels.Count)
+                    if (listCountNum >= mvMarqueeRows.Count)
                     {
                         isNotFirstTime = true;
 
@@ -168,7 +168,7 @@ namespace DraveRix.Controls
                     else
                     {
                         isNotFirstTime = false;
-                        marqueeListView.ScrollTo(mqvmodels[listCountNum], ScrollToPosition.Start, true);
+                        marqueeListView.ScrollTo(mvMarqueeRows[listCountNum], ScrollToPosition.Start, true);
                         listCountNum++;
 
                         return true;

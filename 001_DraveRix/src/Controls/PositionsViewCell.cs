@@ -71,14 +71,14 @@ namespace DraveRix.Controls
                 },
             };
 
-            Label lTLP = new Label
+            Label lAvgValue = new Label
             {
                 Style = valueLabelStyle
             };
-            lTLP.SetBinding(Label.TextProperty, "AvgValue");
+            lAvgValue.SetBinding(Label.TextProperty, "AvgValue");
 			// Average value, profit or loss and quantity all take the profit or loss colour; the
 			// weighting keeps the style's colour.
-			lTLP.SetBinding(Label.TextColorProperty, "PLValueColor");
+			lAvgValue.SetBinding(Label.TextColorProperty, "PLValueColor");
 
 
 
@@ -124,7 +124,7 @@ namespace DraveRix.Controls
 					new ColumnDefinition { Width=new GridLength(2.4,GridUnitType.Star) }
                 },
                 Children = {
-                    { lTLP, 0, 0 },
+                    { lAvgValue, 0, 0 },
                     { lP_L, 1, 0 },
 					{ lQty, 2, 0 },
 				    { lWeight, 3, 0 }

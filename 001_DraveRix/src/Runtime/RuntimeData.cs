@@ -307,12 +307,12 @@ namespace DraveRix.Runtime
             {
                 if (priceSpreadTable.ContainsKey(spriceTableCode))
                 {
-                    foreach (SpreadTableModel sptm in priceSpreadTable[spriceTableCode])
+                    foreach (SpreadTableModel spreadRange in priceSpreadTable[spriceTableCode])
                     {
-                        if (currentPrice.CompareTo(Utility.ParseBigDecimal(sptm.FromPrice)) > 0
-                            && currentPrice.CompareTo(Utility.ParseBigDecimal(sptm.ToPrice)) <= 0)
+                        if (currentPrice.CompareTo(Utility.ParseBigDecimal(spreadRange.FromPrice)) > 0
+                            && currentPrice.CompareTo(Utility.ParseBigDecimal(spreadRange.ToPrice)) <= 0)
                         {
-                            spreadTableModel = sptm;
+                            spreadTableModel = spreadRange;
                             break;
                         }
                     }
@@ -322,12 +322,12 @@ namespace DraveRix.Runtime
             {
                 if (priceSpreadTable.ContainsKey(spriceTableCode))
                 {
-                    foreach (SpreadTableModel sptm in priceSpreadTable[spriceTableCode])
+                    foreach (SpreadTableModel spreadRange in priceSpreadTable[spriceTableCode])
                     {
-                        if (currentPrice.CompareTo(Utility.ParseBigDecimal(sptm.FromPrice)) >= 0
-                            && currentPrice.CompareTo(Utility.ParseBigDecimal(sptm.ToPrice)) < 0)
+                        if (currentPrice.CompareTo(Utility.ParseBigDecimal(spreadRange.FromPrice)) >= 0
+                            && currentPrice.CompareTo(Utility.ParseBigDecimal(spreadRange.ToPrice)) < 0)
                         {
-                            spreadTableModel = sptm;
+                            spreadTableModel = spreadRange;
                             break;
                         }
                     }

@@ -23,10 +23,10 @@ namespace DraveRix.Enums.Model
 
         public string Code { get; }
 
-        Language(string org, string org1, int ordinal)
-            : base(org, ordinal)
+        Language(string name, string code, int ordinal)
+            : base(name, ordinal)
         {
-            this.Code = org1;
+            this.Code = code;
         }
 
         public static Language[] Values()

@@ -45,11 +45,11 @@ namespace DraveRix.Enums.Model
 
         private string _org1;
 
-        MarketID(string org, string org1, int ordinal)
-            : base(org, ordinal)
+        MarketID(string marketCode, string currencyCode, int ordinal)
+            : base(marketCode, ordinal)
         {
-            this.MarketCode = org;
-            this.CurrencyCode = org1;
+            this.MarketCode = marketCode;
+            this.CurrencyCode = currencyCode;
         }
 
         public static MarketID[] Values()

@@ -31,13 +31,13 @@ namespace DraveRix.Pages.Market
         /// </summary>
         void InitializeComponent(string ptitle, string pEntryText, string pPlaceholder, string pCancel, string pDetermine)
         {
-            double width1 = 1;
-            double width2 = 158;
-            double width3 = 270;
-            double width4 = 44;
-            double bw = (width3 - width1) / 2;
+            double separatorThickness = 1;
+            double cardHeight = 158;
+            double cardWidth = 270;
+            double buttonRowHeight = 44;
+            double buttonWidth = (cardWidth - separatorThickness) / 2;
              
-            double r =3;
+            double cornerRadius =3;
 
             mvTitleLabel = new XFLabel
             {
@@ -69,8 +69,8 @@ namespace DraveRix.Pages.Market
 
             mvCancelButton = new XFButton
             {
-                HeightRequest = width4,
-                WidthRequest = bw,
+                HeightRequest = buttonRowHeight,
+                WidthRequest = buttonWidth,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 Text = pCancel,
@@ -83,8 +83,8 @@ namespace DraveRix.Pages.Market
 
             mvDetermineButton = new XFButton
             {
-                HeightRequest = width4,
-                WidthRequest = bw,
+                HeightRequest = buttonRowHeight,
+                WidthRequest = buttonWidth,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 Text = pDetermine,
@@ -97,7 +97,7 @@ namespace DraveRix.Pages.Market
 
             StackLayout mvContentEntryLayout = new StackLayout
             {
-                HeightRequest = width2 - width4,
+                HeightRequest = cardHeight - buttonRowHeight,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 Orientation = StackOrientation.Vertical,
@@ -110,10 +110,10 @@ namespace DraveRix.Pages.Market
                 }
             };
 
-            StackLayout vbtnLayout = new StackLayout
+            StackLayout buttonRow = new StackLayout
             {
-                HeightRequest = width4,
-                WidthRequest = width3,
+                HeightRequest = buttonRowHeight,
+                WidthRequest = cardWidth,
                 Orientation = StackOrientation.Horizontal,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.FillAndExpand,
@@ -125,7 +125,7 @@ namespace DraveRix.Pages.Market
                     mvCancelButton,
                     new BoxView
                     {
-                        WidthRequest = width1,
+                        WidthRequest = separatorThickness,
                         HorizontalOptions = LayoutOptions.Start,
                         VerticalOptions = LayoutOptions.FillAndExpand,
                         BackgroundColor = ThemeUtils.GetColorByRscId("separator_line_color")
@@ -134,14 +134,14 @@ namespace DraveRix.Pages.Market
                 }
             };
 
-            StackLayout vbvxLayout = new StackLayout
+            StackLayout cardContent = new StackLayout
             {
-                HeightRequest = width2,
-                WidthRequest = width3,
+                HeightRequest = cardHeight,
+                WidthRequest = cardWidth,
                 Orientation = StackOrientation.Vertical,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.FillAndExpand,
-                Padding = new Thickness(0, r),
+                Padding = new Thickness(0, cornerRadius),
                 Spacing = 0,
                 Margin = 0,
                 Children = 
@@ -149,13 +149,13 @@ namespace DraveRix.Pages.Market
                     mvContentEntryLayout,
                     new BoxView
                     {
-                        HeightRequest = width1,
+                        HeightRequest = separatorThickness,
                         WidthRequest = App.AppAreaWidth,
                         HorizontalOptions = LayoutOptions.CenterAndExpand,
                         VerticalOptions = LayoutOptions.Start,
                         BackgroundColor = ThemeUtils.GetColorByRscId("separator_line_color")
                     },
-                    vbtnLayout
+                    buttonRow
                 }
             };
 
@@ -166,30 +166,30 @@ namespace DraveRix.Pages.Market
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.Start,
                 BackgroundColor = Color.White,
-                HeightRequest = width2,
-                WidthRequest = width3,
-                CornerRadius = r
+                HeightRequest = cardHeight,
+                WidthRequest = cardWidth,
+                CornerRadius = cornerRadius
             };
 
-            Grid vMContentGrid = new Grid
+            Grid cardGrid = new Grid
             {
-                HeightRequest = width2,
-                WidthRequest = width3,
+                HeightRequest = cardHeight,
+                WidthRequest = cardWidth,
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalOptions = LayoutOptions.Center,
                 RowSpacing = 0,
                 ColumnSpacing = 0
             };
 
-            vMContentGrid.Children.Add(circleBox, 0, 0);
-            vMContentGrid.Children.Add(vbvxLayout, 0, 0);
+            cardGrid.Children.Add(circleBox, 0, 0);
+            cardGrid.Children.Add(cardContent, 0, 0);
 
             StackLayout detailsVMain = new StackLayout
             {
                 HorizontalOptions = LayoutOptions.CenterAndExpand,
                 VerticalOptions = LayoutOptions.CenterAndExpand,
                 Orientation = StackOrientation.Vertical,
-                Children = { vMContentGrid }
+                Children = { cardGrid }
             };
 
             Content = detailsVMain;

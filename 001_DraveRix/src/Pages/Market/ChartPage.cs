@@ -412,9 +412,8 @@ namespace DraveRix.Pages.Market
             };
 
             // There are six interval tabs, so giving each button one sixth of App.AppAreaHeight
-            // makes the tab row span the landscape width. Despite the variable name, the value is
-            // used as a button width.
-            var chartTabHeight = App.AppAreaHeight/6;
+            // makes the tab row span the landscape width.
+            var chartTabWidth = App.AppAreaHeight/6;
 
             var height = actionBarHeight;
 
@@ -436,7 +435,7 @@ namespace DraveRix.Pages.Market
             // built from the six keys.
             foreach (CustomRadioButton button in mvChartTabGroup.Items)
             {
-                button.WidthRequest = chartTabHeight;
+                button.WidthRequest = chartTabWidth;
                 button.HeightRequest = height;
                 button.FontSize = ThemeUtils.FontSizeSSMedium();
                 button.ImageFileNormal = "home_tabcontroller";

@@ -163,7 +163,7 @@ namespace DraveRix.Pages.Market
             changeArrowImg.SetBinding(Image.SourceProperty, new Binding("ChangeArrowImageSouce"));
 
             //漲跌Label
-            var riseFallLabel = new Label
+            var lastPriceLabel = new Label
             {
                 HorizontalOptions = LayoutOptions.Start,
                 VerticalOptions = LayoutOptions.CenterAndExpand,
@@ -173,11 +173,11 @@ namespace DraveRix.Pages.Market
                 TextColor = ThemeUtils.GetColorByRscId("sys_value_font_color"),
                 FontSize = ThemeUtils.FontSizeSSLarge()
             };
-            // Despite the rise/fall name, this label shows the last price text.
-            riseFallLabel.SetBinding(Label.TextProperty, new Binding("LastPriceText"));
+            // This label shows the last price text.
+            lastPriceLabel.SetBinding(Label.TextProperty, new Binding("LastPriceText"));
             // The colour binding overrides the TextColor set in the initializer, so the price
             // takes the rise/fall colour once bound.
-            riseFallLabel.SetBinding(Label.TextColorProperty, new Binding("RiseFallColor"));
+            lastPriceLabel.SetBinding(Label.TextColorProperty, new Binding("RiseFallColor"));
 
             //買價按鈕
             mvBuyPriceBtn = new XFButton
@@ -233,7 +233,7 @@ namespace DraveRix.Pages.Market
                 Padding = new Thickness(5, 5, 5, 3),
 
                 Spacing = 10,
-                Children = { changeArrowImg, riseFallLabel, mvBuyPriceBtn, mvSellPriceBtn }
+                Children = { changeArrowImg, lastPriceLabel, mvBuyPriceBtn, mvSellPriceBtn }
             };
 
             // The second header row is split 43/57 after holding back 35 units. With 360: (360 -
@@ -562,9 +562,9 @@ namespace DraveRix.Pages.Market
                 Children = { volumeLabelLayout, turnoverLabelLayout }
             };
 
-            // The name suggests a height, but it is used as each tab's width. Four tabs at a
+            // Used as each tab's width. Four tabs at a
             // quarter of the width each fill the row exactly; for 360 each tab is 90.
-            var quoteHeaderLabelHeight = PageContentWidth / 4;
+            var quoteTabWidth = PageContentWidth / 4;
 
             // Tab strip for chart, company, financials and news. The order of ItemsSource fixes
             // each tab's index, which the checked-changed handler and SelectedIndex = 0 below
@@ -587,7 +587,7 @@ namespace DraveRix.Pages.Market
             foreach (var item in mvBtmTabGroup.Items)
             {
                 // Uses the quarter width so four tabs span the page.
-                item.WidthRequest = quoteHeaderLabelHeight;
+                item.WidthRequest = quoteTabWidth;
                 // Items are 37 tall inside a 42-unit group.
                 item.HeightRequest = 37;
                 // Each tab shares one font size and image set.

@@ -123,7 +123,7 @@ namespace DraveRix.Pages.Market
             // Shared sizes: 20 for each text line, 30 for both buttons, 120 for the error icon
             // height.
             double aLabelHeight = 20.0;
-            double aFuncButtonmHeight = 30.0;
+            double funcButtonHeight = 30.0;
             double aIconSize = 120.0;
 
             this.mvComeToAddFavorite = new Label()
@@ -154,7 +154,7 @@ namespace DraveRix.Pages.Market
 
             this.mvAddButton = new Controls.XFButton()
             {
-                HeightRequest = aFuncButtonmHeight,
+                HeightRequest = funcButtonHeight,
                 WidthRequest = App.AppAreaWidth * 0.30,
                 HorizontalOptions = LayoutOptions.CenterAndExpand,
                 DrawableSelector = "quote_addstock_bg_selector",
@@ -220,7 +220,7 @@ namespace DraveRix.Pages.Market
 
             this.mvRefreshButton = new Controls.XFButton()
             {
-                HeightRequest = aFuncButtonmHeight,
+                HeightRequest = funcButtonHeight,
                 TextColor = Theme.ThemeUtils.GetColorByRscId("theme_font_color"),
                 FontSize = Theme.ThemeUtils.FontSizeSSMedium(),
                 HorizontalOptions = LayoutOptions.Center,

@@ -149,9 +149,9 @@ namespace DraveRix.Pages.Portfolio
 			// other value shows just the notice label, so mvTabRadioGroup, mvPullToRefreshLayout
 			// and mvBottomInfoLayout stay null. Every later use of them is guarded by the same
 			// status check.
-			bool lvIsVisitor = (int)LoginManager.GetInstance().ClientStatus == 0;
+			bool lvHasActiveAccount = (int)LoginManager.GetInstance().ClientStatus == 0;
 			int lvContentSpacing = 10;
-			if(lvIsVisitor)
+			if(lvHasActiveAccount)
 			{
 				// 顶部个人信息布局
 				int lvPersonalInfoHeight = 218;

@@ -244,8 +244,8 @@ namespace DraveRix.Pages.Portfolio
 
                 //底部布局
                 //减去中间分隔框
-                var lvInvestmentHHH = lvHeaderViewH - 5 - lvInvestmentH - mvSeparatorH;
-                CreateBottomLayout(lvInvestmentHHH, PageContentWidth);
+                var lvBottomLayoutHeight = lvHeaderViewH - 5 - lvInvestmentH - mvSeparatorH;
+                CreateBottomLayout(lvBottomLayoutHeight, PageContentWidth);
                 lvTopViewLayout.Children.Add(new BoxView
                 {
                     HeightRequest = mvSeparatorH,

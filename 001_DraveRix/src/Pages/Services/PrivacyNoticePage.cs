@@ -30,8 +30,8 @@ namespace DraveRix.Pages.Services
                 Source = string.Format(App.svInstance.GetCompanyProperty<string>("WebSiteLocation") + "pages/basic_page/{0}/privacy.html", ThemeUtils.GetCurrentLanguage().Code)
             };
 
-            // Despite its name, this is a plain layout with no pull-to-refresh.
-            var ltRefreshView = new StackLayout
+            // A plain layout with no pull-to-refresh.
+            var contentLayout = new StackLayout
             {
                 Padding = new Thickness(0, 5, 0, 0),
                 Orientation = StackOrientation.Vertical,
@@ -43,7 +43,7 @@ namespace DraveRix.Pages.Services
             };
 
             // Add refresh box to page
-            AddContentView(ltRefreshView);
+            AddContentView(contentLayout);
         }
     }
 }

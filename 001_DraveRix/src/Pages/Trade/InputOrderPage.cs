@@ -241,14 +241,14 @@ namespace DraveRix.Pages.Trade
             double plusMinusBtnHeight = ThemeUtils.EntryHeightN();
 
             //Buy_仓位数label-layout
-            var plusMinusBtnWidth = new Label { HorizontalOptions = LayoutOptions.StartAndExpand, VerticalOptions = LayoutOptions.CenterAndExpand, VerticalTextAlignment = TextAlignment.Center, FontSize = ThemeUtils.FontSizeSSmall()};
+            var buyPriceLabel = new Label { HorizontalOptions = LayoutOptions.StartAndExpand, VerticalOptions = LayoutOptions.CenterAndExpand, VerticalTextAlignment = TextAlignment.Center, FontSize = ThemeUtils.FontSizeSSmall()};
 			
-            plusMinusBtnWidth.SetBinding(Label.TextProperty, new Binding("BuyPriceLabel"));
-            plusMinusBtnWidth.SetBinding(Label.TextColorProperty, new Binding("BuyTextColor"));
+            buyPriceLabel.SetBinding(Label.TextProperty, new Binding("BuyPriceLabel"));
+            buyPriceLabel.SetBinding(Label.TextColorProperty, new Binding("BuyTextColor"));
 
 			// The side label column uses the entry height as its width, so buy and sell labels
 			// stay the same size.
-			var buyPriceLabelLayout=new StackLayout {WidthRequest = plusMinusBtnHeight, Orientation = StackOrientation.Vertical, HorizontalOptions = LayoutOptions.Start, VerticalOptions = LayoutOptions.CenterAndExpand, Padding=0,Spacing=0, Children = { plusMinusBtnWidth } };
+			var buyPriceLabelLayout=new StackLayout {WidthRequest = plusMinusBtnHeight, Orientation = StackOrientation.Vertical, HorizontalOptions = LayoutOptions.Start, VerticalOptions = LayoutOptions.CenterAndExpand, Padding=0,Spacing=0, Children = { buyPriceLabel } };
             
             //buy_価格 button
             mvBuyPriceBtn = new XFButton { WidthRequest = 1, HorizontalOptions = LayoutOptions.FillAndExpand, VerticalOptions = LayoutOptions.FillAndExpand, FontSize = ThemeUtils.FontSizeSMedium() };

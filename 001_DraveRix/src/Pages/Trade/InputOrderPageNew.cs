@@ -411,12 +411,12 @@ namespace DraveRix.Pages.Trade
             };
             lotSizeValueLabel.SetBinding(Label.TextProperty, new Binding("LotSizeValue"));
 
-            StackLayout perLongSize = new StackLayout
+            StackLayout lotSizeLayout = new StackLayout
             {
                 Style = orderVerificationBGStackLayoutStyle
             };
-            perLongSize.Children.Add(lotSizeLabel);
-            perLongSize.Children.Add(lotSizeValueLabel);
+            lotSizeLayout.Children.Add(lotSizeLabel);
+            lotSizeLayout.Children.Add(lotSizeValueLabel);
 
             //可買
             Label longQtyLabel = new Label
@@ -470,7 +470,7 @@ namespace DraveRix.Pages.Trade
                 }
             };
             line3Grid.SetBinding(BackgroundColorProperty, new Binding("BuySellGridBgColor"));
-            line3Grid.Children.Add(perLongSize, 0, 0);
+            line3Grid.Children.Add(lotSizeLayout, 0, 0);
             line3Grid.Children.Add(longQtyStack, 1, 0);
             line3Grid.Children.Add(sellQtyStack, 2, 0);
 
@@ -583,7 +583,7 @@ namespace DraveRix.Pages.Trade
             };
             #endregion
             //輸入頁面
-            ScrollView inputViewSRV = new ScrollView
+            ScrollView inputScrollView = new ScrollView
             {
                 BackgroundColor = ThemeUtils.GetColorByRscId("page_background_color"),
                 HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -714,7 +714,7 @@ namespace DraveRix.Pages.Trade
                 Margin = new Thickness(0),
                 Spacing = 0,
                 Children = {
-                    inputViewSRV,
+                    inputScrollView,
                     availbaleFundAndRefAmountStack,
                     placeOrderBtn
                 }

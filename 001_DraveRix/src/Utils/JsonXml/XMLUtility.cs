@@ -233,18 +233,18 @@ namespace DraveRix.Utils.JsonXml
 
 	public class XMLNodeList
 	{
-		private List<XMLNode> _arrylsNode = new List<XMLNode>();
+		private List<XMLNode> _nodes = new List<XMLNode>();
 
 		public void AddNode(XMLNode node)
 		{
-			_arrylsNode.Add(node);
+			_nodes.Add(node);
 		}
 
 		public XMLNode FirstNode()
 		{
-			if (_arrylsNode.Count > 0)
+			if (_nodes.Count > 0)
 			{
-				return _arrylsNode[(0)];
+				return _nodes[(0)];
 			}
 			return null;
 		}
@@ -255,23 +255,23 @@ namespace DraveRix.Utils.JsonXml
 		/// </summary>
 		public XMLNode GetNode(int index)
 		{
-			if (_arrylsNode.Count > 0)
+			if (_nodes.Count > 0)
 			{
-				return _arrylsNode[(index)];
+				return _nodes[(index)];
 			}
 			return null;
 		}
 
 		public Boolean IsEmpty()
 		{
-			return (_arrylsNode.Count == 0);
+			return (_nodes.Count == 0);
 		}
 
 		public XMLNode LastNode()
 		{
-			if (_arrylsNode.Count > 0)
+			if (_nodes.Count > 0)
 			{
-				return _arrylsNode[(_arrylsNode.Count - 1)];
+				return _nodes[(_nodes.Count - 1)];
 			}
 			return null;
 		}
@@ -281,12 +281,12 @@ namespace DraveRix.Utils.JsonXml
 		/// </summary>
 		public List<XMLNode> Nodes()
 		{
-			return _arrylsNode;
+			return _nodes;
 		}
 
 		public int Size()
 		{
-			return _arrylsNode.Count;
+			return _nodes.Count;
 		}
 	}
 

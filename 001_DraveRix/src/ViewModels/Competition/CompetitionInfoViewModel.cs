@@ -276,21 +276,21 @@ namespace DraveRix.ViewModels.Competition
             base.RequsetCallBack(model);
             if (model is CompetitionInfoRespModel)
             {
-                var cI = (model as CompetitionInfoRespModel);
-                PosterAttaches = cI.Poster;
-                Introduction = cI.Description;
+                var competitionInfo = (model as CompetitionInfoRespModel);
+                PosterAttaches = competitionInfo.Poster;
+                Introduction = competitionInfo.Description;
 
                 string exchange = string.Empty;
 
-                var TPL = cI.TradeProducts;
+                var tradeProducts = competitionInfo.TradeProducts;
 
-                if (TPL != null)
+                if (tradeProducts != null)
                 {
-                    if (TPL.Count > 0)
+                    if (tradeProducts.Count > 0)
                     {
                         // Only the first trade product's exchange is used; with no products,
                         // exchange is empty and the market is null.
-                        exchange = TPL[0].Exchange;
+                        exchange = tradeProducts[0].Exchange;
                     }
                 }
 
@@ -303,25 +303,25 @@ namespace DraveRix.ViewModels.Competition
                 TypeOfProducts = (marketId == null) ? "-" : ThemeUtils.GetLabel(MarketID.MarketLabelID(marketId));
                 // The fund is shown with thousands separators and two decimals, e.g. 1000000
                 // becomes 1,000,000.00, with the currency label added after it.
-                InitialFund = string.IsNullOrWhiteSpace(cI.InitialFund) ? "-" : Utility.FormatObject(cI.InitialFund, "###,###,##0.00") + currencyLabelTxt;
+                InitialFund = string.IsNullOrWhiteSpace(competitionInfo.InitialFund) ? "-" : Utility.FormatObject(competitionInfo.InitialFund, "###,###,##0.00") + currencyLabelTxt;
 
                 // Either time missing makes the whole range show as "-", so no half range is ever
                 // shown.
-                if (string.IsNullOrWhiteSpace(cI.RegistrationStartTime) || string.IsNullOrWhiteSpace(cI.RegistrationEndTime))
+                if (string.IsNullOrWhiteSpace(competitionInfo.RegistrationStartTime) || string.IsNullOrWhiteSpace(competitionInfo.RegistrationEndTime))
                 {
                     Registration = "-";
                 }
                 else
                 {
-                    Registration = Utility.LongTimeFormat(cI.RegistrationStartTime, "yyyy.MM.dd") + ThemeUtils.GetLabel("LabelTo") + Utility.LongTimeFormat(cI.RegistrationEndTime, "yyyy.MM.dd");
+                    Registration = Utility.LongTimeFormat(competitionInfo.RegistrationStartTime, "yyyy.MM.dd") + ThemeUtils.GetLabel("LabelTo") + Utility.LongTimeFormat(competitionInfo.RegistrationEndTime, "yyyy.MM.dd");
                 }
-                if (string.IsNullOrWhiteSpace(cI.ActivityStartTime) || string.IsNullOrWhiteSpace(cI.ActivityEndTime))
+                if (string.IsNullOrWhiteSpace(competitionInfo.ActivityStartTime) || string.IsNullOrWhiteSpace(competitionInfo.ActivityEndTime))
                 {
                     Competition = "-";
                 }
                 else
                 {
-                    Competition = Utility.LongTimeFormat(cI.ActivityStartTime, "yyyy.MM.dd") + ThemeUtils.GetLabel("LabelTo") + Utility.LongTimeFormat(cI.ActivityEndTime, "yyyy.MM.dd");
+                    Competition = Utility.LongTimeFormat(competitionInfo.ActivityStartTime, "yyyy.MM.dd") + ThemeUtils.GetLabel("LabelTo") + Utility.LongTimeFormat(competitionInfo.ActivityEndTime, "yyyy.MM.dd");
                 }
                 IsBusy = false;
             }

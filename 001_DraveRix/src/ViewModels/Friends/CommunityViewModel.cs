@@ -605,39 +605,39 @@ namespace DraveRix.ViewModels.Friends
         /// </summary>
         private void LoadCommunity(string pTabName)
         {
-            var queryWebSvr = new FriendFeedReqModel();
+            var feedReqModel = new FriendFeedReqModel();
 
-            queryWebSvr.LoginID = LoginManager.GetInstance().UserID;
-            queryWebSvr.UserObject = "id,nick,avatar";
-            queryWebSvr.Size = PerPageSize;
+            feedReqModel.LoginID = LoginManager.GetInstance().UserID;
+            feedReqModel.UserObject = "id,nick,avatar";
+            feedReqModel.Size = PerPageSize;
             // Paging goes backwards from BeforeTime only. AfterTime is always sent as "-1".
-            queryWebSvr.AfterTime = "-1";
+            feedReqModel.AfterTime = "-1";
 
             switch (pTabName)
             {
                 case "TableLatest":
                     // Latest and Following both ask for posts and differ only in IncludeUserID.
                     // The trades tab asks for trade instructions from followed users.
-                    queryWebSvr.IncludeFeeds = ReqOrRespArgType.NODE_POSTS.GetStringValue();
-                    queryWebSvr.IncludeUserID = ReqOrRespArgType.FEEDS_INCLUDE_LATEST.GetStringValue();
-                    queryWebSvr.BeforeTime = this.BeforeTimeLatest;
+                    feedReqModel.IncludeFeeds = ReqOrRespArgType.NODE_POSTS.GetStringValue();
+                    feedReqModel.IncludeUserID = ReqOrRespArgType.FEEDS_INCLUDE_LATEST.GetStringValue();
+                    feedReqModel.BeforeTime = this.BeforeTimeLatest;
                     break;
                 case "TableFollowing":
-                    queryWebSvr.IncludeFeeds = ReqOrRespArgType.NODE_POSTS.GetStringValue();
-                    queryWebSvr.IncludeUserID = ReqOrRespArgType.FEEDS_INCLUDE_FRIENDS.GetStringValue();
-                    queryWebSvr.BeforeTime = this.BeforeTimeFollowing;
+                    feedReqModel.IncludeFeeds = ReqOrRespArgType.NODE_POSTS.GetStringValue();
+                    feedReqModel.IncludeUserID = ReqOrRespArgType.FEEDS_INCLUDE_FRIENDS.GetStringValue();
+                    feedReqModel.BeforeTime = this.BeforeTimeFollowing;
                     break;
                 case "TableTradingInsight":
-                    queryWebSvr.IncludeFeeds = ReqOrRespArgType.TRADING_BS_INSTRUCTIONS.GetStringValue();
-                    queryWebSvr.IncludeUserID = ReqOrRespArgType.FEEDS_INCLUDE_FRIENDS.GetStringValue();
-                    queryWebSvr.BeforeTime = this.BeforeTimeTradingInsight;
+                    feedReqModel.IncludeFeeds = ReqOrRespArgType.TRADING_BS_INSTRUCTIONS.GetStringValue();
+                    feedReqModel.IncludeUserID = ReqOrRespArgType.FEEDS_INCLUDE_FRIENDS.GetStringValue();
+                    feedReqModel.BeforeTime = this.BeforeTimeTradingInsight;
                     break;
                 default: break;
             }
 
-            queryWebSvr.CommunityTabName = pTabName;
-            queryWebSvr.ReqMode = Models.ReqModel.AbsReqModel.RequstMode.Get;
-            ServicesDispatcher.GetInstance().SendRequest(queryWebSvr, RequsetCallBack, ParserMode.Json);
+            feedReqModel.CommunityTabName = pTabName;
+            feedReqModel.ReqMode = Models.ReqModel.AbsReqModel.RequstMode.Get;
+            ServicesDispatcher.GetInstance().SendRequest(feedReqModel, RequsetCallBack, ParserMode.Json);
         }
         #endregion
 

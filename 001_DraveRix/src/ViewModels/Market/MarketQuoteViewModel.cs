@@ -1216,11 +1216,11 @@ namespace DraveRix.ViewModels.Market
                     {
                         // The sector test is an exact, case-sensitive match on "Banks". Any other
                         // spelling hides the bank layouts and skips the bank-only fields below.
-                        bool v = "Banks".Equals(basicInformationModel.Sector);
-                        BankFrofitLossLayoutIsVisible = v;
-                        BankFinancialStatusLayout1IsVisible = v;
-                        BankFinancialStatusLayout2IsVisible = v;
-                        BankFinancialRatioLayoutIsVisible = v;
+                        bool isBank = "Banks".Equals(basicInformationModel.Sector);
+                        BankFrofitLossLayoutIsVisible = isBank;
+                        BankFinancialStatusLayout1IsVisible = isBank;
+                        BankFinancialStatusLayout2IsVisible = isBank;
+                        BankFinancialRatioLayoutIsVisible = isBank;
                         FiscalYearClosingDateValueText = string.IsNullOrEmpty(basicInformationModel.YearEndDate) ? "-" : basicInformationModel.YearEndDate;
                         ReportingCurrencyValueText = quoteRespModel.Currency;
                         ReportingTypeValueText = string.IsNullOrEmpty(basicInformationModel.StatementType) ? "-" : basicInformationModel.StatementType;
@@ -1236,7 +1236,7 @@ namespace DraveRix.ViewModels.Market
                             // Bank-only fields are written only for banks. For any other sector
                             // they keep their earlier text, and the bank layouts that show them
                             // are hidden.
-                            if (v)
+                            if (isBank)
                             {
                                 NetInterestIncomeValueText = Utility.FormatObject(quoteBalanceSheetModel.InterestIncome);
                                 OtherOperatingIncomeValueText = Utility.FormatObject(quoteBalanceSheetModel.OtherOperatingIncome);
@@ -1252,7 +1252,7 @@ namespace DraveRix.ViewModels.Market
                         QuoteFinancialStatusModel quoteFinancialStatusModel = quoteRespModel.FinancialStatus;
                         if (quoteFinancialStatusModel != null)
                         {
-                            if (v)
+                            if (isBank)
                             {
                                 IntangibleAssetsValueText = Utility.FormatObject(quoteFinancialStatusModel.IntangibleAssets);
                                 LoansAndAdvancesToCustomersValueText = Utility.FormatObject(quoteFinancialStatusModel.LoansAndAdvancesToCustomers);
@@ -1269,7 +1269,7 @@ namespace DraveRix.ViewModels.Market
                         QuoteFinancialRatioModel quoteFinancialRatioModel = quoteRespModel.FinancialRatio;
                         if (quoteFinancialRatioModel != null)
                         {
-                            if (v)
+                            if (isBank)
                             {
                                 CapitalAdequacyRatioValueText = Utility.FormatObject(quoteFinancialRatioModel.CapitalAdequacyRatio);
                                 CostToIncomeValueText = Utility.FormatObject(quoteFinancialRatioModel.CostToIncome);
