@@ -600,8 +600,7 @@ namespace DraveRix
             var lvSubscribeIdAccID = lvConsumerID + pAccID + lvTimeGMT;
             // The result is upper-cased, so whoever verifies it must compare case-insensitively or
             // upper-case their own value too.
-            var result = DependencyService.Get<ICrossPlatformServices>().GenQuoteToken(lvSubscribeIdAccID, pKey).ToUpper();
-            return result;
+            return DependencyService.Get<ICrossPlatformServices>().GenQuoteToken(lvSubscribeIdAccID, pKey).ToUpper();
         }
 
         public string GenerateWebServicesToken(String pAccID = "")
@@ -614,8 +613,7 @@ namespace DraveRix
         {
             string keyset = "<RSAKeyValue><Modulus>4PsD+HVXnaJeB8i/Egw7eOz3x3ZeIGP3Q6FZ/C3nK/BcH9GzJJwwMxewzq9i+Lflhb1l1THFRZS1rfobVcOemkC+QQTuT96PeSpYq7pLJ2ROFV5pSwyi9sQH/9jDAsZh3BtaCft6yj3fi4zUAsgzCz4rC3pyCgYVSmceH/2Pw4SKJZgECu0iBoKSyh/IBpSo245qMMV60W208wAo2061p87ip+SQKoXFBqPWGMl7rgmAQveV2rxAqq3Te0lnoAlBTx24r00D1oJingIvviPhMKYbMDRMNJUddVdftHt3Xy3zruDYODEHW4ZwVkTuDNB/WfoAqcu1UdRN0RUcAQKzTw==</Modulus><Exponent>AQAB</Exponent></RSAKeyValue>";
             // RSA output is URL-encoded so it can travel in a query string or form body.
-            string urlenCode = Utility.UrlEncode(DependencyService.Get<ICrossPlatformServices>().RSAEncrypt(keyset, pValue));
-            return urlenCode;
+            return Utility.UrlEncode(DependencyService.Get<ICrossPlatformServices>().RSAEncrypt(keyset, pValue));
         }
 
 

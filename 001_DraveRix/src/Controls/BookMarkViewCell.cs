@@ -218,13 +218,13 @@ namespace DraveRix.Controls
                     new BoxView() {
                         BackgroundColor = ThemeUtils.SeparatorColor(),
                         HeightRequest = (double) 1,
-                        WidthRequest = (double) App.AppAreaWidth,
+                        WidthRequest = App.AppAreaWidth,
                     },
                     commentOperatinGrid,
                     new BoxView() {
                         BackgroundColor = ThemeUtils.GetColorByRscId("page_background_color"),
                         HeightRequest = (double) 10,
-                        WidthRequest = (double) App.AppAreaWidth,
+                        WidthRequest = App.AppAreaWidth,
                     }
                 }
             };

@@ -127,8 +127,7 @@ namespace DraveRix.Controls
                 }
             };
 
-            var outerMostStack = stackLayout;
-            this.View = outerMostStack;
+            this.View = stackLayout;
 
             // One recognizer is shared by all four labels and the grid so any tap outside the
             // button is treated the same way.

@@ -52,8 +52,8 @@ namespace DraveRix.Controls
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalOptions = LayoutOptions.Center,
                 // 控件的大小
-                WidthRequest = (double)ThemeUtils.MenuIconSizeN,
-                HeightRequest = (double)ThemeUtils.MenuIconSizeN,
+                WidthRequest = ThemeUtils.MenuIconSizeN,
+                HeightRequest = ThemeUtils.MenuIconSizeN,
                 // 等比例缩放，完整显示位图（可能留白）
                 Aspect = Aspect.AspectFit,
                 // 转换为圆形

@@ -638,8 +638,7 @@ namespace DraveRix.Runtime
                 return;
             }
 
-            int tmpTradingState = pTradingState.Equals("1") ? 1 : 0;
-            TradingState = (tmpTradingState == 1);
+            TradingState = pTradingState.Equals("1");
         }
 
         /// <summary>

@@ -21,14 +21,12 @@ namespace DraveRix.Services
 
         public override string Build()
         {
-            var mvPayload = this.mvRequestModel.ToString();
-            return mvPayload;
+            return this.mvRequestModel.ToString();
         }
 
         public override async Task<AbsRespModel> Execute()
         {
-            var lvParserMode = ParserMode.Json;
-            return await this.DoSendRequest(lvParserMode);
+            return await this.DoSendRequest(ParserMode.Json);
         }
 
         public override AbsRespModel Extract(MessageArgs msg)

@@ -30,8 +30,7 @@ namespace DraveRix.Services
 
         public override async Task<AbsRespModel> Execute()
         {
-            var lvParserMode = ParserMode.Json;
-            return await this.DoSendRequest(lvParserMode);
+            return await this.DoSendRequest(ParserMode.Json);
         }
 
         public override AbsRespModel Extract(MessageArgs msg)

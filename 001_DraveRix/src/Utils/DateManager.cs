@@ -24,10 +24,8 @@ namespace DraveRix.Utils
             DateTime datetime = new DateTime();
             DateTime.TryParse(dateStr, out datetime);
             // The full month name depends on the current culture, for example "August".
-            var monthFullName = datetime.ToString("MMMM");
             // The month name is returned as is, with no day part to cut.
-            var name = monthFullName;
-            return name;
+            return datetime.ToString("MMMM");
         }
 
         /// <summary>

@@ -358,8 +358,7 @@ namespace DraveRix.Utils
                 try
                 {
                     Double dNumber = ParseDouble((String)objValue);
-                    String strFormatValue = dNumber == 0D ? "0" : dNumber.ToString(strFormat, CurLangCultureInfo);
-                    return strFormatValue;
+                    return dNumber == 0D ? "0" : dNumber.ToString(strFormat, CurLangCultureInfo);
                 }
                 catch (FormatException)
                 {

@@ -35,7 +35,7 @@ namespace DraveRix.Droid.Renderer
 
             // Dips become pixels here, e.g. a CornerRadius of 10 on a 3.0-density screen gives 30
             // px for the path.
-            this._cornerRadius = (float)TypedValue.ApplyDimension((global::Android.Util.ComplexUnitType)ComplexUnitType.Dip, (float)((CircleBoxView)this.Element).CornerRadius, Context.Resources.DisplayMetrics);
+            this._cornerRadius = (float)TypedValue.ApplyDimension(ComplexUnitType.Dip, (float)((CircleBoxView)this.Element).CornerRadius, Context.Resources.DisplayMetrics);
         }
 
         protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -43,7 +43,7 @@ namespace DraveRix.Droid.Renderer
             base.OnElementPropertyChanged(sender, e);
             if (e.PropertyName == BoxView.ColorProperty.PropertyName)
             {
-                this._cornerRadius = (float)TypedValue.ApplyDimension((global::Android.Util.ComplexUnitType)ComplexUnitType.Dip, (float)((CircleBoxView)this.Element).CornerRadius, Context.Resources.DisplayMetrics);
+                this._cornerRadius = (float)TypedValue.ApplyDimension(ComplexUnitType.Dip, (float)((CircleBoxView)this.Element).CornerRadius, Context.Resources.DisplayMetrics);
             }
         }
 

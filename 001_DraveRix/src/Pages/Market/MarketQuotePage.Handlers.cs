@@ -83,10 +83,10 @@ namespace DraveRix.Pages.Market
             if (sender is Controls.FavoriteStockViewCell)
             {
                 // The handler is wired with a plain EventArgs signature, but the cell raises an
-                // AbsEventArgs<StockItemModel>. The cast through object reaches that payload and
+                // AbsEventArgs<StockItemModel>. The cast reaches that payload and
                 // throws if the cell ever raises a different type.
-                var lvItem = (AbsEventArgs<StockItemModel>)(object)e;
-                var lvWatchlistItemModel = lvItem.Value as StockItemModel;
+                var lvItem = (AbsEventArgs<StockItemModel>)e;
+                var lvWatchlistItemModel = lvItem.Value;
                 // If no item has the StockID, FirstOrDefault yields null and Remove does nothing.
                 // The favourite file is still reset for that code just below.
                 mvViewModel.WatchlistOptionItems.Remove(

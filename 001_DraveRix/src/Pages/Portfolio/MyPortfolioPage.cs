@@ -840,8 +840,7 @@ namespace DraveRix.Pages.Portfolio
 				{
 					// The cell width is read from the field when each cell is created, so it uses
 					// the width stored at the start of this method.
-					PositionsViewCell lvPositionsViewCell = new PositionsViewCell(mvBottomLayoutWidth, ThemeUtils.ListRowHeightN());
-					return lvPositionsViewCell;
+					return new PositionsViewCell(mvBottomLayoutWidth, ThemeUtils.ListRowHeightN());
 				})
 			};
 			lvPositionsListView.SetBinding(ListView.ItemsSourceProperty, new Binding("PositionsItems"));

@@ -1240,7 +1240,7 @@ namespace DraveRix.Pages.Portfolio
                 return;
             }
 
-            if ((int) TradingAccStatus.Active == (int) LoginManager.GetInstance().ClientStatus)
+            if (TradingAccStatus.Active == LoginManager.GetInstance().ClientStatus)
                 //如果用户已登录，并且账户激活，跳转到下单页面
             {
                 // The instrument ID goes in ArgumentType and the side in ArgumentValue3, which is

@@ -121,10 +121,10 @@ namespace DraveRix.Pages.Services
         private void OnTappedEmptyView(object sender, EventArgs e) {
             // Hides the empty prompt before reloading so the list is shown while loading.
             this.mvViewModel.IsEmpty = false;
-            // The double cast throws InvalidCastException unless EmptyPromptLayout raises
+            // The cast throws InvalidCastException unless EmptyPromptLayout raises
             // ButtonTapEvent with AbsEventArgs<ArgumentInfo>; the unboxing below also throws if
             // ArgumentValue is null or not a bool.
-            var vvAgrs = (AbsEventArgs<ArgumentInfo>)(object)e;
+            var vvAgrs = (AbsEventArgs<ArgumentInfo>)e;
             var vvReload = (Boolean)vvAgrs.Value.ArgumentValue;
             this.mvViewModel.LoadSubscriptionsCommand.Execute(null);
         }

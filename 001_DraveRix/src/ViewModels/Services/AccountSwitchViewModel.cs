@@ -193,9 +193,9 @@ namespace DraveRix.ViewModels.Services
                             itemInfo.SwitchText = ThemeUtils.GetLabel("LabelSwitchTo")+ ThemeUtils.GetLabel(category.GetLabelID());
                             // Only category R gets the real-account image, selector and header
                             // text color. Every other category gets the virtual style.
-                            itemInfo.SwitchImageFile = ((int)category == (int)AccountCategory.RealAccount) ? "switch_to_real_bg": "switch_to_virtual_bg";
-                            itemInfo.SwitchDrawableSelector = ((int)category == (int)AccountCategory.RealAccount) ? "switch_to_real_bg_drawable_selector" : "switch_to_virtual_bg_drawable_selector";
-                            itemInfo.SwitchTextColor = ((int)category == (int)AccountCategory.RealAccount) ? ThemeUtils.GetColorByRscId("header_title_font_color") : ThemeUtils.GetColorByRscId("theme_font_color");
+                            itemInfo.SwitchImageFile = (category == AccountCategory.RealAccount) ? "switch_to_real_bg": "switch_to_virtual_bg";
+                            itemInfo.SwitchDrawableSelector = (category == AccountCategory.RealAccount) ? "switch_to_real_bg_drawable_selector" : "switch_to_virtual_bg_drawable_selector";
+                            itemInfo.SwitchTextColor = (category == AccountCategory.RealAccount) ? ThemeUtils.GetColorByRscId("header_title_font_color") : ThemeUtils.GetColorByRscId("theme_font_color");
                             itemInfo.AccountConfig = item.AccountConfig;
 
                             AccountList.Add(itemInfo);
