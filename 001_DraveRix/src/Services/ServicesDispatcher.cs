@@ -208,7 +208,7 @@ namespace DraveRix.Services
             {
                 client.DefaultRequestHeaders.Host = uri.Authority;
                 response = await client.GetAsync(uri, HttpCompletionOption.ResponseHeadersRead);
-                if (response != null && (int)response.StatusCode == 200)
+                if (response != null && response.StatusCode == HttpStatusCode.OK)
                 {
                     lvFileStream = await response.Content.ReadAsStreamAsync();
                 }
@@ -236,7 +236,7 @@ namespace DraveRix.Services
                 response = await client.GetAsync(uri);
                 if (response != null)
                 {
-                    if ((int)response.StatusCode == 200)
+                    if (response.StatusCode == HttpStatusCode.OK)
                     {
                         return await response.Content.ReadAsStringAsync();
                     }
@@ -280,7 +280,7 @@ namespace DraveRix.Services
                 response = await client.PostAsync(uri, content);
                 if (response != null)
                 {
-                    if ((int)response.StatusCode == 200)
+                    if (response.StatusCode == HttpStatusCode.OK)
                     {
                         return await response.Content.ReadAsStringAsync();
                     }
@@ -325,7 +325,7 @@ namespace DraveRix.Services
 
         private void setCookieInCache(HttpResponseMessage response)
         {
-            if (response != null && (int)response.StatusCode == 200)
+            if (response != null && response.StatusCode == HttpStatusCode.OK)
             {
                 IEnumerable<String> values = null;
                 // When several Set-Cookie headers arrive, each overwrites the previous one, so

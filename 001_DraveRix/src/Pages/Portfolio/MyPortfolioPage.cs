@@ -149,7 +149,7 @@ namespace DraveRix.Pages.Portfolio
 			// other value shows just the notice label, so mvTabRadioGroup, mvPullToRefreshLayout
 			// and mvBottomInfoLayout stay null. Every later use of them is guarded by the same
 			// status check.
-			bool lvHasActiveAccount = (int)LoginManager.GetInstance().ClientStatus == 0;
+			bool lvHasActiveAccount = LoginManager.GetInstance().ClientStatus == TradingAccStatus.Active;
 			int lvContentSpacing = 10;
 			if(lvHasActiveAccount)
 			{
@@ -689,7 +689,7 @@ namespace DraveRix.Pages.Portfolio
 		private async Task TaskPullToRefresh()
 		{
 			// A pull is ignored unless the status is 0. The spinner flag is then cleared.
-			if((int)LoginManager.GetInstance().ClientStatus == 0)
+			if(LoginManager.GetInstance().ClientStatus == TradingAccStatus.Active)
 			{
 				LoadPageData();
 			}
@@ -1097,7 +1097,7 @@ namespace DraveRix.Pages.Portfolio
 			base.OnNotifiabled(pMessage);
 
 			//Login
-			if(pMessage.GetMessageObject() && (int)LoginManager.GetInstance().ClientStatus == 0)
+			if(pMessage.GetMessageObject() && LoginManager.GetInstance().ClientStatus == TradingAccStatus.Active)
 			{
 				LoadPageData();
 			}
@@ -1109,7 +1109,7 @@ namespace DraveRix.Pages.Portfolio
 
 			// Both checks are needed. mvTabRadioGroup exists only when the status was 0 at build
 			// time, and the data loads only make sense when logged in.
-			if(LoginManager.GetInstance().IsLogin() && (int)LoginManager.GetInstance().ClientStatus == 0)
+			if(LoginManager.GetInstance().IsLogin() && LoginManager.GetInstance().ClientStatus == TradingAccStatus.Active)
 			{
 				// This restores the tab picked before the page was left. On first appearance the
 				// stored value is 0, the Portfolio tab.

@@ -9,6 +9,7 @@ using DraveRix.Theme;
 using DraveRix.ViewModels;
 using DraveRix.ViewModels.Trade;
 using DraveRix.Enums;
+using DraveRix.Enums.String;
 using System;
 using DraveRix.ViewModels.Details;
 
@@ -320,9 +321,9 @@ namespace DraveRix.Pages.Trade
 				// The "as" cast gives null when ArgumentValue is not an OrderComfirmModel, and the
 				// next line then dereferences it, so callers must pass that exact type.
 				var orderModel = mvArgumentInfo.ArgumentValue as OrderComfirmModel;
-				// BuySell cast to int 0 picks the buy title; every other value, not just sell,
+				// Side.Buy picks the buy title; every other value, not just sell,
 				// gets the sell title.
-				mvViewModel.Title = (((int)orderModel.BuySell == 0) ? ThemeUtils.GetLabel("TitleBuyOrderConfrim") : ThemeUtils.GetLabel("TitleSellOrderConfirm"));
+				mvViewModel.Title = ((orderModel.BuySell == Side.Buy) ? ThemeUtils.GetLabel("TitleBuyOrderConfrim") : ThemeUtils.GetLabel("TitleSellOrderConfirm"));
 				mvViewModel.OrderBuySell = orderModel.BuySell;
 				mvViewModel.AccTypeText = orderModel.AccType;
 				mvViewModel.StockCode = orderModel.StockCode;

@@ -192,11 +192,11 @@ namespace DraveRix.ViewModels.Details
 			}
 			set {
 				SetProperty (ref _rawBS, value);
-				// Compares the underlying value with 0: 0 gives the copy-buy label, any other
+				// Side.Buy gives the copy-buy label, any other
 				// value the copy-sell label.
-				BSCopyBtnText = ((int)RawBS == 0) ? ThemeUtils.GetLabel ("LabelCopyBuy") : ThemeUtils.GetLabel ("LabelCopySell");
+				BSCopyBtnText = (RawBS == Side.Buy) ? ThemeUtils.GetLabel ("LabelCopyBuy") : ThemeUtils.GetLabel ("LabelCopySell");
 				// Same test as the label so text and colour always agree.
-				BSCopyBtnTextColor = (int)RawBS == 0 ? ThemeUtils.GetBuyPriceTextColor : ThemeUtils.GetSellPriceTextColor;
+				BSCopyBtnTextColor = RawBS == Side.Buy ? ThemeUtils.GetBuyPriceTextColor : ThemeUtils.GetSellPriceTextColor;
 
 				// The image and selector are the same for both sides; only text and colour differ.
 				BSCopyBtnImageFile = "following_n";
