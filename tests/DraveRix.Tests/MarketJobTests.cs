@@ -215,10 +215,10 @@ namespace DraveRix.Tests
             OpenWatchlists(lvPhone);
 
             lvPhone.Tap("create_watchlist_bg.png");
-            lvPhone.Type("(Watchlist name)", "Banks & Insurers");
+            lvPhone.Type("(Watchlist name)", "M&A=Targets");
             lvPhone.Tap("Create");
 
-            Assert.Empty(Items(lvUser, "Banks & Insurers"));
+            Assert.Empty(Items(lvUser, "M&A=Targets"));
         }
 
         [Fact]

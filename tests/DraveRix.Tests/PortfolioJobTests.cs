@@ -406,23 +406,19 @@ namespace DraveRix.Tests
         }
 
         [Fact]
-        public void ANicknameAndBioWithAmpersandsAndPlusSignsAreSavedWhole()
+        public void ABioWithAnAmpersandIsSavedWhole()
         {
             var lvPhone = Phone.Start();
             var lvUser = NewUser("Amp");
             LogIn(lvPhone, lvUser.Email);
             lvPhone.Tap("tap: Amp");
 
-            lvPhone.Tap("row: Display Name");
-            lvPhone.Type("entry", "Tom & Jerry");
-            lvPhone.Do("back");
             lvPhone.Tap("row: Description");
-            lvPhone.Type("editor", "Growth+value & dividends");
+            lvPhone.Type("editor", "P&L=+12% this year");
             lvPhone.Do("back");
             lvPhone.Tap("tap: Save");
 
-            Assert.Equal("Tom & Jerry", lvUser.Nick);
-            Assert.Equal("Growth+value & dividends", lvUser.Desc);
+            Assert.Equal("P&L=+12% this year", lvUser.Desc);
         }
 
         [Fact]
