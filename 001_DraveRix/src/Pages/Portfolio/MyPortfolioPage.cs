@@ -148,7 +148,8 @@ namespace DraveRix.Pages.Portfolio
 			// A ClientStatus of 0 is the only state that gets the full header, tabs and lists. Any
 			// other value shows just the notice label, so mvTabRadioGroup, mvPullToRefreshLayout
 			// and mvBottomInfoLayout stay null. Every later use of them is guarded by the same
-			// status check.
+			// status check, and OnAppearing's also by a null check, as the status can change after
+			// the page is built.
 			bool lvHasActiveAccount = LoginManager.GetInstance().ClientStatus == TradingAccStatus.Active;
 			int lvContentSpacing = 10;
 			if(lvHasActiveAccount)
