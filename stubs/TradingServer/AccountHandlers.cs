@@ -81,9 +81,7 @@ namespace TradingServer
             }
             var lvUser = new User { Id = Store.NewId(), Email = lvEmail, Password = pReq.F("userpwd"), Nick = lvEmail.Split('@')[0] };
             lvUser.Promotions["register"] = pReq.F("promotion");
-            Store.AddAccount(lvUser, "M", "Virtual Account", Store.Data.InitialCash);
-            lvUser.Watchlists.Add(new Watchlist { Fid = Store.NewId(), Name = "wl_" + lvUser.Id, Title = "My Watchlist", Category = "C", IsDefault = "Y", Datetime = Store.Now() });
-            Store.AddUser(lvUser);
+            Store.AddMember(lvUser);
             return Api.Text("Registered");
         }
 

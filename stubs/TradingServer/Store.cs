@@ -272,6 +272,19 @@ namespace TradingServer
             pUser.Region = pUser.Region.Length > 0 ? pUser.Region : Data.Regions[0].Id;
         }
 
+        /// <summary>
+        /// Adds a user as registering makes one: a virtual account and the default watchlist, "My
+        /// Watchlist", which it returns.
+        /// </summary>
+        public static Watchlist AddMember(User pUser)
+        {
+            AddAccount(pUser, "M", "Virtual Account", Data.InitialCash);
+            var lvList = new Watchlist { Fid = NewId(), Name = "wl_" + pUser.Id, Title = "My Watchlist", Category = "C", IsDefault = "Y", Datetime = Now() };
+            pUser.Watchlists.Add(lvList);
+            AddUser(pUser);
+            return lvList;
+        }
+
         public static SubAccount AddAccount(User pUser, string pCategory, string pDisplayName, decimal pFund, string pClientId = null)
         {
             var lvAccount = new SubAccount

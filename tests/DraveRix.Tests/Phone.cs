@@ -49,9 +49,7 @@ namespace DraveRix.Tests
             {
                 var lvUser = new TradingServer.User { Id = TradingServer.Store.NewId(), Password = "pw", Nick = pNick };
                 lvUser.Email = pNick.Replace(" ", "").ToLowerInvariant() + lvUser.Id + "@draverix.test";
-                TradingServer.Store.AddAccount(lvUser, "M", "Virtual Account", TradingServer.Store.Data.InitialCash);
-                lvUser.Watchlists.Add(new TradingServer.Watchlist { Fid = TradingServer.Store.NewId(), Name = "wl_" + lvUser.Id, Title = "My Watchlist", Category = "C", IsDefault = "Y", Datetime = TradingServer.Store.Now(), Items = pItems.ToList() });
-                TradingServer.Store.AddUser(lvUser);
+                TradingServer.Store.AddMember(lvUser).Items.AddRange(pItems);
                 return lvUser;
             }
         }

@@ -109,42 +109,50 @@ namespace DraveRix.Droid.Renderer
 
 		/// <summary>
 		/// Adds one native view per item, in ItemsSource order, so child index equals item index.
-		/// itemContent stays null when ItemTemplate is null, so a template is required.
 		/// </summary>
 		private void CreatePage()
 		{
 			viewPager.DrawingCacheEnabled = true;
 
-			Xamarin.Forms.View itemContent = null;
 			for (var i = 0; i < Element.ItemsSource.Count; i++)
 			{
 				// Cast/ElementAt re-walks the sequence for every index, so building n pages costs
 				// about n²/2 enumeration steps.
 				var itemValue = Element.ItemsSource.Cast<object>().ElementAt(i);
 
-				if (Element.ItemTemplate != null)
-				{
-					var itemTemplate = Element.ItemTemplate as DataTemplateSelector;
-					if (itemTemplate != null)
-					{
-						// A DataTemplateSelector is asked per item, so pages may use different
-						// templates; a plain template is shared by all items.
-						itemContent = (Xamarin.Forms.View)itemTemplate.SelectTemplate(itemValue, Element).CreateContent();
-					}
-					else
-					{
-						itemContent = (Xamarin.Forms.View)Element.ItemTemplate.CreateContent();
-					}
-				}
-				itemContent.BindingContext = itemValue;
-
-				ViewGroup nativeView = FormsToNativeDroid.ConvertFormsToNative(itemContent,new Rect( 0d,0d,Element.Width,Element.Height));
-				// -2 is ViewGroup.LayoutParams.WrapContent for both width and height.
-				nativeView.LayoutParameters = new Android.Views.ViewGroup.LayoutParams(-2, -2);
-				viewPager.AddView(nativeView);
+				viewPager.AddView(CreatePageView(itemValue));
 				viewPager.Invalidate();
 
 			}
+		}
+
+		/// <summary>
+		/// The native page for one item. itemContent stays null when ItemTemplate is null, so a
+		/// template is required.
+		/// </summary>
+		private ViewGroup CreatePageView(object itemValue)
+		{
+			Xamarin.Forms.View itemContent = null;
+			if (Element.ItemTemplate != null)
+			{
+				var itemTemplate = Element.ItemTemplate as DataTemplateSelector;
+				if (itemTemplate != null)
+				{
+					// A DataTemplateSelector is asked per item, so pages may use different
+					// templates; a plain template is shared by all items.
+					itemContent = (Xamarin.Forms.View)itemTemplate.SelectTemplate(itemValue, Element).CreateContent();
+				}
+				else
+				{
+					itemContent = (Xamarin.Forms.View)Element.ItemTemplate.CreateContent();
+				}
+			}
+			itemContent.BindingContext = itemValue;
+
+			ViewGroup nativeView = FormsToNativeDroid.ConvertFormsToNative(itemContent,new Rect( 0d,0d,Element.Width,Element.Height));
+			// -2 is ViewGroup.LayoutParams.WrapContent for both width and height.
+			nativeView.LayoutParameters = new Android.Views.ViewGroup.LayoutParams(-2, -2);
+			return nativeView;
 		}
 
 
@@ -154,16 +162,7 @@ namespace DraveRix.Droid.Renderer
 			if (Element != null && viewPager!=null)
 			{
 				// Builds a page for item the same way CreatePage does and adds it at position.
-				Xamarin.Forms.View itemContent = null;
-				var itemTemplate = Element.ItemTemplate as DataTemplateSelector;
-				if (itemTemplate != null)
-					itemContent = (Xamarin.Forms.View)itemTemplate.SelectTemplate(item, Element).CreateContent();
-				else if (Element.ItemTemplate != null)
-					itemContent = (Xamarin.Forms.View)Element.ItemTemplate.CreateContent();
-				itemContent.BindingContext = item;
-				ViewGroup group = FormsToNativeDroid.ConvertFormsToNative(itemContent, new Rect(0d, 0d, Element.Width, Element.Height));
-				group.LayoutParameters = new Android.Views.ViewGroup.LayoutParams(-2, -2);
-				viewPager.AddView(group, position);
+				viewPager.AddView(CreatePageView(item), position);
 				viewPager.Invalidate();
 			}
 		}
