@@ -261,11 +261,12 @@ namespace DraveRix.ViewModels.Trade
                 return;
             }
 
+            // IsBusy is set before the popup push is awaited, so a tap during it returns above.
             // The popup is shown before the request is sent, and the response branch always
             // dismisses it, whether the modify succeeded or failed.
-            await CurrentPage.Navigation.PushPopupAsync(new OrderLoadingPopup());
             IsBusy = true;
             IsEnable = false;
+            await CurrentPage.Navigation.PushPopupAsync(new OrderLoadingPopup());
 
             ModifyOrderAction();            
         }

@@ -156,16 +156,16 @@ namespace DraveRix.ViewModels.Trade
         {
             if (IsBusy)
             {
-                // A second tap that arrives before IsBusy is set, including while the popup push
-                // is awaited, returns here and does not send a second order.
+                // A second tap, including one while the popup push is awaited, returns here and
+                // does not send a second order.
                 return;
             }
 
-            // The loading popup is pushed before IsBusy is set, so it is up before the request
-            // goes out. DimissLoadingPopup in the callback is what removes it.
-            await CurrentPage.Navigation.PushPopupAsync(new OrderLoadingPopup());
+            // IsBusy is set before the loading popup is pushed, and the popup is up before the
+            // request goes out. DimissLoadingPopup in the callback is what removes it.
             IsBusy = true;
             IsEnable = false;
+            await CurrentPage.Navigation.PushPopupAsync(new OrderLoadingPopup());
 
             // This returns as soon as the request is dispatched. IsBusy and IsEnable stay set
             // until RequsetCallBack handles the EnterOrderRespModel.
