@@ -18,8 +18,8 @@ using DraveRix.Runtime;
 namespace DraveRix.ViewModels
 {
 	/// <summary>
-	/// Profile data for display. The properties are plain auto-properties, so changes made by a
-	/// refresh do not raise property-change notifications.
+	/// Profile data for display. The properties are plain auto-properties; a refresh raises one
+	/// property-change notification for all of them.
 	/// </summary>
 	public class UserInfoViewModel : BaseViewModel
 	{
@@ -113,7 +113,8 @@ namespace DraveRix.ViewModels
                 this.GenderCode = m.GenderCode;
                 this.Birth = m.Birth;
                 this.Avatar = m.Avatar;
-
+                // An empty name tells the bindings that every property changed, Gender included.
+                OnPropertyChanged(string.Empty);
             }
         }
 
