@@ -112,6 +112,25 @@ namespace DraveRix.Tests
         }
 
         [Fact]
+        public void ThePriceWheelIsRebuiltAroundThePickedPriceOnlyNearItsEnds()
+        {
+            var lvPhone = Phone.Start();
+            LogIn(lvPhone, NewUser("Wheel", "00700:HKEX").Email);
+            lvPhone.Do("back");
+            OpenOrderPageFromQuote(lvPhone);
+            lvPhone.Do("tap " + Editor(lvPhone, 1));
+            Assert.Contains("wheel \"348.200\"", lvPhone.Screen);
+
+            lvPhone.Tap("wheel \"350.600\"");
+            Assert.Contains("editor \"350.600\"", lvPhone.Screen);
+            Assert.Contains("wheel \"348.200\"", lvPhone.Screen);
+
+            lvPhone.Tap("wheel \"348.600\"");
+            Assert.Contains("editor \"348.600\"", lvPhone.Screen);
+            Assert.Contains("wheel \"346.600\"", lvPhone.Screen);
+        }
+
+        [Fact]
         public void ConfirmingPlacesTheOrderOnTheServerAndShowsTheOrdersTabAfterItsRefusals()
         {
             var lvPhone = Phone.Start();

@@ -317,8 +317,7 @@ namespace DraveRix.Droid.Controls
 
         /// <summary>
         /// In calculator and number modes the host is asked for fresh data once the selection is
-        /// more than 8 items from either end. The test is an OR, so on any list longer than 17
-        /// items it is true at every position.
+        /// within 8 items of either end.
         /// </summary>
         public void OnChanged(WheelView wheel, int oldValue, int newValue)
         {
@@ -331,7 +330,7 @@ namespace DraveRix.Droid.Controls
             {
                 case KeyboardMode.KEYBOARD_CALCULATOR:
                 case KeyboardMode.KEYBOARD_NUMBER:
-                    if (wheel.CurrentItem < mvOrderPriceQtyWheelAdapter.GetItemsCount() - 8 || wheel.CurrentItem > 8)
+                    if (wheel.CurrentItem > mvOrderPriceQtyWheelAdapter.GetItemsCount() - 8 || wheel.CurrentItem < 8)
                     {
                         UpdateWheelDatasEvent?.Invoke(this, null);
                     }
@@ -353,7 +352,7 @@ namespace DraveRix.Droid.Controls
             {
                 case KeyboardMode.KEYBOARD_CALCULATOR:
                 case KeyboardMode.KEYBOARD_NUMBER:
-                    if (wheel.CurrentItem < mvOrderPriceQtyWheelAdapter.GetItemsCount() - 8 || wheel.CurrentItem > 8)
+                    if (wheel.CurrentItem > mvOrderPriceQtyWheelAdapter.GetItemsCount() - 8 || wheel.CurrentItem < 8)
                     {
                         UpdateWheelDatasEvent?.Invoke(this, null);
                     }
