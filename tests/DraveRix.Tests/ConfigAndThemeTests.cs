@@ -41,5 +41,12 @@ namespace DraveRix.Tests
             Assert.True(lvCodes.Count > 40);
             Assert.DoesNotContain(lvCodes, c => App.svInstance.GetPageInfo(c) == null || typeof(App).Assembly.GetType(App.svInstance.GetPageInfo(c).ClassName) == null);
         }
+
+        [Fact]
+        public void AConfigNodeIsReadFromItsDirectChildNotFromADeeperOneOfTheSameName()
+        {
+            var lvConfig = Utils.JsonXml.XMLManager.ParseUTF8XML("<Company><CompanyInfo><Language>zh_TW</Language></CompanyInfo><Language>en_US</Language></Company>");
+            Assert.Equal("en_US", lvConfig.GetChildNode("Language").GetValue());
+        }
     }
 }

@@ -198,7 +198,7 @@ namespace DraveRix.Utils.JsonXml
 		{
 			try
 			{
-				foreach (XNode node in rootElement.DescendantNodes())
+				foreach (XNode node in rootElement.Nodes())
 				{
 					if (node is XElement)
 					{
