@@ -132,25 +132,25 @@ namespace DraveRix.Droid.Renderer
                         Control.Gravity = GravityFlags.Start | GravityFlags.CenterVertical;
                         break;
                     case EditorTextAlignEnum.Start_End:
-                        Control.Gravity = GravityFlags.Start | GravityFlags.End;
+                        Control.Gravity = GravityFlags.Start | GravityFlags.Bottom;
                         break;
                     case EditorTextAlignEnum.Center_Start:
-                        Control.Gravity = GravityFlags.Start | GravityFlags.CenterVertical;
+                        Control.Gravity = GravityFlags.CenterHorizontal | GravityFlags.Top;
                         break;
                     case EditorTextAlignEnum.Center_Center:
                         Control.Gravity = GravityFlags.Center;
                         break;
                     case EditorTextAlignEnum.Center_End:
-                        Control.Gravity = GravityFlags.End | GravityFlags.CenterVertical;
+                        Control.Gravity = GravityFlags.CenterHorizontal | GravityFlags.Bottom;
                         break;
                     case EditorTextAlignEnum.End_Start:
-                        Control.Gravity = GravityFlags.Start | GravityFlags.End;
+                        Control.Gravity = GravityFlags.End | GravityFlags.Top;
                         break;
                     case EditorTextAlignEnum.End_Center:
                         Control.Gravity = GravityFlags.End | GravityFlags.CenterVertical;
                         break;
                     case EditorTextAlignEnum.End_End:
-                        Control.Gravity = GravityFlags.End;
+                        Control.Gravity = GravityFlags.End | GravityFlags.Bottom;
                         break;
                     default:
                         break;
