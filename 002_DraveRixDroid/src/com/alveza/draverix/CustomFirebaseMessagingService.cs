@@ -21,8 +21,12 @@ namespace com.alveza.draverix
         public override void OnMessageReceived(RemoteMessage message)
         {
             Xamarin.Forms.Device.BeginInvokeOnMainThread(async () => {
-                // Uses the notification body only; the title comes from the app name.
-                SendNotification(message.GetNotification().Body);
+                // Uses the notification body only; the title comes from the app name. A data-only
+                // message has no notification part and shows nothing.
+                if (message.GetNotification() != null)
+                {
+                    SendNotification(message.GetNotification().Body);
+                }
             });
         }
 
