@@ -148,7 +148,7 @@ namespace DraveRix.Utils
         public static String ToGMTFormat()
         {
             DateTime currentUtcTime = DateTime.UtcNow;
-            DateTime timezoneTime = currentUtcTime.AddHours(8);
+            DateTime timezoneTime = currentUtcTime;
 
             return timezoneTime.ToString("r") + timezoneTime.ToString("zzz").Replace(":", "");
         }
