@@ -182,14 +182,15 @@ namespace DraveRix.Droid.Theme
                 }
 
                 // StateListDrawable uses the first entry whose state set matches, so specific
-                // combinations come before single states. The empty set comes last as the
-                // catch-all.
-                AddState(new int[] { Android.Resource.Attribute.StateChecked }, checkTrueDrawable);//checked
-                AddState(new int[] { -Android.Resource.Attribute.StateChecked }, checkFalseDrawable);//unchecked
+                // combinations come before single states, and pressed and focused come before
+                // checked and unchecked (which between them match every state). The empty set
+                // comes last as the catch-all.
                 AddState(new int[] { Android.Resource.Attribute.StateEnabled, Android.Resource.Attribute.StateFocused }, focusTrueDrawable);//focus 状态
                 AddState(new int[] { Android.Resource.Attribute.StatePressed, Android.Resource.Attribute.StateEnabled }, pushDrawable);//pressed 状态
                 AddState(new int[] { Android.Resource.Attribute.StateFocused }, focusTrueDrawable);//focus 状态
                 AddState(new int[] { Android.Resource.Attribute.StatePressed }, pushDrawable);//pressed 状态
+                AddState(new int[] { Android.Resource.Attribute.StateChecked }, checkTrueDrawable);//checked
+                AddState(new int[] { -Android.Resource.Attribute.StateChecked }, checkFalseDrawable);//unchecked
                 AddState(new int[] { Android.Resource.Attribute.StateEnabled }, enableTrueDrawable);///normal
                 AddState(new int[] { }, enableTrueDrawable);///normal
             }
